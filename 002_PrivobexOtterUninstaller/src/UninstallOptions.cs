@@ -1,0 +1,7 @@
+namespace Privobex.Otter.Uninstaller
+{
+    sealed class UninstallOptions
+    {
+        public bool DeleteDatabase { get; set; }
+    }
+}

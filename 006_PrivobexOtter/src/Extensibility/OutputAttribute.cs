@@ -1,0 +1,9 @@
+using System;
+
+namespace Privobex.Otter.Extensibility
+{
+    [AttributeUsage(AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+    public sealed class OutputAttribute : Attribute
+    {
+    }
+}

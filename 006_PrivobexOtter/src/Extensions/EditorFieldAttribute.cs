@@ -1,0 +1,29 @@
+using System;
+
+namespace Privobex.Otter.Extensions
+{
+    [AttributeUsage(AttributeTargets.Property, Inherited = true, AllowMultiple = false)]
+    public sealed class EditorFieldAttribute : Attribute
+    {
+        public EditorFieldAttribute()
+        {
+            this.EditMode = FieldEditMode.SingleLine;
+        }
+
+        public string Label
+        {
+            get;
+            set;
+        }
+        public string HelpText
+        {
+            get;
+            set;
+        }
+        public FieldEditMode EditMode
+        {
+            get;
+            set;
+        }
+    }
+}

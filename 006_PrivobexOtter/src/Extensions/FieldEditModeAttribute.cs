@@ -1,0 +1,15 @@
+using System;
+
+namespace Privobex.Otter.Extensions
+{
+    [AttributeUsage(AttributeTargets.Property, Inherited = true, AllowMultiple = false)]
+    public sealed class FieldEditModeAttribute : Attribute
+    {
+        public FieldEditModeAttribute(FieldEditMode fieldEditMode)
+        {
+            this.EditMode = fieldEditMode;
+        }
+
+        public FieldEditMode EditMode { get; }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using Privobex.ExecutionEngine;
+using Privobex.Otter.Extensibility.Operations;
+
+namespace Privobex.Otter.Plans
+{
+    [Undisclosed]
+    public static class StatementExtensions
+    {
+        public static ExecutionPolicy? GetExecutionPolicy(this ExecutionDirectiveStatement statement)
+        {
+            if (statement == null)
+                throw new ArgumentNullException("statement");
+
+            string op = statement.Flags.GetValueOrDefault("ExecutionPolicy");
+            if (op == null)
+                return null;
+
+            if (string.Equals(op, "onchange", StringComparison.OrdinalIgnoreCase))
+                return ExecutionPolicy.ExecuteOnChange;
+            else if (string.Equals(op, "always", StringComparison.OrdinalIgnoreCase))
+                return ExecutionPolicy.AlwaysExecute;
+            else
+                return null;
+        }
+    }
+}
