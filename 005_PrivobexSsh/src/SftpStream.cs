@@ -159,14 +159,15 @@ namespace Privobex.Ssh
                 var ptr = GCHandle.Alloc(buffer, GCHandleType.Pinned);
                 try
                 {
-                    await this.Session.InvokeAsync(
+                    for (var written = 0; written < count; )
+                    written += (await this.Session.InvokeAsync(
                         () =>
                         (
-                            NativeMethods.libssh2_sftp_write(this.handle, IntPtr.Add(ptr.AddrOfPinnedObject(), offset), (IntPtr)count)
+                            NativeMethods.libssh2_sftp_write(this.handle, IntPtr.Add(ptr.AddrOfPinnedObject(), offset + written), (IntPtr)(count - written))
                         ),
                         combinedTokenSource.Token,
                         this.Sftp
-                    ).ConfigureAwait(false);
+                    ).ConfigureAwait(false)).ToInt32();
                 }
                 finally
                 {
@@ -251,14 +252,15 @@ namespace Privobex.Ssh
             var ptr = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             try
             {
-                this.Session.Invoke(
+                for (var written = 0; written < count; )
+                written += this.Session.Invoke(
                     () =>
                     (
-                        NativeMethods.libssh2_sftp_write(this.handle, IntPtr.Add(ptr.AddrOfPinnedObject(), offset), (IntPtr)count)
+                        NativeMethods.libssh2_sftp_write(this.handle, IntPtr.Add(ptr.AddrOfPinnedObject(), offset + written), (IntPtr)(count - written))
                     ),
                     this.disposer.Token,
                     this.Sftp
-                );
+                ).ToInt32();
             }
             finally
             {

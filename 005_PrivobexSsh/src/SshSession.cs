@@ -64,10 +64,13 @@ namespace Privobex.Ssh
                 using (var marshaledUserName = new MarshaledString(userName))
                 {
                     var marshaledPassword = Marshal.SecureStringToGlobalAllocAnsi(password);
+                    var passwordLength = 0;
+                    while (Marshal.ReadByte(marshaledPassword, passwordLength) != 0)
+                        passwordLength++;
                     try
                     {
                         await session.InvokeAsync(
-                            () => NativeMethods.libssh2_userauth_password_ex(session.session, marshaledUserName.Pointer, marshaledUserName.Length, marshaledPassword, (uint)password.Length, IntPtr.Zero),
+                            () => NativeMethods.libssh2_userauth_password_ex(session.session, marshaledUserName.Pointer, marshaledUserName.Length, marshaledPassword, (uint)passwordLength, IntPtr.Zero),
                             cancellationToken).ConfigureAwait(false);
 
                         return session;
@@ -204,6 +207,10 @@ namespace Privobex.Ssh
                         if (read > 0)
                             outputLineDecoder.Write(buffer, read);
 
+                        read = await this.InvokeAsync(readStderr, cancellationToken).ConfigureAwait(false);
+                        if (read > 0)
+                            errorLineDecoder.Write(buffer, read);
+
                         if (NativeMethods.libssh2_channel_eof(channel) != 0)
                         {
                             cancellationToken.ThrowIfCancellationRequested();
@@ -303,13 +310,13 @@ namespace Privobex.Ssh
             try
             {
                 IntPtr res;
-                while ((res = func.Invoke()).ToInt32() == -37)
+                while ((res = func.Invoke()).ToInt64() == -37)
                 {
                     await Task.Delay(5, cancellationToken).ConfigureAwait(false);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
-                this.HandleError(res.ToInt32(), sftp);
+                this.HandleError((int)Math.Min(res.ToInt64(), 0), sftp);
 
                 return res;
             }
@@ -368,12 +375,12 @@ namespace Privobex.Ssh
             try
             {
                 IntPtr result;
-                while ((result = func.Invoke()).ToInt32() == -37)
+                while ((result = func.Invoke()).ToInt64() == -37)
                 {
                     Thread.Sleep(5);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
-                this.HandleError(result.ToInt32(), sftp);
+                this.HandleError((int)Math.Min(result.ToInt64(), 0), sftp);
                 return result;
             }
             finally
