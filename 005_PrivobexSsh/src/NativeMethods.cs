@@ -20,6 +20,7 @@ namespace Privobex.Ssh
         public const ulong SFTP_ATTR_ACMODTIME = 0x00000008;
 
         public const int SFTP_ERROR_NO_SUCH_FILE = 2;
+        public const int SFTP_ERROR_FAILURE = 4;
         public const int SFTP_ERROR_FILE_EXISTS = 11;
 
         public enum ErrorCode

@@ -250,6 +250,12 @@ namespace Privobex.Ssh
                 {
                     // simply return
                 }
+                catch (SftpException exc) when (exc.SftpErrorCode == NativeMethods.SFTP_ERROR_FAILURE)
+                {
+                    // SFTP version 3, the one libssh2 speaks, has no "file exists" status: servers such as OpenSSH send a plain failure
+                    if (!(await this.GetFileInfoAsync(path).ConfigureAwait(false)).IsDirectory)
+                        throw;
+                }
                 catch (SftpException exc) when (exc.SftpErrorCode == NativeMethods.SFTP_ERROR_NO_SUCH_FILE)
                 {
                     // create parent directory first to support recursive
