@@ -192,8 +192,8 @@ namespace Privobex.Ssh
                 const int STDERR_STREAM_ID = 1;
                 try
                 {
-                    Func<int> readStdout = () => NativeMethods.libssh2_channel_read_ex(channel, STDOUT_STREAM_ID, buffer, new IntPtr(BUFFER_SIZE));
-                    Func<int> readStderr = () => NativeMethods.libssh2_channel_read_ex(channel, STDERR_STREAM_ID, buffer, new IntPtr(BUFFER_SIZE));
+                    Func<int> readStdout = () => { var n = NativeMethods.libssh2_channel_read_ex(channel, STDOUT_STREAM_ID, buffer, new IntPtr(BUFFER_SIZE)); return n == (int)NativeMethods.ErrorCode.Again ? 0 : n; };
+                    Func<int> readStderr = () => { var n = NativeMethods.libssh2_channel_read_ex(channel, STDERR_STREAM_ID, buffer, new IntPtr(BUFFER_SIZE)); return n == (int)NativeMethods.ErrorCode.Again ? 0 : n; };
 
                     var outputLineDecoder = new LineDecoder(outputDataReceived, Encoding.UTF8);
                     var errorLineDecoder = new LineDecoder(errorDataReceived, Encoding.UTF8);
@@ -207,9 +207,12 @@ namespace Privobex.Ssh
                         if (read > 0)
                             outputLineDecoder.Write(buffer, read);
 
-                        read = await this.InvokeAsync(readStderr, cancellationToken).ConfigureAwait(false);
-                        if (read > 0)
-                            errorLineDecoder.Write(buffer, read);
+                        // neither read waits (EAGAIN reads as 0), so output on one stream never holds up the other
+                        var errorRead = await this.InvokeAsync(readStderr, cancellationToken).ConfigureAwait(false);
+                        if (errorRead > 0)
+                            errorLineDecoder.Write(buffer, errorRead);
+                        else if (read == 0)
+                            await Task.Delay(5, cancellationToken).ConfigureAwait(false);
 
                         if (NativeMethods.libssh2_channel_eof(channel) != 0)
                         {

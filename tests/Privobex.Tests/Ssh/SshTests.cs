@@ -45,6 +45,12 @@ namespace Privobex.Tests.Ssh
                 Assert.Equal(20001, result.Error.Count);
                 Assert.Equal("err", result.Error[0]);
                 Assert.Equal("20000", result.Error.Last());
+
+                // lines are streamed while the command runs: the first error line cancels a long command
+                var started = DateTime.UtcNow;
+                using (var cancel = new CancellationTokenSource())
+                    await Assert.ThrowsAnyAsync<OperationCanceledException>(() => session.ExecuteCommandAsync("echo first >&2; sleep 20", null, null, e => cancel.Cancel(), cancel.Token));
+                Assert.True(DateTime.UtcNow - started < TimeSpan.FromSeconds(10));
             }
         }
 
