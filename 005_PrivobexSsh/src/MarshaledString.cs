@@ -18,8 +18,6 @@ namespace Privobex.Ssh
             this.Length = (uint)bytes.Length;
         }
 
-        ~MarshaledString() => this.Dispose();
-
         /// <summary>
         /// Gets the address of the first byte.
         /// </summary>
@@ -36,8 +34,6 @@ namespace Privobex.Ssh
                 Marshal.FreeHGlobal(this.Pointer);
                 this.Pointer = IntPtr.Zero;
             }
-
-            GC.SuppressFinalize(this);
         }
     }
 }
