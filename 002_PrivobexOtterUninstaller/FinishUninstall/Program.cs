@@ -1,0 +1,41 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Privobex.Otter.Uninstaller
+{
+    /// <summary>
+    /// Started by UninstallOtterTask.FinishUninstall() with the uninstaller's process id, its path and its folder:
+    /// waits for that process to exit, then deletes the uninstaller and its folder.
+    /// </summary>
+    internal static class Program
+    {
+        private static int Main(string[] args)
+        {
+            if (args.Length < 3)
+                return 1;
+
+            try
+            {
+                using (var process = Process.GetProcessById(int.Parse(args[0])))
+                    process.WaitForExit();
+            }
+            catch (ArgumentException)
+            {
+                // the process has already exited
+            }
+
+            try
+            {
+                File.Delete(args[1]);
+                if (Directory.Exists(args[2]))
+                    Directory.Delete(args[2], true);
+                return 0;
+            }
+            catch
+            {
+                return 2;
+            }
+        }
+    }
+}
