@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 
 namespace Privobex.Otter.Uninstaller
 {
@@ -17,8 +18,10 @@ namespace Privobex.Otter.Uninstaller
 
             try
             {
+                // polled: Mono's WaitForExit returns at once for a process that is not a child
                 using (var process = Process.GetProcessById(int.Parse(args[0])))
-                    process.WaitForExit();
+                    while (!process.HasExited)
+                        Thread.Sleep(250);
             }
             catch (ArgumentException)
             {
