@@ -8,7 +8,7 @@ using Privobex.Agents.Commands;
 namespace Privobex.Agents
 {
     [Undisclosed]
-    public sealed class PrivobexAgentClient : PrivobexAgentClientBase, IRemoteMethodExecuter
+    public sealed class PrivobexAgentClient : PrivobexAgentClientBase, IRemoteMethodExecuter, IRemoteJobExecuter, IRemoteProcessExecuter
     {
         public PrivobexAgentClient(AgentType agentType, AgentEndpoint endpoint)
             : base(agentType, endpoint)
@@ -70,6 +70,12 @@ namespace Privobex.Agents
             job.JobId = command.Id;
             job.Agent = this;
             return result;
+        }
+        public async Task<object> ExecuteJobAsync(RemoteJob job, CancellationToken cancellationToken)
+        {
+            var result = this.ExecuteJobAsync(job);
+            using (cancellationToken.Register(job.Cancel))
+                return await result.ConfigureAwait(false);
         }
 
         public Task<HostedAgentStatus> GetAgentStatusAsync()

@@ -17,6 +17,7 @@ namespace Privobex.Agents
         private ServerConnection channel;
         private OutgoingMessageQueue outgoingMessageQueue;
         private Exception droppedConnectionException;
+        private Task connecting;
         private bool disposed;
 
         internal PrivobexAgentClientBase(AgentType agentType, AgentEndpoint endpoint)
@@ -133,6 +134,9 @@ namespace Privobex.Agents
 
             var messageTypeCode = ((AgentCommandAttribute)Attribute.GetCustomAttribute(command.GetType(), typeof(AgentCommandAttribute))).MessageTypeCode;
             var outgoingMessage = new OutgoingMessage(agentType, messageTypeCode, stream);
+
+            if (!this.IsConnected)
+                await (this.connecting ?? (this.connecting = this.ConnectAsync())).ConfigureAwait(false);
 
             this.pendingRequests.TryAdd(id, pending);
             try
@@ -322,6 +326,7 @@ namespace Privobex.Agents
         private void HandleDroppedConnection(Exception exception)
         {
             this.droppedConnectionException = exception;
+            this.IsConnected = false;
 
             try
             {

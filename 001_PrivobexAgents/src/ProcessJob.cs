@@ -19,7 +19,7 @@ namespace Privobex.Agents
         public string Arguments { get; set; }
         public string WorkingDirectory { get; set; }
         public string OutputFileName { get; set; }
-        public IDictionary<string, string> EnvironmentVariables { get; set; }
+        public IDictionary<string, string> EnvironmentVariables { get; set; } = new Dictionary<string, string>();
 
         public override async Task<object> ExecuteAsync(CancellationToken cancellationToken)
         {
