@@ -34,6 +34,9 @@ namespace Privobex.Tests.Agents
             this.Text = reader.ReadString();
             this.Wait = reader.ReadBoolean();
         }
+        /// <summary>A method for the agent to invoke: the text and the id of the process that ran it.</summary>
+        public static string WhereAmI(string text) => text + "@" + System.Diagnostics.Process.GetCurrentProcess().Id;
+
         public override void SerializeResponse(Stream stream, object result) => new BinaryWriter(stream).Write((string)result);
         public override object DeserializeResponse(Stream stream) => new BinaryReader(stream).ReadString();
     }
