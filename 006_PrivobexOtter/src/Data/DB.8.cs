@@ -20,7 +20,7 @@ namespace Privobex.Otter.Data
             [EditorBrowsable(EditorBrowsableState.Never)]
             public int? ServerRoles_CreateOrUpdateServerRole(string ServerRole_Name, int? Raft_Id, string ServerIds_Csv, int? ServerRole_Id)
             {
-                return ServerRoles_CreateOrUpdateServerRole(ServerRole_Name: ServerRole_Name, UseAllServers_Indicator: null, Raft_Id: Raft_Id, ServerIds_Csv: ServerIds_Csv, ServerTags_Csv: null, TagOperator_Code: null, ServerRole_Id: ServerRole_Id);
+                return ServerRoles_CreateOrUpdateServerRole(ServerRole_Name, null, Raft_Id, ServerIds_Csv, null, null, ServerRole_Id);
             }
 
             /// <summary>Invokes the ServerRoles_CreateOrUpdateServerRole stored procedure asynchronously.</summary>
@@ -34,7 +34,7 @@ namespace Privobex.Otter.Data
             [System.ComponentModel.EditorBrowsable(EditorBrowsableState.Never)]
             public Task<int?> ServerRoles_CreateOrUpdateServerRoleAsync(string ServerRole_Name, int? Raft_Id, string ServerIds_Csv, int? ServerRole_Id)
             {
-                return this.ServerRoles_CreateOrUpdateServerRoleAsync(ServerRole_Name: ServerRole_Name, UseAllServers_Indicator: null, Raft_Id: Raft_Id, ServerIds_Csv: ServerIds_Csv, ServerTags_Csv: null, TagOperator_Code: null, ServerRole_Id: ServerRole_Id);
+                return this.ServerRoles_CreateOrUpdateServerRoleAsync(ServerRole_Name, null, Raft_Id, ServerIds_Csv, null, null, ServerRole_Id);
             }
         }
     }

@@ -1,6 +1,6 @@
 namespace Privobex.Otter.Data
 {
-    public static class Domains
+    namespace Domains
     {
         public abstract class ExecutionRunState : Privobex.Data.DataDomain<ExecutionRunState>
         {

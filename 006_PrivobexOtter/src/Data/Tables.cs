@@ -3,7 +3,7 @@ using Privobex.Data;
 
 namespace Privobex.Otter.Data
 {
-    public static class Tables
+    namespace Tables
     {
         public class ApiKeyAccessLogs
         {

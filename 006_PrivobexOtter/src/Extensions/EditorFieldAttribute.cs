@@ -1,4 +1,5 @@
 using System;
+using Privobex.Otter.Web.Controls.Extensions;
 
 namespace Privobex.Otter.Extensions
 {
@@ -7,7 +8,7 @@ namespace Privobex.Otter.Extensions
     {
         public EditorFieldAttribute()
         {
-            this.EditMode = FieldEditMode.SingleLine;
+            this.EditMode = FieldEditMode.Singleline;
         }
 
         public string Label

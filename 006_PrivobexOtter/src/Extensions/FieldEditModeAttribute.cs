@@ -1,4 +1,5 @@
 using System;
+using Privobex.Otter.Web.Controls.Extensions;
 
 namespace Privobex.Otter.Extensions
 {

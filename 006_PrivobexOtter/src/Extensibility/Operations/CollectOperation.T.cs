@@ -3,7 +3,6 @@ using Privobex.Otter.Data.Domains;
 using System.Linq;
 using System.Threading.Tasks;
 using Privobex.Diagnostics;
-using Privobex.Internals.ExecutionEngine;
 using Privobex.Otter.Extensibility.Configurations;
 using Privobex.Otter.Extensibility.Credentials;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Privobex.Diagnostics;
-using Privobex.Internals.ExecutionEngine;
 using Privobex.Otter.Data.Domains;
 using Privobex.Otter.Extensibility.Configurations;
 using Privobex.Otter.Extensibility.Credentials;

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Privobex.Diagnostics;
 using Privobex.Documentation;
-using Privobex.ExecutionEngine.Mapping;
-using Privobex.Internals.ExecutionEngine;
 using Privobex.Otter.Extensibility.Configurations;
 using Privobex.Otter.Extensibility.Credentials;
 using Privobex.Serialization;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Privobex.Diagnostics;
 using Privobex.Otter.Extensibility.Configurations;
 using Privobex.Otter.Extensibility.Credentials;
-using Privobex.Otter.Extensibility.Variables;
 
 namespace Privobex.Otter.Extensibility.Operations
 {

@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 using Privobex.Documentation;
 using Privobex.ExecutionEngine;
 using Privobex.ExecutionEngine.Parser;
-using Privobex.Internals;
 using Privobex.Otter.Data;
 using Privobex.Otter.Data.Tables;
 using Privobex.Otter.Extensibility.UserDirectories;

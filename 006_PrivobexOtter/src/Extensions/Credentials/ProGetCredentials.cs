@@ -4,6 +4,7 @@ using Privobex.Documentation;
 using Privobex.Otter.Extensibility;
 using Privobex.Otter.Extensibility.Credentials;
 using Privobex.Serialization;
+using Privobex.Otter.Web.Controls.Extensions;
 
 namespace Privobex.Otter.Extensions.Credentials
 {

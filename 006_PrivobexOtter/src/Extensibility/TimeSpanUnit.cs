@@ -1,0 +1,8 @@
+namespace Privobex.Otter.Extensibility
+{
+    public enum TimeSpanUnit
+    {
+        Seconds,
+        Minutes
+    }
+}

@@ -1,0 +1,10 @@
+namespace Privobex.Otter.Extensibility.VariableFunctions
+{
+    public enum ExpectedValueDataType
+    {
+        Any,
+        Scalar,
+        Vector,
+        Map
+    }
+}
