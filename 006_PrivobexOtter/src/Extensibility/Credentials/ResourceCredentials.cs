@@ -1,5 +1,6 @@
 using System;
 using System.Security.Cryptography;
+using System.Reflection;
 using Privobex.Documentation;
 using Privobex.Otter.Data;
 using Privobex.Otter.Data.Tables;

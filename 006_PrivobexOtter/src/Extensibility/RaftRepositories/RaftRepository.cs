@@ -5,6 +5,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Xml.Serialization;
+using System.Reflection;
 using Privobex.Documentation;
 using Privobex.ExecutionEngine;
 using Privobex.ExecutionEngine.Parser;
