@@ -13,7 +13,7 @@ namespace Privobex.Tests.Data
         public void AnExecutionLogsIntoNestedScopesAndIsCompleted()
         {
             var start = new DateTime(2026, 7, 8, 9, 10, 11);
-            var executionId = DB.Executions_StartExecution(start, "M", YNIndicator.N, ManualExecutionType_Name: "db8 manual", ManualExecution_Configuration: "<Manual/>");
+            var executionId = DB.Executions_StartExecution(start, "M", (YNIndicator)false, ManualExecutionType_Name: "db8 manual", ManualExecution_Configuration: "<Manual/>");
             try
             {
                 var rootScope = DB.Executions_CreateLogScope(executionId, Encoding.UTF8.GetBytes("root"), null, start);
@@ -30,9 +30,9 @@ namespace Privobex.Tests.Data
                 Assert.Equal(new int?[] { 20, 20 }, scopes.Select(s => s.HighestLogEntry_Level));
                 Assert.Equal(new DateTime?[] { null, start.AddSeconds(1) }, scopes.Select(s => s.End_Date));
                 string texts(System.Collections.Generic.IEnumerable<Tables.ScopedExecutionLogEntries> entries) => string.Join(",", entries.Select(e => Encoding.UTF8.GetString(e.LogEntry_Text)));
-                Assert.Equal("warning,info", texts(DB.Executions_GetLogEntries(executionId, null, null, YNIndicator.N)));
-                Assert.Equal("debug,warning", texts(DB.Executions_GetLogEntries(executionId, childScope, 20, YNIndicator.Y)));
-                Assert.Equal("info", texts(DB.Executions_GetPartialExecutionLog(executionId, 3, YNIndicator.N)));
+                Assert.Equal("warning,info", texts(DB.Executions_GetLogEntries(executionId, null, null, (YNIndicator)false)));
+                Assert.Equal("debug,warning", texts(DB.Executions_GetLogEntries(executionId, childScope, 20, (YNIndicator)true)));
+                Assert.Equal("info", texts(DB.Executions_GetPartialExecutionLog(executionId, 3, (YNIndicator)false)));
 
                 DB.Executions_CompleteExecution(executionId, start.AddMinutes(1), "W");
                 var execution = DB.Executions_GetExecution(executionId);
@@ -48,13 +48,13 @@ namespace Privobex.Tests.Data
         [Fact]
         public void TheServiceStartEndsExecutionsLeftRunningAsFailed()
         {
-            var executionId = DB.Executions_StartExecution(DateTime.UtcNow, "X", YNIndicator.Y);
+            var executionId = DB.Executions_StartExecution(DateTime.UtcNow, "X", (YNIndicator)true);
             try
             {
                 Assert.Contains(DB.Executions_GetExecutions(ExecutionRunState_Code: "X"), e => e.Execution_Id == executionId);
                 DB.Executions_ServiceStartCleanup();
                 var execution = DB.Executions_GetExecution(executionId);
-                Assert.Equal(new object[] { "C", "E", YNIndicator.Y }, new object[] { execution.ExecutionRunState_Code, execution.ExecutionStatus_Code, execution.Simulation_Indicator });
+                Assert.Equal(new object[] { "C", "E", (YNIndicator)true }, new object[] { execution.ExecutionRunState_Code, execution.ExecutionStatus_Code, execution.Simulation_Indicator });
                 Assert.NotNull(execution.End_Date);
             }
             finally

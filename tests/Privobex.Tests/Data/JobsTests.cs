@@ -17,10 +17,10 @@ namespace Privobex.Tests.Data
             var web2 = DB.Servers_CreateOrUpdateServer("db8-web2", "N", EnvironmentIds_Csv: testId.ToString());
             var sql1 = DB.Servers_CreateOrUpdateServer("db8-sql1", "N", EnvironmentIds_Csv: prodId.ToString());
             var webId = DB.ServerRoles_CreateOrUpdateServerRole("db8 jobs web", ServerIds_Csv: $"{web1},{web2}");
-            var scheduleId = DB.Schedules_CreateOrUpdateSchedule("db8 nightly", "<Schedule/>", YNIndicator.Y);
-            var idleScheduleId = DB.Schedules_CreateOrUpdateSchedule("db8 idle", "<Schedule/>", YNIndicator.N);
+            var scheduleId = DB.Schedules_CreateOrUpdateSchedule("db8 nightly", "<Schedule/>", (YNIndicator)true);
+            var idleScheduleId = DB.Schedules_CreateOrUpdateSchedule("db8 idle", "<Schedule/>", (YNIndicator)false);
             var templateId = DB.JobTemplates_CreateOrUpdateJobTemplate("db8 template", "<JobTemplate/>");
-            var jobId = DB.Jobs_CreateJob("O", "deploy", null, scheduleId, "db8 job", "D", null, YNIndicator.N, $"{web2}", $"{webId}", $"{prodId}", templateId);
+            var jobId = DB.Jobs_CreateJob("O", "deploy", null, scheduleId, "db8 job", "D", null, (YNIndicator)false, $"{web2}", $"{webId}", $"{prodId}", templateId);
             int? executionId = null;
             try
             {
@@ -33,19 +33,19 @@ namespace Privobex.Tests.Data
                 Assert.Equal(new[] { prodId.Value }, job.Environments_Extended.Select(e => e.Environment_Id));
                 Assert.Equal(1, DB.Schedules_GetSchedule(scheduleId).Active_Job_Count);
 
-                DB.Jobs_UpdateRecurringJob(jobId, SetDisabled_Indicator: YNIndicator.Y);
+                DB.Jobs_UpdateRecurringJob(jobId, SetDisabled_Indicator: (YNIndicator)true);
                 Assert.Contains(DB.Jobs_GetJobs(JobState_Code: "D"), j => j.Job_Id == jobId);
                 Assert.Equal(0, DB.Schedules_GetSchedule(scheduleId).Active_Job_Count);
                 var lastRun = new DateTime(2026, 5, 6, 7, 8, 9);
                 DB.Executions_UpdateJobState(jobId, "C", lastRun);
                 Assert.Equal(lastRun, DB.Jobs_GetJob(jobId).Jobs_Extended.Single().LastRun_Date);
-                executionId = DB.Executions_StartExecution(lastRun, "M", YNIndicator.N, jobId, web1);
+                executionId = DB.Executions_StartExecution(lastRun, "M", (YNIndicator)false, jobId, web1);
                 DB.Executions_CompleteExecution(executionId, lastRun, "S");
                 Assert.Equal(executionId, DB.Jobs_GetJobHistory(1, web1).Single().Execution_Id);
                 Assert.Equal(executionId, DB.Jobs_GetJob(jobId).Jobs_Extended.Single().LatestCompleted_Execution_Id);
 
-                Assert.DoesNotContain(DB.Schedules_GetSchedules(YNIndicator.N), s => s.Schedule_Id == idleScheduleId);
-                Assert.Contains(DB.Schedules_GetSchedules(YNIndicator.Y), s => s.Schedule_Id == idleScheduleId);
+                Assert.DoesNotContain(DB.Schedules_GetSchedules((YNIndicator)false), s => s.Schedule_Id == idleScheduleId);
+                Assert.Contains(DB.Schedules_GetSchedules((YNIndicator)true), s => s.Schedule_Id == idleScheduleId);
                 Assert.Equal(templateId, DB.JobTemplates_GetJobTemplates(JobTemplate_Name: "db8 template").Single().JobTemplate_Id);
                 Assert.ThrowsAny<Exception>(() => DB.Jobs_CreateJob("O", "deploy", -1, null, "db8 no raft", "D", null, null, null, null, null));
             }

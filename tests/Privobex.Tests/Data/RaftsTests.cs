@@ -41,7 +41,7 @@ namespace Privobex.Tests.Data
                     command.ExecuteNonQuery();
                 }
                 Assert.Equal(new byte[] { 1, 2, 3 }, DB.Rafts_GetOrDeleteLegacyContent(raftId));
-                Assert.Equal(new byte[] { 1, 2, 3 }, DB.Rafts_GetOrDeleteLegacyContent(raftId, YNIndicator.Y));
+                Assert.Equal(new byte[] { 1, 2, 3 }, DB.Rafts_GetOrDeleteLegacyContent(raftId, (YNIndicator)true));
                 Assert.Null(DB.Rafts_GetOrDeleteLegacyContent(raftId));
 
                 DB.Rafts_CreateOrUpdateRaft("db8 raft renamed", null, "<Raft/>", raftId);

@@ -32,12 +32,12 @@ namespace Privobex.Tests.Data
                 string[] seen(YNIndicator? expand, YNIndicator? system) => DB.Variables_GetVariablesAccessibleFromScope(Server_Id: serverId, ExpandRolesAndEnvironments_Indicator: expand, IncludeSystemVariables_Indicator: system)
                     .Select(v => v.Variable_Name).Where(n => n.Contains("db8")).OrderBy(n => n, StringComparer.Ordinal).ToArray();
                 Assert.Equal(new[] { "db8Global", "db8Server" }, seen(null, null));
-                Assert.Equal(new[] { "db8Env", "db8Global", "db8Role", "db8Server" }, seen(YNIndicator.Y, null));
-                Assert.Equal(new[] { "_db8System", "db8Env", "db8Global", "db8Role", "db8Server" }, seen(YNIndicator.Y, YNIndicator.Y));
+                Assert.Equal(new[] { "db8Env", "db8Global", "db8Role", "db8Server" }, seen((YNIndicator)true, null));
+                Assert.Equal(new[] { "_db8System", "db8Env", "db8Global", "db8Role", "db8Server" }, seen((YNIndicator)true, (YNIndicator)true));
 
-                Assert.Equal(ids[1], DB.Variables_CreateOrUpdateVariable("db8Server", "V", value("@(1, 2)"), Server_Id: serverId, Sensitive_Indicator: YNIndicator.Y));
+                Assert.Equal(ids[1], DB.Variables_CreateOrUpdateVariable("db8Server", "V", value("@(1, 2)"), Server_Id: serverId, Sensitive_Indicator: (YNIndicator)true));
                 var variable = DB.Variables_GetVariablesForScope(Server_Id: serverId).Single();
-                Assert.Equal(new object[] { ids[1], "V", "@(1, 2)", YNIndicator.Y, YNIndicator.N }, new object[] { variable.Variable_Id, variable.ValueType_Code, Encoding.UTF8.GetString(variable.Variable_Value), variable.Sensitive_Indicator, variable.EvaluateVariables_Indicator });
+                Assert.Equal(new object[] { ids[1], "V", "@(1, 2)", (YNIndicator)true, (YNIndicator)false }, new object[] { variable.Variable_Id, variable.ValueType_Code, Encoding.UTF8.GetString(variable.Variable_Value), variable.Sensitive_Indicator, variable.EvaluateVariables_Indicator });
                 Assert.Equal(roleId, DB.Variables_GetVariable(ids[2]).ServerRole_Id);
                 Assert.ThrowsAny<Exception>(() => DB.Variables_CreateOrUpdateVariable("db8Two", "S", value("t"), Server_Id: serverId, Environment_Id: environmentId));
             }
