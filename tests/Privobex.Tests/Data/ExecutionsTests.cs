@@ -29,7 +29,7 @@ namespace Privobex.Tests.Data
                 Assert.Equal(new int?[] { null, 1 }, scopes.Select(s => s.Parent_Scope_Sequence));
                 Assert.Equal(new int?[] { 20, 20 }, scopes.Select(s => s.HighestLogEntry_Level));
                 Assert.Equal(new DateTime?[] { null, start.AddSeconds(1) }, scopes.Select(s => s.End_Date));
-                string texts(System.Collections.Generic.IEnumerable<Tables.ScopedExecutionLogEntries> entries) => string.Join(",", entries.Select(e => Encoding.UTF8.GetString(e.LogEntry_Text)));
+                string texts(System.Collections.Generic.IEnumerable<global::Privobex.Otter.Data.Tables.ScopedExecutionLogEntries> entries) => string.Join(",", entries.Select(e => Encoding.UTF8.GetString(e.LogEntry_Text)));
                 Assert.Equal("warning,info", texts(DB.Executions_GetLogEntries(executionId, null, null, (YNIndicator)false)));
                 Assert.Equal("debug,warning", texts(DB.Executions_GetLogEntries(executionId, childScope, 20, (YNIndicator)true)));
                 Assert.Equal("info", texts(DB.Executions_GetPartialExecutionLog(executionId, 3, (YNIndicator)false)));

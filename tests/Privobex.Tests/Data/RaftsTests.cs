@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Linq;
 using System.Text;
 using MySqlConnector;
@@ -32,7 +31,7 @@ namespace Privobex.Tests.Data
                 DB.Rafts_CreateOrUpdateRaftVariable(raftId, "Gone", null, null);
                 Assert.Equal(new[] { "Target=two" }, DB.Rafts_GetRaftVariables(raftId).Select(v => v.Variable_Name + "=" + v.Variable_Value));
 
-                using (var connection = new MySqlConnection(ConfigurationManager.AppSettings["PrivobexLib.DbConnectionString"]))
+                using (var connection = new MySqlConnection(SqlServerDatabaseContext.ConnectionString))
                 using (var command = new MySqlCommand("INSERT INTO RaftContents (Raft_Id, Content_Bytes) VALUES (@id, @bytes)", connection))
                 {
                     connection.Open();

@@ -18,14 +18,11 @@ namespace Privobex.Tests.Data
             var roleId = DB.ServerRoles_CreateOrUpdateServerRole("db8 web", ServerIds_Csv: serverId.ToString());
             var otherRoleId = DB.ServerRoles_CreateOrUpdateServerRole("db8 db");
             byte[] value(string text) => Encoding.UTF8.GetBytes(text);
+            int? create(string name, int? server = null, int? environment = null, int? role = null) => DB.Variables_CreateOrUpdateVariable(name, "S", value(name), server, environment, role, Sensitive_Indicator: null);
             var ids = new[]
             {
-                DB.Variables_CreateOrUpdateVariable("db8Global", "S", value("g")),
-                DB.Variables_CreateOrUpdateVariable("db8Server", "S", value("s"), Server_Id: serverId),
-                DB.Variables_CreateOrUpdateVariable("db8Role", "S", value("r"), ServerRole_Id: roleId),
-                DB.Variables_CreateOrUpdateVariable("db8Env", "S", value("e"), Environment_Id: parentId),
-                DB.Variables_CreateOrUpdateVariable("db8Other", "S", value("o"), ServerRole_Id: otherRoleId),
-                DB.Variables_CreateOrUpdateVariable("_db8System", "S", value("x"))
+                create("db8Global"), create("db8Server", server: serverId), create("db8Role", role: roleId),
+                create("db8Env", environment: parentId), create("db8Other", role: otherRoleId), create("_db8System")
             };
             try
             {
@@ -39,7 +36,7 @@ namespace Privobex.Tests.Data
                 var variable = DB.Variables_GetVariablesForScope(Server_Id: serverId).Single();
                 Assert.Equal(new object[] { ids[1], "V", "@(1, 2)", (YNIndicator)true, (YNIndicator)false }, new object[] { variable.Variable_Id, variable.ValueType_Code, Encoding.UTF8.GetString(variable.Variable_Value), variable.Sensitive_Indicator, variable.EvaluateVariables_Indicator });
                 Assert.Equal(roleId, DB.Variables_GetVariable(ids[2]).ServerRole_Id);
-                Assert.ThrowsAny<Exception>(() => DB.Variables_CreateOrUpdateVariable("db8Two", "S", value("t"), Server_Id: serverId, Environment_Id: environmentId));
+                Assert.ThrowsAny<Exception>(() => DB.Variables_CreateOrUpdateVariable("db8Two", "S", value("t"), Server_Id: serverId, Environment_Id: environmentId, Sensitive_Indicator: null));
             }
             finally
             {
