@@ -1,5 +1,5 @@
 // Stand-in for the plan engine's statements (Privobex.ExecutionEngine): the action, directive, set and block
-// statements that the SDK reads, and the writer that prints them as plan text.
+// statements that the SDK reads, and the writer that prints set statements as plan text.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,7 +10,7 @@ namespace Privobex.ExecutionEngine
 {
     public abstract class Statement
     {
-        public abstract void Write(ScriptWriter writer);
+        public virtual void Write(ScriptWriter writer) => throw new NotSupportedException("The stand-in writes set statements only.");
     }
 
     public sealed class ActionStatement : Statement
@@ -31,15 +31,6 @@ namespace Privobex.ExecutionEngine
         public IReadOnlyList<string> PositionalArguments { get; }
         public IReadOnlyDictionary<string, RuntimeVariableName> OutArguments { get; }
 
-        public override void Write(ScriptWriter writer)
-        {
-            var parts = new List<string> { this.ActionName };
-            parts.AddRange(this.PositionalArguments.Select(ScriptWriter.Quote));
-            parts.AddRange(this.Arguments.Select(a => a.Key + ": " + ScriptWriter.Quote(a.Value)));
-            parts.AddRange(this.OutArguments.Select(a => a.Key + " => " + a.Value));
-            writer.WriteLine(string.Join(" ", parts) + ";");
-        }
-
         internal static Dictionary<string, T> ToDictionary<T>(IEnumerable<KeyValuePair<string, T>> items)
         {
             var result = new Dictionary<string, T>(StringComparer.OrdinalIgnoreCase);
@@ -51,20 +42,12 @@ namespace Privobex.ExecutionEngine
 
     public sealed class ExecutionDirectiveStatement : Statement
     {
-        public ExecutionDirectiveStatement(IEnumerable<KeyValuePair<string, string>> flags, ScopedStatementBlock body = null)
+        public ExecutionDirectiveStatement(IEnumerable<KeyValuePair<string, string>> flags)
         {
             this.Flags = ActionStatement.ToDictionary(flags);
-            this.Body = body ?? new ScopedStatementBlock(Enumerable.Empty<Statement>());
         }
 
         public Dictionary<string, string> Flags { get; }
-        public ScopedStatementBlock Body { get; }
-
-        public override void Write(ScriptWriter writer)
-        {
-            writer.WriteLine("with " + string.Join(", ", this.Flags.Select(f => f.Key + " = " + f.Value)));
-            this.Body.Write(writer);
-        }
     }
 
     public sealed class AssignVariableStatement : Statement

@@ -18,7 +18,7 @@ namespace Privobex.Otter.Extensibility.Credentials
         }
 
         public PropertyInfo Property { get; }
-        public string CredentialPropertyName { get; }
+        private string CredentialPropertyName { get; }
 
         public static IEnumerable<CredentialMappedProperty> GetCredentialMappedProperties(Type type)
         {
