@@ -14,7 +14,7 @@ namespace Privobex.Serialization
     [AttributeUsage(AttributeTargets.Property, Inherited = true, AllowMultiple = false)]
     public sealed class PersistentAttribute : Attribute
     {
-        /// <summary>Marks a value that is secret: shown hidden, never in plain view.</summary>
+        /// <summary>Marks a secret value, which the SDK hides when it shows properties (the stand-in writes it as it is).</summary>
         public bool Encrypted { get; set; }
     }
 
