@@ -64,10 +64,13 @@ namespace Privobex.Ssh
                 using (var marshaledUserName = new MarshaledString(userName))
                 {
                     var marshaledPassword = Marshal.SecureStringToGlobalAllocAnsi(password);
+                    var passwordLength = 0;
+                    while (Marshal.ReadByte(marshaledPassword, passwordLength) != 0)
+                        passwordLength++;
                     try
                     {
                         await session.InvokeAsync(
-                            () => NativeMethods.libssh2_userauth_password_ex(session.session, marshaledUserName.Pointer, marshaledUserName.Length, marshaledPassword, (uint)password.Length, IntPtr.Zero),
+                            () => NativeMethods.libssh2_userauth_password_ex(session.session, marshaledUserName.Pointer, marshaledUserName.Length, marshaledPassword, (uint)passwordLength, IntPtr.Zero),
                             cancellationToken).ConfigureAwait(false);
 
                         return session;
@@ -189,8 +192,8 @@ namespace Privobex.Ssh
                 const int STDERR_STREAM_ID = 1;
                 try
                 {
-                    Func<int> readStdout = () => NativeMethods.libssh2_channel_read_ex(channel, STDOUT_STREAM_ID, buffer, new IntPtr(BUFFER_SIZE));
-                    Func<int> readStderr = () => NativeMethods.libssh2_channel_read_ex(channel, STDERR_STREAM_ID, buffer, new IntPtr(BUFFER_SIZE));
+                    Func<int> readStdout = () => { var n = NativeMethods.libssh2_channel_read_ex(channel, STDOUT_STREAM_ID, buffer, new IntPtr(BUFFER_SIZE)); return n == (int)NativeMethods.ErrorCode.Again ? 0 : n; };
+                    Func<int> readStderr = () => { var n = NativeMethods.libssh2_channel_read_ex(channel, STDERR_STREAM_ID, buffer, new IntPtr(BUFFER_SIZE)); return n == (int)NativeMethods.ErrorCode.Again ? 0 : n; };
 
                     var outputLineDecoder = new LineDecoder(outputDataReceived, Encoding.UTF8);
                     var errorLineDecoder = new LineDecoder(errorDataReceived, Encoding.UTF8);
@@ -203,6 +206,13 @@ namespace Privobex.Ssh
                         read = await this.InvokeAsync(readStdout, cancellationToken).ConfigureAwait(false);
                         if (read > 0)
                             outputLineDecoder.Write(buffer, read);
+
+                        // neither read waits (EAGAIN reads as 0), so output on one stream never holds up the other
+                        var errorRead = await this.InvokeAsync(readStderr, cancellationToken).ConfigureAwait(false);
+                        if (errorRead > 0)
+                            errorLineDecoder.Write(buffer, errorRead);
+                        else if (read == 0)
+                            await Task.Delay(5, cancellationToken).ConfigureAwait(false);
 
                         if (NativeMethods.libssh2_channel_eof(channel) != 0)
                         {
@@ -303,13 +313,13 @@ namespace Privobex.Ssh
             try
             {
                 IntPtr res;
-                while ((res = func.Invoke()).ToInt32() == -37)
+                while ((res = func.Invoke()).ToInt64() == -37)
                 {
                     await Task.Delay(5, cancellationToken).ConfigureAwait(false);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
 
-                this.HandleError(res.ToInt32(), sftp);
+                this.HandleError((int)Math.Min(res.ToInt64(), 0), sftp);
 
                 return res;
             }
@@ -368,12 +378,12 @@ namespace Privobex.Ssh
             try
             {
                 IntPtr result;
-                while ((result = func.Invoke()).ToInt32() == -37)
+                while ((result = func.Invoke()).ToInt64() == -37)
                 {
                     Thread.Sleep(5);
                     cancellationToken.ThrowIfCancellationRequested();
                 }
-                this.HandleError(result.ToInt32(), sftp);
+                this.HandleError((int)Math.Min(result.ToInt64(), 0), sftp);
                 return result;
             }
             finally
