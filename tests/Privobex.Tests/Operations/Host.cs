@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using Privobex.Diagnostics;
 using Privobex.Otter.Data;
@@ -29,7 +30,9 @@ namespace Privobex.Tests.Operations
         public bool Simulation => false;
         public int ServerId => this.serverId ?? (this.serverId = DB.Servers_CreateOrUpdateServer("ops-" + Guid.NewGuid().ToString("N").Substring(0, 12), ServerRoutineExecutionType.None)).Value;
         public List<string> Messages { get; } = new List<string>();
-        public ConfigurationPersistenceContext Persistence => new ConfigurationPersistenceContext(new DB.Context(false), this.ServerId, 1, null, this);
+        /// <summary>The product's server creates this through the internal constructor.</summary>
+        public ConfigurationPersistenceContext Persistence => (ConfigurationPersistenceContext)Activator.CreateInstance(typeof(ConfigurationPersistenceContext),
+            BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new DB.Context(false), this.ServerId, 1, null, this }, null);
 
         public T Run<T>(T operation) where T : Operation
         {

@@ -4,8 +4,12 @@ using System.Threading.Tasks;
 using Privobex.Agents;
 using Privobex.Diagnostics;
 using Privobex.Documentation;
+using Privobex.Otter.Data;
+using Privobex.Otter.Data.Domains;
+using Privobex.Otter.Extensibility.Agents;
 using Privobex.Otter.Extensibility.Configurations;
 using Privobex.Otter.Extensibility.Operations;
+using Privobex.Otter.Extensions.Agents.Local;
 using Privobex.Otter.Extensions.Configurations;
 using Privobex.Serialization;
 using Xunit;
@@ -89,6 +93,20 @@ namespace Privobex.Tests.Operations
             Assert.False(ensure.Compare(await ensure.CollectAsync(this.host)).AreEqual);
             await ensure.ConfigureAsync(this.host);
             Assert.True(ensure.Compare(await ensure.CollectAsync(this.host)).AreEqual);
+        }
+
+        [Fact]
+        public void SD11_OtterAgentCreate_GivesLocalAgentOfServer()
+        {
+            var name = "ops-" + System.Guid.NewGuid().ToString("N").Substring(0, 12);
+            DB.Servers_CreateOrUpdateServer(name, ServerRoutineExecutionType.None, Agent_Configuration: Persistence.SerializeToPersistedObjectXml(new LocalAgent()));
+
+            using (var agent = OtterAgent.Create(name, true))
+            {
+                Assert.IsType<LocalAgent>(agent);
+                Assert.True(agent.Simulated);
+                Assert.Throws<System.NotSupportedException>(() => agent.GetService<IRemoteMethodExecuter>());
+            }
         }
 
         // The extension author's part: concrete operations and a configuration.
@@ -184,8 +202,8 @@ namespace Privobex.Tests.Operations
         [System.Serializable]
         public sealed class RemoteEnsureFileOperation : RemoteEnsureOperation<FileConfiguration>
         {
-            protected internal override Task<PersistedConfiguration> RemoteCollectAsync(IRemoteOperationExecutionContext context) => FileConfiguration.Read(context, this.Template.Name);
-            protected internal override Task RemoteConfigureAsync(IRemoteOperationExecutionContext context)
+            protected override Task<PersistedConfiguration> RemoteCollectAsync(IRemoteOperationExecutionContext context) => FileConfiguration.Read(context, this.Template.Name);
+            protected override Task RemoteConfigureAsync(IRemoteOperationExecutionContext context)
             {
                 File.WriteAllText(context.ResolvePath(this.Template.Name), this.Template.Text);
                 return Complete();

@@ -186,7 +186,9 @@ namespace Privobex.Otter.Extensibility.Agents
         {
             if (serverInfo == null) throw new ArgumentNullException(nameof(serverInfo));
 
-            return (OtterAgent)Persistence.DeserializeFromPersistedObjectXml(serverInfo.Agent_Configuration);
+            var agent = (OtterAgent)Persistence.DeserializeFromPersistedObjectXml(serverInfo.Agent_Configuration);
+            agent.Simulated = simulated;
+            return agent;
         }
 
         /// <summary>

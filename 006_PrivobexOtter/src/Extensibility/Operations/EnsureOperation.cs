@@ -66,7 +66,7 @@ namespace Privobex.Otter.Extensibility.Operations
             if (context == null)
                 throw new ArgumentNullException("context");
 
-            config.Persist(context);
+            config.PersistAsync(context).WaitAndUnwrapExceptions();
         }
         /// <summary>
         /// Associates the comparison of the actual and desired configuration states with the resource's configuration status data.

@@ -16,7 +16,7 @@ namespace Privobex.Otter.Extensibility.Operations
         }
         public sealed override void Store(PersistedConfiguration config, ConfigurationPersistenceContext context)
         {
-            base.Store(config, context);
+            this.StoreConfig(config, context);
         }
 
         protected internal sealed override async Task<PersistedConfiguration> RemoteCollectAsync(IRemoteOperationExecutionContext context)
