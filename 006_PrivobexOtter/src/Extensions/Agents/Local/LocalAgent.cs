@@ -36,7 +36,7 @@ namespace Privobex.Otter.Extensions.Agents.Local
 
         private sealed class LocalFileOperations : LocalFileOperationsExecuter
         {
-            public override string GetBaseWorkingDirectory() => Path.GetTempPath();
+            public override string GetBaseWorkingDirectory() => OtterConfig.Execution.DefaultWorkingDirectory ?? Path.GetTempPath();
         }
     }
 }
