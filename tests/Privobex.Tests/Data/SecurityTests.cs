@@ -13,12 +13,12 @@ namespace Privobex.Tests.Data
         {
             var roleId = DB.Security_CreateOrUpdateRole(null, "db9 Operators", "Runs jobs", "Servers, Jobs");
             var role = DB.Security_GetRole(roleId);
-            Assert.Equal(YNIndicator.Y, role.Roles.Single().EnvironmentScopable_Indicator);
+            Assert.True(role.Roles.Single().EnvironmentScopable_Indicator);
             Assert.Equal(new[] { "Jobs", "Servers" }, role.RoleTasks_Extended.Select(t => t.Task_Name));
             Assert.Contains(DB.Security_GetTasks(), t => t.Task_Name == "Users");
 
             DB.Security_CreateOrUpdateRole(roleId, "db9 Operators", null, "Servers,Users");
-            Assert.Equal(YNIndicator.N, DB.Security_GetRole(roleId).Roles.Single().EnvironmentScopable_Indicator);
+            Assert.False(DB.Security_GetRole(roleId).Roles.Single().EnvironmentScopable_Indicator);
 
             var directoryId = DB.UserDirectories_CreateOrUpdateDirectory("db9 security", "<Directory/>");
             var userPrivilege = DB.Security_AddPrivilege(null, directoryId, "alice", "U", roleId, null, "G");
@@ -44,7 +44,7 @@ namespace Privobex.Tests.Data
             var anonymousId = DB.Security_GetOrAddAnonymousRole("Servers");
             Assert.Equal(anonymousId, DB.Security_GetOrAddAnonymousRole("Jobs"));
             Assert.DoesNotContain(DB.Security_GetRoles().Roles, r => r.Role_Id == anonymousId);
-            Assert.Contains(DB.Security_GetRoles(YNIndicator.Y).Roles, r => r.Role_Id == anonymousId);
+            Assert.Contains(DB.Security_GetRoles(true).Roles, r => r.Role_Id == anonymousId);
         }
 
         [Fact]

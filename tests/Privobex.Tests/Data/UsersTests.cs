@@ -10,7 +10,7 @@ namespace Privobex.Tests.Data
         [Fact]
         public void UsersWithGroupsAreSearchedGivenPasswordsAndDeleted()
         {
-            DB.Users_CreateOrUpdateUser("Zoë_db9", "Zoë Test", "zoe@example.org", "<Groups><Group>db9 Admins</Group><Group>db9 R&amp;D</Group></Groups>", YNIndicator.Y);
+            DB.Users_CreateOrUpdateUser("Zoë_db9", "Zoë Test", "zoe@example.org", "<Groups><Group>db9 Admins</Group><Group>db9 R&amp;D</Group></Groups>", true);
             DB.Users_CreateOrUpdateUser("bob_db9", "Bob Test", null, null, null);
             DB.Users_CreateOrUpdateGroup("db9 Devs", "<Users><User>bob_db9</User><User>Zoë_db9</User></Users>");
 
@@ -20,17 +20,17 @@ namespace Privobex.Tests.Data
             Assert.Equal(new[] { "bob_db9", "Zoë_db9" }, DB.Users_GetUsersInGroup("db9 Devs").Select(u => u.User_Name).OrderBy(n => n));
             Assert.Contains(DB.Users_GetUsers().UserGroups, g => g.User_Name == "bob_db9" && g.Group_Name == "db9 Devs");
 
-            Assert.Equal(2, DB.Users_SearchUsers("_db9", null, null, YNIndicator.Y).Count(u => u.User_Name.EndsWith("_db9")));
-            Assert.Empty(DB.Users_SearchUsers("_db9", null, null, YNIndicator.N));
-            Assert.Equal("bob_db9", DB.Users_SearchUsers(null, "Bob Test", null, YNIndicator.N).Single().User_Name);
-            Assert.Equal(new[] { "db9 Admins" }, DB.Users_SearchGroups("db9 Adm", YNIndicator.Y).Select(g => g.Group_Name));
-            Assert.Empty(DB.Users_SearchGroups("db9 Adm", YNIndicator.N));
+            Assert.Equal(2, DB.Users_SearchUsers("_db9", null, null, true).Count(u => u.User_Name.EndsWith("_db9")));
+            Assert.Empty(DB.Users_SearchUsers("_db9", null, null, false));
+            Assert.Equal("bob_db9", DB.Users_SearchUsers(null, "Bob Test", null, false).Single().User_Name);
+            Assert.Equal(new[] { "db9 Admins" }, DB.Users_SearchGroups("db9 Adm", true).Select(g => g.Group_Name));
+            Assert.Empty(DB.Users_SearchGroups("db9 Adm", false));
 
-            DB.Users_SetPassword("Zoë_db9", new byte[20] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20 }, new byte[10] { 9, 8, 7, 6, 5, 4, 3, 2, 1, 0 }, YNIndicator.Y);
+            DB.Users_SetPassword("Zoë_db9", new byte[20] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20 }, new byte[10] { 9, 8, 7, 6, 5, 4, 3, 2, 1, 0 }, true);
             var saved = DB.Users_GetUser("Zoë_db9").Users.Single();
             Assert.Equal(20, saved.Password_Bytes[19]);
             Assert.Equal(9, saved.Salt_Bytes[0]);
-            Assert.Equal(YNIndicator.N, saved.ChangePasswordOnLogin_Indicator);
+            Assert.False(saved.ChangePasswordOnLogin_Indicator);
 
             DB.Users_DeleteGroup("db9 Admins");
             Assert.DoesNotContain(DB.Users_GetGroups(), g => g.Group_Name == "db9 Admins");
