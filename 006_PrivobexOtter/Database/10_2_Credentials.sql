@@ -52,9 +52,12 @@ BEGIN
     SELECT c.* FROM Credentials_Extended c WHERE c.Credential_Id = Credential_Id;
 END$$
 
+-- a name without a type (CredentialName "name" rather than "Type::name") matches a credential of any type
 CREATE OR REPLACE PROCEDURE Credentials_GetCredentialByName(IN CredentialType_Name VARCHAR(50), IN Credential_Name VARCHAR(50))
 BEGIN
-    SELECT c.* FROM Credentials_Extended c WHERE c.CredentialType_Name = CredentialType_Name AND c.Credential_Name = Credential_Name;
+    SELECT c.* FROM Credentials_Extended c
+     WHERE (CredentialType_Name IS NULL OR c.CredentialType_Name = CredentialType_Name) AND c.Credential_Name = Credential_Name
+     ORDER BY c.Credential_Id;
 END$$
 
 CREATE OR REPLACE PROCEDURE Credentials_GetCredentials()
