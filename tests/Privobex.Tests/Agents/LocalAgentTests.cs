@@ -22,21 +22,7 @@ namespace Privobex.Tests.Agents
         [Fact]
         public async Task AG1_LocalProcess_RelaysOutputErrorAndExitCode()
         {
-            var startInfo = new RemoteProcessStartInfo { FileName = "/bin/sh", Arguments = "-c \"echo out; echo err >&2; echo $PRIVOBEX_X; exit 3\"" };
-            startInfo.EnvironmentVariables["PRIVOBEX_X"] = "from-env";
-            var output = new List<string>();
-            var errors = new List<string>();
-            using (var process = new LocalProcess(startInfo))
-            {
-                process.OutputDataReceived += (s, e) => output.Add(e.Data);
-                process.ErrorDataReceived += (s, e) => errors.Add(e.Data);
-                process.Start();
-                await process.WaitAsync(CancellationToken.None);
-                Assert.Equal(3, process.ExitCode);
-            }
-
-            Assert.Equal(new[] { "out", "from-env" }, output);
-            Assert.Equal(new[] { "err" }, errors);
+            await RunProcessScenario(startInfo => new LocalProcess(startInfo));
         }
 
         [Fact]
@@ -63,6 +49,28 @@ namespace Privobex.Tests.Agents
             private readonly string root;
             public TempFolderFileOperations(string root) => this.root = root;
             public override string GetBaseWorkingDirectory() => this.root;
+        }
+
+        /// <summary>
+        /// A process through any <see cref="IRemoteProcess"/>: output and error lines, an environment variable, exit code.
+        /// </summary>
+        internal static async Task RunProcessScenario(Func<RemoteProcessStartInfo, IRemoteProcess> create)
+        {
+            var startInfo = new RemoteProcessStartInfo { FileName = "/bin/sh", Arguments = "-c \"echo out; echo err >&2; echo $PRIVOBEX_X; exit 3\"" };
+            startInfo.EnvironmentVariables["PRIVOBEX_X"] = "from-env";
+            var output = new List<string>();
+            var errors = new List<string>();
+            using (var process = create(startInfo))
+            {
+                process.OutputDataReceived += (s, e) => output.Add(e.Data);
+                process.ErrorDataReceived += (s, e) => errors.Add(e.Data);
+                process.Start();
+                await process.WaitAsync(CancellationToken.None);
+                Assert.Equal(3, process.ExitCode);
+            }
+
+            Assert.Equal(new[] { "out", "from-env" }, output);
+            Assert.Equal(new[] { "err" }, errors);
         }
     }
 }

@@ -75,21 +75,7 @@ namespace Privobex.Tests.Agents
         [Fact]
         public async Task AG5_RemoteProcess_RelaysOutputAndExitCode()
         {
-            var startInfo = new RemoteProcessStartInfo { FileName = "/bin/sh", Arguments = "-c \"echo out; echo err >&2; echo $PRIVOBEX_X; exit 3\"" };
-            startInfo.EnvironmentVariables["PRIVOBEX_X"] = "from-env";
-            var output = new List<string>();
-            var errors = new List<string>();
-            using (var process = ((IRemoteProcessExecuter)this.client).CreateProcess(startInfo))
-            {
-                process.OutputDataReceived += (s, e) => output.Add(e.Data);
-                process.ErrorDataReceived += (s, e) => errors.Add(e.Data);
-                process.Start();
-                await process.WaitAsync(CancellationToken.None);
-                Assert.Equal(3, process.ExitCode);
-            }
-
-            Assert.Equal(new[] { "out", "from-env" }, output);
-            Assert.Equal(new[] { "err" }, errors);
+            await LocalAgentTests.RunProcessScenario(((IRemoteProcessExecuter)this.client).CreateProcess);
         }
 
         [Fact]
