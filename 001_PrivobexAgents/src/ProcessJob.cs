@@ -51,7 +51,7 @@ namespace Privobex.Agents
                     }
                 });
 
-                await process.WaitAsync(cancellationToken).ConfigureAwait(false);
+                await process.WaitAsync(CancellationToken.None).ConfigureAwait(false);
                 return process.ExitCode;
             }
         }

@@ -23,8 +23,8 @@ namespace Privobex.Agents
         /// </summary>
         private long currentPosition;
         /// <summary>
-        /// Set by the constructor and changed only by SetLength; writing past the end does not
-        /// update it, and Seek from End uses it.
+        /// Set by the constructor, changed by SetLength and grown by writing past the end; Seek
+        /// from End uses it.
         /// </summary>
         private long fileLength;
         private bool disposed;
@@ -156,6 +156,8 @@ namespace Privobex.Agents
             ).ConfigureAwait(false);
 
             this.currentPosition += count;
+            if (this.currentPosition > this.fileLength)
+                this.fileLength = this.currentPosition;
         }
 
         protected override void Dispose(bool disposing)

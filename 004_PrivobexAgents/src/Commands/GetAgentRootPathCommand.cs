@@ -6,7 +6,7 @@ namespace Privobex.Agents.Commands
 {
     /// <summary>
     /// Gives the agent's root path: the Otter scope's RootPath setting, or the agent program's folder if it is
-    /// not set.
+    /// not set or empty.
     /// </summary>
     [AgentCommand(41)]
     internal sealed class GetAgentRootPathCommand : AgentCommand<string>
@@ -15,7 +15,8 @@ namespace Privobex.Agents.Commands
 
         public override Task<string> GetResponseAsync()
         {
-            return Task.FromResult(AgentConfig.Otter.RootPath ?? System.AppDomain.CurrentDomain.BaseDirectory);
+            var rootPath = AgentConfig.Otter.RootPath;
+            return Task.FromResult(string.IsNullOrEmpty(rootPath) ? System.AppDomain.CurrentDomain.BaseDirectory : rootPath);
         }
 
         protected override void Serialize(Stream stream) => stream.WriteByte((byte)this.AgentType);

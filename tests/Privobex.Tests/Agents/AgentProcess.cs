@@ -10,14 +10,14 @@ namespace Privobex.Tests.Agents
 {
     /// <summary>
     /// Runs the agent program (Privobex.Agent.exe under Mono) from a temp folder, with its own config: a free
-    /// loopback port, optionally AES with a key, and Otter.RootPath in that folder. This test assembly is copied
+    /// loopback port, optionally AES with a key, and Otter.RootPath in that folder (or empty, as shipped). This test assembly is copied
     /// beside it so that the agent can load the test's jobs and methods.
     /// </summary>
     public sealed class AgentProcess : IDisposable
     {
         private readonly Process process;
 
-        public AgentProcess(byte[] key = null)
+        public AgentProcess(byte[] key = null, bool emptyRootPath = false)
         {
             this.Folder = Path.Combine(Path.GetTempPath(), "privobex-agent-" + Guid.NewGuid().ToString("N"));
             this.RootPath = Path.Combine(this.Folder, "root");
@@ -36,7 +36,7 @@ namespace Privobex.Tests.Agents
   <add key=""Port"" value=""{this.Port}"" />
   <add key=""Encryption"" value=""{(key == null ? "None" : "Aes")}"" />
   <add key=""EncryptionKey"" value=""{(key == null ? "" : AgentEndpoint.FormatEncryptionKey(key))}"" />
-  <add key=""Otter.RootPath"" value=""{SecurityElement.Escape(this.RootPath)}"" />
+  <add key=""Otter.RootPath"" value=""{(emptyRootPath ? "" : SecurityElement.Escape(this.RootPath))}"" />
 </appSettings></configuration>");
 
             var startInfo = new ProcessStartInfo("mono", "Privobex.Agent.exe")

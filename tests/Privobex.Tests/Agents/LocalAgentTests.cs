@@ -52,7 +52,8 @@ namespace Privobex.Tests.Agents
         }
 
         /// <summary>
-        /// A process through any <see cref="IRemoteProcess"/>: output and error lines, an environment variable, exit code.
+        /// A process through any <see cref="IRemoteProcess"/>: output and error lines, an environment variable, exit code;
+        /// then a terminated one, which ends as one that exits.
         /// </summary>
         internal static async Task RunProcessScenario(Func<RemoteProcessStartInfo, IRemoteProcess> create)
         {
@@ -71,6 +72,23 @@ namespace Privobex.Tests.Agents
 
             Assert.Equal(new[] { "out", "from-env" }, output);
             Assert.Equal(new[] { "err" }, errors);
+
+            var started = new TaskCompletionSource<bool>();
+            using (var process = create(new RemoteProcessStartInfo { FileName = "/bin/sh", Arguments = "-c \"echo started; exec sleep 30\"" }))
+            {
+                var exited = 0;
+                process.OutputDataReceived += (s, e) => started.TrySetResult(true);
+                process.Exited += (s, e) => Interlocked.Increment(ref exited);
+                process.Start();
+                await started.Task;
+                process.Terminate();
+                using (var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(10)))
+                    await process.WaitAsync(timeout.Token);
+                Assert.Equal(137, process.ExitCode);
+                for (var i = 0; i < 50 && exited == 0; i++)
+                    await Task.Delay(100);
+                Assert.Equal(1, exited);
+            }
         }
     }
 }

@@ -36,11 +36,12 @@ namespace Privobex.Tests.Agents
         public async Task AG4_StatusAndRootPath_WithKey_WrongKeyRefused()
         {
             var key = Enumerable.Range(1, 16).Select(i => (byte)i).ToArray();
-            using (var keyed = new AgentProcess(key))
+            using (var keyed = new AgentProcess(key, emptyRootPath: true))
             {
                 using (var client = new PrivobexAgentClient(AgentType.Hosted, keyed.Endpoint(key)))
                 {
-                    Assert.Equal(keyed.RootPath, await client.GetAgentRootPathAsync());
+                    // as shipped, Otter.RootPath is empty: the root path is the agent program's folder
+                    Assert.Equal(keyed.Folder, (await client.GetAgentRootPathAsync()).TrimEnd('/'));
                     Assert.NotNull(await client.GetAgentStatusAsync());
                 }
 
@@ -113,7 +114,8 @@ namespace Privobex.Tests.Agents
             {
                 var data = Encoding.ASCII.GetBytes("hello world");
                 stream.Write(data, 0, data.Length);
-                stream.Seek(6, SeekOrigin.Begin);
+                Assert.Equal(data.Length, stream.Length);
+                stream.Seek(-5, SeekOrigin.End);
                 var buffer = new byte[5];
                 Assert.Equal(5, stream.Read(buffer, 0, 5));
                 Assert.Equal("world", Encoding.ASCII.GetString(buffer));
