@@ -55,7 +55,7 @@ namespace Privobex.Ssh
             Append = 0x00000004,
             Create = 0x00000008,
             Truncate = 0x00000010,
-            Exists = 0x00000020
+            Exists = 0x00000020 // LIBSSH2_FXF_EXCL
         }
 
         /// <summary>
@@ -112,6 +112,10 @@ namespace Privobex.Ssh
         public static extern int libssh2_channel_eof(IntPtr channel);
         [DllImport(LibSsh2)]
         public static extern int libssh2_channel_get_exit_status(IntPtr channel);
+        [DllImport(LibSsh2)]
+        public static extern int libssh2_channel_close(IntPtr channel);
+        [DllImport(LibSsh2)]
+        public static extern int libssh2_channel_wait_closed(IntPtr channel);
         [DllImport(LibSsh2)]
         public static extern int libssh2_channel_free(IntPtr channel);
 

@@ -500,7 +500,7 @@ namespace Privobex.Ssh
                     break;
 
                 case FileMode.CreateNew:
-                    flags |= NativeMethods.SftpFxf.Create | NativeMethods.SftpFxf.Truncate;
+                    flags |= NativeMethods.SftpFxf.Create | NativeMethods.SftpFxf.Exists;
                     break;
 
                 case FileMode.Create:

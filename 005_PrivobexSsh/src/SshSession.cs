@@ -253,6 +253,9 @@ namespace Privobex.Ssh
                     Marshal.FreeHGlobal(buffer);
                 }
 
+                // the server may send the exit status after end of file; it has been sent once the channel is closed
+                await this.InvokeAsync(() => NativeMethods.libssh2_channel_close(channel), cancellationToken).ConfigureAwait(false);
+                await this.InvokeAsync(() => NativeMethods.libssh2_channel_wait_closed(channel), cancellationToken).ConfigureAwait(false);
                 exitStatus = NativeMethods.libssh2_channel_get_exit_status(channel);
             }
             finally

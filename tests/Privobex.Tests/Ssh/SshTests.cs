@@ -45,6 +45,8 @@ namespace Privobex.Tests.Ssh
                 Assert.Equal(20001, result.Error.Count);
                 Assert.Equal("err", result.Error[0]);
                 Assert.Equal("20000", result.Error.Last());
+                // the exit code is sent after both streams have ended
+                Assert.Equal(3, (await session.ExecuteCommandAsync("echo start; exec >/dev/null 2>&1; sleep 1; exit 3", CancellationToken.None)).ExitCode);
 
                 // lines are streamed while the command runs: the first error line cancels a long command
                 var started = DateTime.UtcNow;
@@ -63,13 +65,14 @@ namespace Privobex.Tests.Ssh
             using (var session = await ConnectAsync())
             {
                 var sftp = session.Sftp;
-                using (var stream = await sftp.OpenAsync(name, FileAccess.Write, FileMode.Create))
+                using (var stream = await sftp.OpenAsync(name, FileAccess.Write, FileMode.CreateNew))
                 {
                     await stream.WriteAsync(data, 0, data.Length);
                     stream.Write(data, 0, data.Length);
                 }
                 using (var stream = await sftp.OpenAsync(name, FileAccess.Write, FileMode.Append))
                     stream.Write(new byte[] { 1, 2, 3 }, 0, 3);
+                await Assert.ThrowsAsync<SftpException>(() => sftp.OpenAsync(name, FileAccess.Write, FileMode.CreateNew));
 
                 await sftp.RenameAsync(name, name + ".moved", false);
                 using (var stream = await sftp.OpenAsync(name + ".moved", FileAccess.Read, FileMode.Open))
