@@ -16,7 +16,11 @@ CREATE TABLE Variables (
     EvaluateVariables_Indicator CHAR(1) NOT NULL DEFAULT 'N',
     LegacyFormat_Indicator CHAR(1) NOT NULL DEFAULT 'N',
     CONSTRAINT CK__Variables__OneScope CHECK ((Server_Id IS NOT NULL) + (Environment_Id IS NOT NULL) + (ServerRole_Id IS NOT NULL) + (Job_Id IS NOT NULL) + (Host_Id IS NOT NULL) <= 1),
-    CONSTRAINT FK__Variables__Jobs FOREIGN KEY (Job_Id) REFERENCES Jobs (Job_Id) ON DELETE CASCADE
+    CONSTRAINT FK__Variables__Servers FOREIGN KEY (Server_Id) REFERENCES Servers (Server_Id) ON DELETE CASCADE,
+    CONSTRAINT FK__Variables__Environments FOREIGN KEY (Environment_Id) REFERENCES Environments (Environment_Id) ON DELETE CASCADE,
+    CONSTRAINT FK__Variables__ServerRoles FOREIGN KEY (ServerRole_Id) REFERENCES ServerRoles (ServerRole_Id) ON DELETE CASCADE,
+    CONSTRAINT FK__Variables__Jobs FOREIGN KEY (Job_Id) REFERENCES Jobs (Job_Id) ON DELETE CASCADE,
+    CONSTRAINT FK__Variables__Hosts FOREIGN KEY (Host_Id) REFERENCES Hosts (Host_Id) ON DELETE CASCADE
 );
 
 DELIMITER $$

@@ -17,8 +17,9 @@ namespace Privobex.Tests.Data
             var date = new DateTime(2026, 1, 2, 3, 4, 5);
             DB.ApiKeys_LogRequest("db9-key", date, "/api/a", "POST", "127.0.0.1", 200, new byte[] { 1, 2 }, new byte[] { 3 });
             DB.ApiKeys_LogRequest("db9-key", date.AddMinutes(1), "/api/b", "GET", "127.0.0.1", 404, null, null);
+            DB.ApiKeys_LogRequest("db9-key", date.AddMinutes(2), "/api/c", "OPTIONS", "::ffff:192.168.100.200", 204, null, null);
             var latest = DB.ApiKeys_GetAccessLogs(keyId, 1).Single();
-            Assert.Equal("/api/b", latest.Request_Url);
+            Assert.Equal(new[] { "/api/c", "OPTIONS", "::ffff:192.168.100.200" }, new[] { latest.Request_Url, latest.Request_Method, latest.Request_Ip_Address });
             var first = DB.ApiKeys_GetAccessLogs(keyId, null).Last();
             var read = DB.ApiKeys_GetAccessLog(first.ApiKeyAccessLog_Id);
             Assert.Equal(new object[] { "db9-key", date, "POST", 200 }, new object[] { read.ApiKey_Text, read.Request_Date, read.Request_Method, read.Response_StatusCode });

@@ -93,19 +93,20 @@ namespace Privobex.Tests.Data
             }
             finally
             {
-                DB.Variables_DeleteVariable(variableId);
                 DB.Servers_DeleteServer(serverId);
                 DB.ServerRoles_DeleteServerRole(appId);
                 DB.ServerRoles_DeleteServerRole(webId);
                 DB.Environments_DeleteEnvironment(childId);
                 DB.Environments_DeleteEnvironment(parentId);
             }
+            Assert.DoesNotContain(DB.Infrastructure_GetInfrastructure().Variables, v => v.Variable_Id == variableId);
         }
 
         [Fact]
         public void HostsAreCreatedReadRenamedAndDeleted()
         {
             var hostId = DB.Hosts_CreateOrUpdateHost("db7-host", "<Host A=\"1\"/>");
+            var variableId = DB.Variables_CreateOrUpdateVariable("db7hostvar", "S", new byte[] { 65 }, Host_Id: hostId, Sensitive_Indicator: false);
             try
             {
                 Assert.Equal("<Host A=\"1\"/>", DB.Hosts_GetHost(hostId).Host_Configuration);
@@ -118,6 +119,8 @@ namespace Privobex.Tests.Data
                 DB.Hosts_DeleteHost(hostId);
             }
             Assert.Null(DB.Hosts_GetHost(hostId));
+            Assert.Null(DB.Variables_GetVariable(variableId));
+            Assert.ThrowsAny<Exception>(() => DB.Variables_CreateOrUpdateVariable("db7hostvar", "S", new byte[] { 65 }, Host_Id: hostId, Sensitive_Indicator: false));
         }
 
         [Fact]

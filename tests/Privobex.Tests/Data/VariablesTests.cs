@@ -40,8 +40,9 @@ namespace Privobex.Tests.Data
             }
             finally
             {
-                foreach (var id in ids)
-                    DB.Variables_DeleteVariable(id);
+                // the global ones; those of a server, role or environment go with their owner
+                DB.Variables_DeleteVariable(ids[0]);
+                DB.Variables_DeleteVariable(ids[5]);
                 DB.ServerRoles_DeleteServerRole(roleId);
                 DB.ServerRoles_DeleteServerRole(otherRoleId);
                 DB.Servers_DeleteServer(serverId);

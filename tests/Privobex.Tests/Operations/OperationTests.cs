@@ -107,6 +107,9 @@ namespace Privobex.Tests.Operations
                 Assert.True(agent.Simulated);
                 Assert.Throws<System.NotSupportedException>(() => agent.GetService<IRemoteMethodExecuter>());
             }
+
+            DB.Servers_CreateOrUpdateServer(name + "-none", ServerRoutineExecutionType.None);
+            Assert.Null(OtterAgent.Create(name + "-none", true));
         }
 
         // The extension author's part: concrete operations and a configuration.

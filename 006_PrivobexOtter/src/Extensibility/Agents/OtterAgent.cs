@@ -187,7 +187,8 @@ namespace Privobex.Otter.Extensibility.Agents
             if (serverInfo == null) throw new ArgumentNullException(nameof(serverInfo));
 
             var agent = (OtterAgent)Persistence.DeserializeFromPersistedObjectXml(serverInfo.Agent_Configuration);
-            agent.Simulated = simulated;
+            if (agent != null)
+                agent.Simulated = simulated;
             return agent;
         }
 
