@@ -186,7 +186,7 @@ namespace Privobex.Agents
         /// <param name="agent">Agent.</param>
         /// <param name="path">The file to apply the specified attributes to.</param>
         /// <param name="fileAttributes">A bitwise combination of attributes.</param>
-        public static void SetAttributes(IFileOperationsExecuter agent, string path, FileAttributes fileAttributes)
+        public static void SetAttributes(this IFileOperationsExecuter agent, string path, FileAttributes fileAttributes)
         {
             if (agent == null)
                 throw new ArgumentNullException(nameof(agent));
@@ -368,7 +368,9 @@ namespace Privobex.Agents
             using (var stream = await agent.OpenFileAsync(path, FileMode.Open, FileAccess.Read))
             {
                 var buffer = new byte[stream.Length];
-                await stream.ReadAsync(buffer, 0, buffer.Length);
+                int read, total = 0;
+                while (total < buffer.Length && (read = await stream.ReadAsync(buffer, total, buffer.Length - total)) > 0)
+                    total += read;
                 return buffer;
             }
         }
@@ -637,6 +639,7 @@ namespace Privobex.Agents
             public IEnumerator<string> GetEnumerator()
             {
                 this.reader.BaseStream.Position = 0;
+                this.reader.DiscardBufferedData();
 
                 var line = this.reader.ReadLine();
                 while (line != null)

@@ -187,6 +187,10 @@ namespace Privobex.Agents
                     var exception = task.Exception.InnerException;
                     this.completionSource.TrySetException(exception);
                 }
+                else if (task.IsCanceled)
+                {
+                    this.completionSource.TrySetCanceled();
+                }
                 else
                 {
                     this.completionSource.TrySetResult((int)task.Result);

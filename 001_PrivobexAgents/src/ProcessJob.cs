@@ -40,7 +40,7 @@ namespace Privobex.Agents
 
                 process.Start();
 
-                cancellationToken.Register(() =>
+                using (cancellationToken.Register(() =>
                 {
                     try
                     {
@@ -49,10 +49,11 @@ namespace Privobex.Agents
                     catch
                     {
                     }
-                });
-
-                await process.WaitAsync(CancellationToken.None).ConfigureAwait(false);
-                return process.ExitCode;
+                }))
+                {
+                    await process.WaitAsync(CancellationToken.None).ConfigureAwait(false);
+                    return process.ExitCode;
+                }
             }
         }
 

@@ -19,6 +19,10 @@ namespace Privobex.Tests.Agents
             files.WriteAllText(files.CombinePath(source, "a.txt"), "alpha");
             files.WriteAllText(files.CombinePath(source, "sub", "b.txt"), "beta");
             Assert.Equal("alpha", files.ReadAllText(files.CombinePath(source, "a.txt")));
+            files.WriteAllText(files.CombinePath(root, "lines.txt"), "one\ntwo");
+            var lines = files.ReadAllLines(files.CombinePath(root, "lines.txt"));
+            Assert.Equal("one", lines.First());
+            Assert.Equal(new[] { "one", "two" }, lines);
 
             files.FileCopyBatch(source, new[] { "a.txt", "sub\\b.txt" }, files.CombinePath(root, "copy"), new[] { "x\\a2.txt", "b2.txt" }, false, true);
             Assert.Equal("alpha", files.ReadAllText(files.CombinePath(root, "copy", "x", "a2.txt")));
