@@ -10,6 +10,7 @@ namespace Privobex.Agents
         {
         }
         public AgentConnectionException(AgentConnectionError reason)
+            : base(GetDefaultMessage(reason))
         {
             this.Reason = reason;
         }

@@ -80,8 +80,8 @@ namespace Privobex.Agents
             }
             finally
             {
-                this.sendLock.Release();
                 message.MessageData?.Dispose();
+                this.sendLock.Release();
             }
         }
     }
