@@ -126,7 +126,7 @@ namespace Privobex.Otter
                         }
                         else
                         {
-                            if (!argParamTypes[i].ParameterType.IsClass && Nullable.GetUnderlyingType(argParamTypes[i].ParameterType) == null)
+                            if (argParamTypes[i].ParameterType.IsValueType && Nullable.GetUnderlyingType(argParamTypes[i].ParameterType) == null)
                                 return false;
                         }
                     }

@@ -56,7 +56,7 @@ namespace Privobex.Otter.Diagnostics
                 using (var evt = new EventLog("Otter"))
                 {
                     if (message.Length > 32766)
-                        message = message.Substring(0, 2000);
+                        message = message.Substring(0, 32766);
                     evt.Source = "Otter";
                     evt.WriteEntry(message, EventLogEntryType.Error);
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Privobex.Otter.Data;
 using Privobex.Otter.Extensibility.Credentials;
 using Privobex.Otter.Extensions.Credentials;
@@ -42,6 +43,9 @@ namespace Privobex.Tests.Data
             {
                 Assert.Equal("db7user:s3cret", Text(ResourceCredentials.Create("UsernamePassword", "db7-login")));
                 Assert.Equal("db7user:s3cret", Text(ResourceCredentials.Create(id.Value)));
+                // the same secret in separate instances is equal; credentials without a user name or password hash
+                Assert.Equal(ResourceCredentials.Create(id.Value), ResourceCredentials.Create("UsernamePassword", "db7-login"));
+                Assert.Equal(2, new HashSet<ResourceCredentials> { ResourceCredentials.Create(id.Value), new UsernamePasswordCredentials() }.Count);
                 Assert.Equal("db7user:s3cret", Text(new Target { CredentialName = "UsernamePassword::db7-login" }.TryGetCredentials()));
                 Assert.Equal("db7user:s3cret", Text(new Target { CredentialName = "db7-login" }.TryGetCredentials()));
                 Assert.Null(new Target { CredentialName = "UsernamePassword::db7-missing" }.TryGetCredentials());

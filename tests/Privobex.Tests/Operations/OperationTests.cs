@@ -71,6 +71,12 @@ namespace Privobex.Tests.Operations
 #pragma warning restore CS0612
             Assert.Contains("Warning:No key was specified for General, and thus the configuration cannot be persisted.", this.host.Messages);
             Assert.Null(this.host.Stored("General", "<< no key >>"));
+
+            // a secret compares by its value, and a stored one is masked in the description
+            var login = new LoginConfiguration { Name = "db", Token = "t0ken", Password = "pw".ToSecureString() };
+            Assert.True(login.Compare(new LoginConfiguration { Name = "db", Token = "t0ken", Password = "pw".ToSecureString() }).AreEqual);
+            await login.PersistAsync(this.host.Persistence);
+            Assert.StartsWith("Name = db, Token = «encrypted», Password = ", PersistedConfiguration.Describe(this.host.Stored("Login", "db")).ToString());
         }
 
         [Fact]
@@ -168,6 +174,17 @@ namespace Privobex.Tests.Operations
                 var path = context.ResolvePath(name);
                 return Task.FromResult<PersistedConfiguration>(new FileConfiguration { Name = name, Text = File.Exists(path) ? File.ReadAllText(path) : null });
             }
+        }
+
+        [DisplayName("Login")]
+        public sealed class LoginConfiguration : PersistedConfiguration
+        {
+            [Persistent, ConfigurationKey]
+            public string Name { get; set; }
+            [Persistent(Encrypted = true)]
+            public string Token { get; set; }
+            [Persistent]
+            public System.Security.SecureString Password { get; set; }
         }
 
         [System.Serializable]

@@ -151,7 +151,7 @@ namespace Privobex.Otter.Extensibility.Configurations
                 .Select(p => new
                 {
                     Name = p.GetCustomAttribute<DisplayNameAttribute>()?.DisplayName ?? p.Name,
-                    Value = p.GetValue(config)?.ToString()
+                    Value = p.GetCustomAttribute<PersistentAttribute>().Encrypted && p.GetValue(config) != null ? "«encrypted»" : p.GetValue(config)?.ToString()
                 })
                 .Where(p => p.Value != null)
                 .ToList();
@@ -215,7 +215,7 @@ namespace Privobex.Otter.Extensibility.Configurations
                 {
                     if (prop.PropertyType == typeof(SecureString))
                     {
-                        if (!((SecureString)templateValue).Equals((SecureString)actualValue))
+                        if (((SecureString)templateValue).Unprotect() != ((SecureString)actualValue).Unprotect())
                         {
                             yield return new Difference(prop.Name, sensitive ? "«encrypted»" : templateValue, sensitive ? "«encrypted»" : actualValue);
                         }

@@ -31,7 +31,7 @@ namespace Privobex.Otter.Extensions.Credentials
 
         public bool Equals(UsernamePasswordCredentials other) => Equals(this, other);
         public override bool Equals(object obj) => Equals(this, obj as UsernamePasswordCredentials);
-        public override int GetHashCode() => StringComparer.OrdinalIgnoreCase.GetHashCode(this.UserName) ^ StringComparer.Ordinal.GetHashCode(this.Password);
+        public override int GetHashCode() => StringComparer.OrdinalIgnoreCase.GetHashCode(this.UserName ?? string.Empty) ^ StringComparer.Ordinal.GetHashCode(this.Password?.Unprotect() ?? string.Empty);
 
         private static bool Equals(UsernamePasswordCredentials x, UsernamePasswordCredentials y)
         {
@@ -41,7 +41,7 @@ namespace Privobex.Otter.Extensions.Credentials
                 return false;
 
             return StringComparer.OrdinalIgnoreCase.Equals(x.UserName, y.UserName)
-                && StringComparer.Ordinal.Equals(x.Password, y.Password);
+                && StringComparer.Ordinal.Equals(x.Password?.Unprotect(), y.Password?.Unprotect());
         }
     }
 }
