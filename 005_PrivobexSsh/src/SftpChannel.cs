@@ -40,7 +40,7 @@ namespace Privobex.Ssh
         /// </summary>
         private CancellationTokenSource disposer = new CancellationTokenSource();
         /// <summary>
-        /// Open streams; always locked when added to or copied, so that OpenAsync and Dispose can
+        /// Open streams; always locked when changed or copied, so that OpenAsync and Dispose can
         /// run on different threads.
         /// </summary>
         internal List<SftpStream> streams = new List<SftpStream>();
@@ -436,9 +436,12 @@ namespace Privobex.Ssh
                 if(disposing)
                 {
                     SftpStream[] streams;
-                    // The list is copied under the lock, and the streams are disposed outside it.
+                    // The list is copied and cleared under the lock, and the streams are disposed outside it.
                     lock (this.streams)
+                    {
                         streams = this.streams.ToArray();
+                        this.streams.Clear();
+                    }
 
                     foreach(var stream in streams)
                     {
@@ -446,8 +449,6 @@ namespace Privobex.Ssh
                         // stop the rest, or the native shutdown, from running.
                         try { stream?.Dispose(); } catch { }
                     }
-
-                    this.streams.Clear();
 
                     // The token is cancelled before it is disposed, so pending session calls can
                     // see the cancellation.

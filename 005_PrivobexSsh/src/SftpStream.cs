@@ -231,6 +231,8 @@ namespace Privobex.Ssh
                 return b;
             else if (length == (int)NativeMethods.ErrorCode.Again)
                 return base.ReadByte();
+            else if (length < 0)
+                throw new SshException(length);
             else
                 return -1;
         }

@@ -260,7 +260,8 @@ namespace Privobex.Ssh
             }
             finally
             {
-                await this.InvokeAsync(() => NativeMethods.libssh2_channel_free(channel), cancellationToken).ConfigureAwait(false);
+                // once cancelled, the close is sent without waiting for the remote command to end
+                await this.InvokeAsync(() => { var res = NativeMethods.libssh2_channel_free(channel); return res == -37 && cancellationToken.IsCancellationRequested ? 0 : res; }, CancellationToken.None).ConfigureAwait(false);
             }
 
             return exitStatus;

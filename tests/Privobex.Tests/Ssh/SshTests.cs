@@ -53,6 +53,13 @@ namespace Privobex.Tests.Ssh
                 using (var cancel = new CancellationTokenSource())
                     await Assert.ThrowsAnyAsync<OperationCanceledException>(() => session.ExecuteCommandAsync("echo first >&2; sleep 20", null, null, e => cancel.Cancel(), cancel.Token));
                 Assert.True(DateTime.UtcNow - started < TimeSpan.FromSeconds(10));
+
+                // a cancelled command's channel is closed, so sshd (ten sessions on one connection) frees it once it ends
+                for (var i = 0; i < 9; i++)
+                    using (var cancel = new CancellationTokenSource())
+                        await Assert.ThrowsAnyAsync<OperationCanceledException>(() => session.ExecuteCommandAsync("echo first >&2; sleep 1", null, null, e => cancel.Cancel(), cancel.Token));
+                await Task.Delay(3000);
+                Assert.Equal(0, (await session.ExecuteCommandAsync("true", CancellationToken.None)).ExitCode);
             }
         }
 
