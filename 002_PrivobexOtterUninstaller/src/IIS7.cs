@@ -59,7 +59,7 @@ namespace Privobex.Otter.Uninstaller
         {
             using (var manager = new ServerManager())
             {
-                var site = manager.Sites.Add(name, path, port);
+                var site = manager.Sites.Add(name, "http", "*:" + port + ":" + hostName, path);
                 site.ApplicationDefaults.ApplicationPoolName = appPool;
                 manager.CommitChanges();
             }

@@ -47,6 +47,8 @@ namespace Privobex.Otter.Uninstaller
                     t => this.Dispatcher.BeginInvoke(
                         (Action)(() =>
                         {
+                            if (t.Exception != null)
+                                MessageBox.Show(this, t.Exception.InnerException.Message, "Uninstall failed", MessageBoxButton.OK, MessageBoxImage.Error);
                             this.canClose = true;
                             this.Close();
                         })

@@ -38,7 +38,7 @@ namespace Privobex.Otter.Uninstaller
             }
             catch
             {
-                return;
+                connectionString = null;
             }
 
             StopService("INEDOOTTERSVC");
@@ -173,6 +173,14 @@ namespace Privobex.Otter.Uninstaller
                     catch
                     {
                     }
+                }
+
+                try
+                {
+                    Directory.Delete(path, true);
+                }
+                catch
+                {
                 }
             }
         }

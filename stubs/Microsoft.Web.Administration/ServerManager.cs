@@ -87,10 +87,10 @@ namespace Microsoft.Web.Administration
 
     public sealed class SiteCollection : ItemCollection<Site>
     {
-        public Site Add(string name, string physicalPath, int port)
+        public Site Add(string name, string bindingProtocol, string bindingInformation, string physicalPath)
         {
             var site = new Site { Name = name };
-            site.Bindings.Add("*:" + port + ":");
+            site.Bindings.Add(bindingInformation);
             return this.AddItem(site);
         }
     }

@@ -22,10 +22,8 @@ namespace Privobex.Tests.Uninstaller
             Directory.CreateDirectory(Path.Combine(webPath, "bin"));
             Directory.CreateDirectory(servicePath);
             File.WriteAllText(Path.Combine(webPath, "bin", "Otter.Web.dll"), "");
-            File.WriteAllText(
-                Path.Combine(servicePath, "Otter.Service.exe.config"),
-                "<configuration><appSettings><add key=\"PrivobexLib.DbConnectionString\" value=\"Data Source=localhost;Initial Catalog=Otter\" /></appSettings></configuration>"
-            );
+            // a service config without the connection string only keeps the database from being dropped
+            File.WriteAllText(Path.Combine(servicePath, "Otter.Service.exe.config"), "<configuration><appSettings /></configuration>");
             var buildOutput = AppDomain.CurrentDomain.BaseDirectory;
             foreach (var name in new[] { "Privobex.Otter.Uninstaller.exe", "Microsoft.Web.Administration.dll" })
                 File.Copy(Path.Combine(buildOutput, name), Path.Combine(root, name));
