@@ -81,13 +81,13 @@ namespace Privobex.Otter.Tools.Romp.RompExecutionEngine
 
         /// <summary>
         /// Builds a case-insensitive name-to-value map. Properties whose value is null are left out
-        /// entirely rather than stored as empty.
+        /// entirely rather than stored as empty, and a missing object gives an empty map.
         /// </summary>
         private static Dictionary<string, RuntimeValue> ParseObject(JObject obj)
         {
             var values = new Dictionary<string, RuntimeValue>(System.StringComparer.OrdinalIgnoreCase);
 
-            foreach (var prop in obj.Properties())
+            foreach (var prop in obj?.Properties() ?? Enumerable.Empty<JProperty>())
             {
                 if (TryParseToken(prop.Value, out var value))
                     values[prop.Name] = value;
