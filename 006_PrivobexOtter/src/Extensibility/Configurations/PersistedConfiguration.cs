@@ -151,7 +151,7 @@ namespace Privobex.Otter.Extensibility.Configurations
                 .Select(p => new
                 {
                     Name = p.GetCustomAttribute<DisplayNameAttribute>()?.DisplayName ?? p.Name,
-                    Value = p.GetCustomAttribute<PersistentAttribute>().Encrypted && p.GetValue(config) != null ? "«encrypted»" : p.GetValue(config)?.ToString()
+                    Value = p.GetValue(config) is object value ? (p.GetCustomAttribute<PersistentAttribute>().Encrypted ? "«encrypted»" : value.ToString()) : null
                 })
                 .Where(p => p.Value != null)
                 .ToList();
