@@ -261,7 +261,7 @@ namespace Privobex.Ssh
             finally
             {
                 // once cancelled, the close is sent without waiting for the remote command to end
-                await this.InvokeAsync(() => { var res = NativeMethods.libssh2_channel_free(channel); return res == -37 && cancellationToken.IsCancellationRequested ? 0 : res; }, CancellationToken.None).ConfigureAwait(false);
+                await this.InvokeAsync(() => { var n = NativeMethods.libssh2_channel_free(channel); return n == (int)NativeMethods.ErrorCode.Again && cancellationToken.IsCancellationRequested ? 0 : n; }, CancellationToken.None).ConfigureAwait(false);
             }
 
             return exitStatus;
