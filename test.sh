@@ -64,7 +64,7 @@ fi
 mariadb -e "DROP DATABASE IF EXISTS privobex; CREATE DATABASE privobex;
   CREATE USER IF NOT EXISTS 'privobex'@'127.0.0.1' IDENTIFIED BY 'privobex';
   GRANT ALL ON privobex.* TO 'privobex'@'127.0.0.1';"
-for sql in 006_PrivobexOtter/Database/*.sql; do
+for sql in Privobex.Otter/Database/*.sql; do
   [ -e "$sql" ] && mariadb privobex < "$sql"
 done
 
