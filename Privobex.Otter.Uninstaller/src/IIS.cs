@@ -24,7 +24,7 @@ namespace Privobex.Otter.Uninstaller
         public abstract void UpdateWebSiteConfiguration(string name);
         public abstract string GetConflictingSite(int port);
 
-        protected Nullable<int> ExtractPort(string bindingInfo)
+        protected int? ExtractPort(string bindingInfo)
         {
             var parts = bindingInfo.Split(':');
             int port;
@@ -53,7 +53,6 @@ namespace Privobex.Otter.Uninstaller
             {
             }
 
-            group = null;
             try
             {
                 group = machine.Children.Find("IIS_IUSRS", "group");
