@@ -44,14 +44,10 @@ namespace Privobex.Otter.Tools.Romp
             // The configuration type is the T of the first ITemplateContainer<T> interface the
             // operation implements; an operation without one yields null, which
             // WriteDefaultConfiguration handles as an arbitrary operation.
-            var configTypeParam = type.GetInterfaces()
+            return type.GetInterfaces()
                 .Where(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(ITemplateContainer<>))
                 .Select(t => t.GetGenericArguments()[0])
                 .FirstOrDefault();
-            if (configTypeParam != null)
-                return configTypeParam;
-
-            return null;
         }
 
         public static PersistedConfiguration CreateConfigurationInstance(string typeName)
