@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Concurrent;
-using System.Reflection.Emit;
-using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Privobex.Agents
 {
