@@ -21,7 +21,7 @@ namespace Privobex.Agents
             {
                 stream.WriteByte(1);
                 stream.Write(this.Id.Value.ToByteArray(), 0, 16);
-                offset =  17;
+                offset = 17;
             }
             else
             {

@@ -66,7 +66,7 @@ namespace Privobex.Agents
                     catch (Exception ex)
                     {
                         responseStream.Position = Guid.Empty.ToByteArray().Length;
-                        responseStream.WriteByte((byte)1);
+                        responseStream.WriteByte(1);
                         SerializeException(ex, writer);
                         responseStream.SetLength(responseStream.Position);
                     }
