@@ -41,7 +41,7 @@ namespace Privobex.Agents
                 return;
 
             if (this.channel == null)
-                this.channel = await this.ConnectAsync2().ConfigureAwait(false);
+                this.channel = await this.CreateChannelAsync().ConfigureAwait(false);
 
             if (this.channel.IsConnected)
                 return;
@@ -161,7 +161,7 @@ namespace Privobex.Agents
             }
         }
 
-        private Task<ServerConnection> ConnectAsync2()
+        private Task<ServerConnection> CreateChannelAsync()
         {
             var client = new TcpClient();
             var tcs = new TaskCompletionSource<ServerConnection>(client);
