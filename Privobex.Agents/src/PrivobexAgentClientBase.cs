@@ -145,7 +145,6 @@ namespace Privobex.Agents
             }
             catch
             {
-                PendingRequestMessage _;
                 this.pendingRequests.TryRemove(id, out _);
                 throw;
             }
@@ -156,7 +155,6 @@ namespace Privobex.Agents
             }
             finally
             {
-                PendingRequestMessage _;
                 this.pendingRequests.TryRemove(id, out _);
             }
         }
@@ -184,7 +182,7 @@ namespace Privobex.Agents
             {
                 try
                 {
-                    ((IDisposable)client).Dispose();
+                    client.Dispose();
                 }
                 catch
                 {
