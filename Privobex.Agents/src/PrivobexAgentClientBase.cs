@@ -41,7 +41,7 @@ namespace Privobex.Agents
                 return;
 
             if (this.channel == null)
-                this.channel = await this.ConnectAsync2().ConfigureAwait(false);
+                this.channel = await this.CreateChannelAsync().ConfigureAwait(false);
 
             if (this.channel.IsConnected)
                 return;
@@ -145,7 +145,6 @@ namespace Privobex.Agents
             }
             catch
             {
-                PendingRequestMessage _;
                 this.pendingRequests.TryRemove(id, out _);
                 throw;
             }
@@ -156,12 +155,11 @@ namespace Privobex.Agents
             }
             finally
             {
-                PendingRequestMessage _;
                 this.pendingRequests.TryRemove(id, out _);
             }
         }
 
-        private Task<ServerConnection> ConnectAsync2()
+        private Task<ServerConnection> CreateChannelAsync()
         {
             var client = new TcpClient();
             var tcs = new TaskCompletionSource<ServerConnection>(client);
@@ -184,7 +182,7 @@ namespace Privobex.Agents
             {
                 try
                 {
-                    ((IDisposable)client).Dispose();
+                    client.Dispose();
                 }
                 catch
                 {
