@@ -109,24 +109,24 @@ namespace Privobex.Otter
                 if (argTypes == null)
                     throw new ArgumentNullException(nameof(argTypes));
 
-                var paramTypes = argTypes.ToList();
+                var argumentTypes = argTypes.ToList();
                 // Assumes the lengths match; the count check below runs before this is called.
-                Func<ParameterInfo[], bool> areParamsCompatible = argParamTypes =>
+                Func<ParameterInfo[], bool> areParamsCompatible = parameters =>
                 {
-                    for (int i = 0; i < paramTypes.Count; i++)
+                    for (int i = 0; i < argumentTypes.Count; i++)
                     {
                         // A null entry stands for a null argument, which fits any reference type
                         // or Nullable<T> parameter but no other value type.
-                        if (paramTypes[i] != null)
+                        if (argumentTypes[i] != null)
                         {
                             // Exact or widening-by-inheritance only; implicit numeric conversions
                             // such as int to long are not accepted.
-                            if (!argParamTypes[i].ParameterType.IsAssignableFrom(paramTypes[i]))
+                            if (!parameters[i].ParameterType.IsAssignableFrom(argumentTypes[i]))
                                 return false;
                         }
                         else
                         {
-                            if (argParamTypes[i].ParameterType.IsValueType && Nullable.GetUnderlyingType(argParamTypes[i].ParameterType) == null)
+                            if (parameters[i].ParameterType.IsValueType && Nullable.GetUnderlyingType(parameters[i].ParameterType) == null)
                                 return false;
                         }
                     }
@@ -139,7 +139,7 @@ namespace Privobex.Otter
                 return type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
                     .Where(m => m.Name == methodName)
                     .Select(m => new { Method = m, Params = m.GetParameters() })
-                    .Where(m => m.Params.Length == paramTypes.Count && areParamsCompatible(m.Params))
+                    .Where(m => m.Params.Length == argumentTypes.Count && areParamsCompatible(m.Params))
                     .Select(m => m.Method)
                     .FirstOrDefault();
             }
