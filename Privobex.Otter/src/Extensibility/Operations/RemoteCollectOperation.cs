@@ -56,8 +56,7 @@ namespace Privobex.Otter.Extensibility.Operations
                 var operation = (RemoteCollectOperation)this.Operation;
                 operation.isRemote = true;
 
-                var result = await operation.RemoteCollectAsync(context).ConfigureAwait(false);
-                return result;
+                return await operation.RemoteCollectAsync(context).ConfigureAwait(false);
             }
         }
     }

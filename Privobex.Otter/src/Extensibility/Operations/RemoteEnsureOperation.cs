@@ -71,8 +71,7 @@ namespace Privobex.Otter.Extensibility.Operations
                 var operation = (RemoteEnsureOperation)this.Operation;
                 operation.isRemote = true;
 
-                var result = await operation.RemoteCollectAsync(context).ConfigureAwait(false);
-                return result;
+                return await operation.RemoteCollectAsync(context).ConfigureAwait(false);
             }
         }
         private sealed class RemoteConfigureJob : RemoteOperationJob
