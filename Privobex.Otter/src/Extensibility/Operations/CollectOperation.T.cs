@@ -13,7 +13,7 @@ namespace Privobex.Otter.Extensibility.Operations
     /// </summary>
     /// <typeparam name="TConfig">Type of configuration collected by this operation.</typeparam>
     [Serializable]
-    [UndisclosedAttribute]
+    [Undisclosed]
     public abstract class CollectOperation<TConfig> : CollectOperation where TConfig : PersistedConfiguration, new()
     {
         /// <summary>

@@ -77,7 +77,7 @@ namespace Privobex.Otter.Extensibility.Operations
 
         private static ILookup<string, string> GetNamedArgumentPropertyMap(Type operationType)
         {
-            return (from p in operationType.GetProperties(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public)
+            return (from p in operationType.GetProperties(BindingFlags.Instance | BindingFlags.Public)
                     from a in p.GetCustomAttributes<ScriptAliasAttribute>()
                     where !string.IsNullOrEmpty(a.Alias)
                     select new KeyValuePair<string, string>(p.Name, a.Alias)).ToLookup(p => p.Key, p => p.Value);

@@ -31,7 +31,7 @@ namespace Privobex.Otter.Extensibility.Operations
             {
                 try
                 {
-                    var processedValue = Privobex.ExecutionEngine.Variables.ProcessedString.Parse(this.rawValue);
+                    var processedValue = ProcessedString.Parse(this.rawValue);
                     if (processedValue.Values.Count == 1)
                     {
                         var arrayValue = processedValue.Values[0] as ArrayTextValue;
