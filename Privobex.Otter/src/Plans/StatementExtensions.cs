@@ -12,13 +12,13 @@ namespace Privobex.Otter.Plans
             if (statement == null)
                 throw new ArgumentNullException("statement");
 
-            string op = statement.Flags.GetValueOrDefault("ExecutionPolicy");
-            if (op == null)
+            string policy = statement.Flags.GetValueOrDefault("ExecutionPolicy");
+            if (policy == null)
                 return null;
 
-            if (string.Equals(op, "onchange", StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(policy, "onchange", StringComparison.OrdinalIgnoreCase))
                 return ExecutionPolicy.ExecuteOnChange;
-            else if (string.Equals(op, "always", StringComparison.OrdinalIgnoreCase))
+            else if (string.Equals(policy, "always", StringComparison.OrdinalIgnoreCase))
                 return ExecutionPolicy.AlwaysExecute;
             else
                 return null;

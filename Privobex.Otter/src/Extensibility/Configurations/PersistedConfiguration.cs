@@ -102,11 +102,11 @@ namespace Privobex.Otter.Extensibility.Configurations
             if (this.GetType() != other.GetType()) throw new InvalidOperationException("Cannot compare configurations of different types using the default comparison method.");
 
             // optimization for "existence" so we don't check every single property
-            var existence1 = this as IExistential;
-            if (existence1 != null)
+            var templateExistence = this as IExistential;
+            if (templateExistence != null)
             {
-                var existence2 = other as IExistential;
-                if (!existence1.Exists && !existence2.Exists) return ComparisonResult.Identical;
+                var actualExistence = other as IExistential;
+                if (!templateExistence.Exists && !actualExistence.Exists) return ComparisonResult.Identical;
             }
 
             return new ComparisonResult(DefaultCompare(this, other));
