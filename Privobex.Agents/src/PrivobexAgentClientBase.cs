@@ -103,8 +103,6 @@ namespace Privobex.Agents
             }
             catch (Exception ex)
             {
-                var connectionError = new AgentConnectionException(AgentConnectionError.RemoteException, ex);
-
                 if (command.Id != null)
                     this.pendingRequests.GetValueOrDefault(command.Id.Value)?.CompletionSource?.TrySetException(ex);
 
