@@ -16,7 +16,7 @@ namespace Privobex.Otter.Data
             /// <param name="ServerIds_Csv">An instance of the <see cref="T:System.String"/> type. This parameter corresponds to a Database parameter with the return type "Csv", the database type "AnsiString", the directionality "Input" and the size "-1".</param>
             /// <param name="ServerRole_Id">An instance of the <see cref="T:System.Nullable{T}"/> type wrapping the following data type: <see cref="T:System.Int32"/>. This parameter corresponds to a Database parameter with the return type "Id", the database type "Int32", the directionality "Output" and the size "0".</param>
             /// <returns>An instance of the <see cref="T:System.Nullable{T}"/> type wrapping the following data type: <see cref="T:System.Int32"/>.</returns>
-            [Obsolete("This overload is a shim for maintenance or minor version SDK compatibility and should not be used.", true)]
+            [Obsolete(ShimMessage, true)]
             [EditorBrowsable(EditorBrowsableState.Never)]
             public int? ServerRoles_CreateOrUpdateServerRole(string ServerRole_Name, int? Raft_Id, string ServerIds_Csv, int? ServerRole_Id)
             {
@@ -30,7 +30,7 @@ namespace Privobex.Otter.Data
             /// <param name="ServerIds_Csv">An instance of the <see cref="T:System.String"/> type. This parameter corresponds to a Database parameter with the return type "Csv", the database type "AnsiString", the directionality "Input" and the size "-1".</param>
             /// <param name="ServerRole_Id">An instance of the <see cref="T:System.Nullable{T}"/> type wrapping the following data type: <see cref="T:System.Int32"/>. This parameter corresponds to a Database parameter with the return type "Id", the database type "Int32", the directionality "Output" and the size "0".</param>
             /// <returns>A <see cref="T:System.Threading.Tasks.Task`1"/> representing the asynchronous operation. This task will receive a result of <see cref="T:System.Nullable`1"/> where <see cref="T:System.Nullable`1"/> wraps the following data type: <see cref="T:System.Int32"/>.</returns>
-            [Obsolete("This overload is a shim for maintenance or minor version SDK compatibility and should not be used.", true)]
+            [Obsolete(ShimMessage, true)]
             [System.ComponentModel.EditorBrowsable(EditorBrowsableState.Never)]
             public Task<int?> ServerRoles_CreateOrUpdateServerRoleAsync(string ServerRole_Name, int? Raft_Id, string ServerIds_Csv, int? ServerRole_Id)
             {

@@ -55,7 +55,7 @@ namespace Privobex.Otter.Data
             /// <param name="EvaluateVariables_Indicator">An instance of the <see cref="T:System.Nullable{T}"/> type wrapping the following data type: <see cref="T:Privobex.Data.YNIndicator"/>. This parameter corresponds to a Database parameter with the return type "Indicator", the database type "AnsiStringFixedLength", the directionality "Input" and the size "1".</param>
             /// <param name="Variable_Id">An instance of the <see cref="T:System.Nullable{T}"/> type wrapping the following data type: <see cref="T:System.Int32"/>. This parameter corresponds to a Database parameter with the return type "Id", the database type "Int32", the directionality "InputOutput" and the size "0".</param>
             /// <returns>An instance of the <see cref="T:System.Nullable{T}"/> type wrapping the following data type: <see cref="T:System.Int32"/>.</returns>
-            [Obsolete("This overload is a shim for maintenance or minor version SDK compatibility and should not be used.", true)]
+            [Obsolete(ShimMessage, true)]
             [System.ComponentModel.EditorBrowsable(EditorBrowsableState.Never)]
             public Task Variables_CreateOrUpdateVariableAsync(string Variable_Name, string ValueType_Code, byte[] Variable_Value, int? Server_Id = null, int? Environment_Id = null, int? ServerRole_Id = null, int? Job_Id = null, int? Host_Id = null, int? Variable_Id = null)
             {

@@ -49,7 +49,7 @@ namespace Privobex.Otter.Data
             /// <param name="ExpandRolesAndEnvironments_Indicator">An instance of the <see cref="T:System.Nullable{T}"/> type wrapping the following data type: <see cref="T:Privobex.Data.YNIndicator"/>. This parameter corresponds to a Database parameter with the return type "Indicator", the database type "AnsiStringFixedLength", the directionality "Input" and the size "1".</param>
             /// <param name="IncludeSystemVariables_Indicator">An instance of the <see cref="T:System.Nullable{T}"/> type wrapping the following data type: <see cref="T:Privobex.Data.YNIndicator"/>. This parameter corresponds to a Database parameter with the return type "Indicator", the database type "AnsiStringFixedLength", the directionality "Input" and the size "1".</param>
             /// <returns>An enumeration of <see cref="T:Privobex.Otter.Data.Tables.Variables"/> instances.</returns>
-            [Obsolete("This overload is a shim for maintenance or minor version SDK compatibility and should not be used.", true)]
+            [Obsolete(ShimMessage, true)]
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
             public IEnumerable<Data.Tables.Variables> Variables_GetVariablesAccessibleFromScope(int? Server_Id = null, int? Environment_Id = null, int? ServerRole_Id = null, int? Job_Id = null, int? Host_Id = null, string Variable_Name = null, YNIndicator? ExpandRolesAndEnvironments_Indicator = null)
             {
@@ -90,7 +90,7 @@ namespace Privobex.Otter.Data
             /// <param name="ExpandRolesAndEnvironments_Indicator">An instance of the <see cref="T:System.Nullable{T}"/> type wrapping the following data type: <see cref="T:Privobex.Data.YNIndicator"/>. This parameter corresponds to a Database parameter with the return type "Indicator", the database type "AnsiStringFixedLength", the directionality "Input" and the size "1".</param>
             /// <param name="IncludeSystemVariables_Indicator">An instance of the <see cref="T:System.Nullable{T}"/> type wrapping the following data type: <see cref="T:Privobex.Data.YNIndicator"/>. This parameter corresponds to a Database parameter with the return type "Indicator", the database type "AnsiStringFixedLength", the directionality "Input" and the size "1".</param>
             /// <returns>A <see cref="T:System.Threading.Tasks.Task`1"/> representing the asynchronous operation. This task will receive a result of <see cref="T:System.Collections.Generic.IEnumerable`1"/> where <see cref="T:System.Collections.Generic.T"/> is <see cref="T:Privobex.Otter.Data.Tables.Variables"/>.</returns>
-            [Obsolete("This overload is a shim for maintenance or minor version SDK compatibility and should not be used.", true)]
+            [Obsolete(ShimMessage, true)]
             [System.ComponentModel.EditorBrowsable(EditorBrowsableState.Never)]
             public Task<IList<Data.Tables.Variables>> Variables_GetVariablesAccessibleFromScopeAsync(int? Server_Id = null, int? Environment_Id = null, int? ServerRole_Id = null, int? Job_Id = null, int? Host_Id = null, string Variable_Name = null, YNIndicator? ExpandRolesAndEnvironments_Indicator = null)
             {

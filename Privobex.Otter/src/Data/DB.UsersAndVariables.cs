@@ -113,17 +113,17 @@ namespace Privobex.Otter.Data
         {
             return new Context(false).Variables_GetVariablesForScope(Server_Id, Environment_Id, ServerRole_Id, Job_Id, Host_Id).ToList();
         }
-        [Obsolete("This overload is a shim for maintenance or minor version SDK compatibility and should not be used.", true), EditorBrowsable(EditorBrowsableState.Never)]
+        [Obsolete(ShimMessage, true), EditorBrowsable(EditorBrowsableState.Never)]
         public static void Variables_CreateOrUpdateVariable(string Variable_Name, string ValueType_Code, byte[] Variable_Value, int? Server_Id = null, int? Environment_Id = null, int? ServerRole_Id = null, int? Job_Id = null, int? Host_Id = null, int? Variable_Id = null)
         {
             new Context(false).Variables_CreateOrUpdateVariable(Variable_Name, ValueType_Code, Variable_Value, Server_Id, Environment_Id, ServerRole_Id, Job_Id, Host_Id, false, false, Variable_Id);
         }
-        [Obsolete("This overload is a shim for maintenance or minor version SDK compatibility and should not be used.", true), EditorBrowsable(EditorBrowsableState.Never)]
+        [Obsolete(ShimMessage, true), EditorBrowsable(EditorBrowsableState.Never)]
         public static IList<Tables.Variables> Variables_GetVariablesAccessibleFromScope(int? Server_Id = null, int? Environment_Id = null, int? ServerRole_Id = null, int? Job_Id = null, int? Host_Id = null, string Variable_Name = null, Privobex.Data.YNIndicator? ExpandRolesAndEnvironments_Indicator = null)
         {
             return new Context(false).Variables_GetVariablesAccessibleFromScope(Server_Id, Environment_Id, ServerRole_Id, Job_Id, Host_Id, Variable_Name, ExpandRolesAndEnvironments_Indicator, null).ToList();
         }
-        [Obsolete("This overload is a shim for maintenance or minor version SDK compatibility and should not be used.", true), EditorBrowsable(EditorBrowsableState.Never)]
+        [Obsolete(ShimMessage, true), EditorBrowsable(EditorBrowsableState.Never)]
         public static int? ServerRoles_CreateOrUpdateServerRole(string ServerRole_Name, int? Raft_Id, string ServerIds_Csv, int? ServerRole_Id)
         {
             return new Context(false).ServerRoles_CreateOrUpdateServerRole(ServerRole_Name, null, Raft_Id, ServerIds_Csv, null, null, ServerRole_Id);
