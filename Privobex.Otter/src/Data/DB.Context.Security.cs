@@ -15,27 +15,27 @@ namespace Privobex.Otter.Data
         {
             public IEnumerable<Tables.Privileges_Extended> Security_GetPrivileges(int? UserDirectory_Id, string PrincipalType_Code = null)
             {
-                var array = new GenericDbParameter[]
+                var parameters = new GenericDbParameter[]
                 {new GenericDbParameter("@UserDirectory_Id", DbType.Int32, 0, ParameterDirection.Input, UserDirectory_Id),
                         new GenericDbParameter("@PrincipalType_Code", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, PrincipalType_Code)};
 
-                return this.EnumerateTable<Tables.Privileges_Extended>("Security_GetPrivileges", array);
+                return this.EnumerateTable<Tables.Privileges_Extended>("Security_GetPrivileges", parameters);
             }
             public Task<IList<Tables.Privileges_Extended>> Security_GetPrivilegesAsync(int? UserDirectory_Id, string PrincipalType_Code = null)
             {
-                var array = new GenericDbParameter[]
+                var parameters = new GenericDbParameter[]
                 {new GenericDbParameter("@UserDirectory_Id", DbType.Int32, 0, ParameterDirection.Input, UserDirectory_Id),
                         new GenericDbParameter("@PrincipalType_Code", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, PrincipalType_Code)};
 
-                return this.ExecuteTableAsync<Tables.Privileges_Extended>("Security_GetPrivileges", array);
+                return this.ExecuteTableAsync<Tables.Privileges_Extended>("Security_GetPrivileges", parameters);
             }
 
             public DB.Outputs.Security_GetRole Security_GetRole(int? Role_Id)
             {
-                var array = new GenericDbParameter[] { new GenericDbParameter("@Role_Id", DbType.Int32, 0, ParameterDirection.Input, Role_Id) };
+                var parameters = new GenericDbParameter[] { new GenericDbParameter("@Role_Id", DbType.Int32, 0, ParameterDirection.Input, Role_Id) };
                 var output = new DB.Outputs.Security_GetRole();
 
-                using (var result = this.Execute("Security_GetRole", array))
+                using (var result = this.Execute("Security_GetRole", parameters))
                 {
                     output.Roles = StrongDataReader.Read<Tables.Roles>(result).ToList();
                     result.Reader.NextResult();
@@ -47,10 +47,10 @@ namespace Privobex.Otter.Data
             }
             public async Task<DB.Outputs.Security_GetRole> Security_GetRoleAsync(int? Role_Id)
             {
-                var array = new GenericDbParameter[] { new GenericDbParameter("@Role_Id", DbType.Int32, 0, ParameterDirection.Input, Role_Id) };
+                var parameters = new GenericDbParameter[] { new GenericDbParameter("@Role_Id", DbType.Int32, 0, ParameterDirection.Input, Role_Id) };
                 var output = new DB.Outputs.Security_GetRole();
 
-                using (var result = await this.ExecuteAsync("Security_GetRole", array).ConfigureAwait(false))
+                using (var result = await this.ExecuteAsync("Security_GetRole", parameters).ConfigureAwait(false))
                 {
                     output.Roles = await StrongDataReader.ReadAllAsync<Tables.Roles>(result).ConfigureAwait(false);
                     await result.Reader.NextResultAsync().ConfigureAwait(false);
@@ -63,11 +63,11 @@ namespace Privobex.Otter.Data
 
             public DB.Outputs.Security_GetRoles Security_GetRoles(YNIndicator? IncludeAnonymous_Indicator = default(YNIndicator?))
             {
-                var array = new GenericDbParameter[]
+                var parameters = new GenericDbParameter[]
                 {new GenericDbParameter("@IncludeAnonymous_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, IncludeAnonymous_Indicator.HasValue ? IncludeAnonymous_Indicator.GetValueOrDefault().ToString() : null)};
                 var output = new DB.Outputs.Security_GetRoles();
 
-                using (var result = this.Execute("Security_GetRoles", array))
+                using (var result = this.Execute("Security_GetRoles", parameters))
                 {
                     output.Roles = StrongDataReader.Read<Tables.Roles>(result).ToList();
                     result.Reader.NextResult();
@@ -79,11 +79,11 @@ namespace Privobex.Otter.Data
             }
             public async Task<DB.Outputs.Security_GetRoles> Security_GetRolesAsync(YNIndicator? IncludeAnonymous_Indicator = default(YNIndicator?))
             {
-                var array = new GenericDbParameter[]
+                var parameters = new GenericDbParameter[]
                 {new GenericDbParameter("@IncludeAnonymous_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, IncludeAnonymous_Indicator.HasValue ? IncludeAnonymous_Indicator.GetValueOrDefault().ToString() : null)};
                 var output = new DB.Outputs.Security_GetRoles();
 
-                using (var result = await this.ExecuteAsync("Security_GetRoles", array).ConfigureAwait(false))
+                using (var result = await this.ExecuteAsync("Security_GetRoles", parameters).ConfigureAwait(false))
                 {
                     output.Roles = await StrongDataReader.ReadAllAsync<Tables.Roles>(result).ConfigureAwait(false);
                     await result.Reader.NextResultAsync().ConfigureAwait(false);
@@ -105,21 +105,21 @@ namespace Privobex.Otter.Data
 
             public IEnumerable<Tables.Privileges_Extended> Security_GetUserPrivileges(int? UserDirectory_Id, string User_Name, string GroupNames_Csv)
             {
-                var array = new GenericDbParameter[]
+                var parameters = new GenericDbParameter[]
                 {new GenericDbParameter("@UserDirectory_Id", DbType.Int32, 0, ParameterDirection.Input, UserDirectory_Id),
                         new GenericDbParameter("@User_Name", DbType.String, 255, ParameterDirection.Input, User_Name),
                         new GenericDbParameter("@GroupNames_Csv", DbType.AnsiString, -1, ParameterDirection.Input, GroupNames_Csv)};
 
-                return this.EnumerateTable<Tables.Privileges_Extended>("Security_GetUserPrivileges", array);
+                return this.EnumerateTable<Tables.Privileges_Extended>("Security_GetUserPrivileges", parameters);
             }
             public Task<IList<Tables.Privileges_Extended>> Security_GetUserPrivilegesAsync(int? UserDirectory_Id, string User_Name, string GroupNames_Csv)
             {
-                var array = new GenericDbParameter[]
+                var parameters = new GenericDbParameter[]
                 {new GenericDbParameter("@UserDirectory_Id", DbType.Int32, 0, ParameterDirection.Input, UserDirectory_Id),
                         new GenericDbParameter("@User_Name", DbType.String, 255, ParameterDirection.Input, User_Name),
                         new GenericDbParameter("@GroupNames_Csv", DbType.AnsiString, -1, ParameterDirection.Input, GroupNames_Csv)};
 
-                return this.ExecuteTableAsync<Tables.Privileges_Extended>("Security_GetUserPrivileges", array);
+                return this.ExecuteTableAsync<Tables.Privileges_Extended>("Security_GetUserPrivileges", parameters);
             }
 
             public void Security_RemovePrivilege(int? Privilege_Id)

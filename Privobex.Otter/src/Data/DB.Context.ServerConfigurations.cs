@@ -12,21 +12,21 @@ namespace Privobex.Otter.Data
         {
             public ServerConfigurations_Extended ServerConfigurations_GetConfiguration(int? Server_Id, string ServerConfigurationType_Name, string ServerConfigurationKey_Name)
             {
-                var array = new GenericDbParameter[]
+                var parameters = new GenericDbParameter[]
                 {new GenericDbParameter("@Server_Id", DbType.Int32, 0, ParameterDirection.Input, Server_Id),
                         new GenericDbParameter("@ServerConfigurationType_Name", DbType.String, 50, ParameterDirection.Input, ServerConfigurationType_Name),
                         new GenericDbParameter("@ServerConfigurationKey_Name", DbType.String, 255, ParameterDirection.Input, ServerConfigurationKey_Name)};
 
-                return this.EnumerateTable<ServerConfigurations_Extended>("ServerConfigurations_GetConfiguration", array).FirstOrDefault();
+                return this.EnumerateTable<ServerConfigurations_Extended>("ServerConfigurations_GetConfiguration", parameters).FirstOrDefault();
             }
             public async Task<ServerConfigurations_Extended> ServerConfigurations_GetConfigurationAsync(int? Server_Id, string ServerConfigurationType_Name, string ServerConfigurationKey_Name)
             {
-                var array = new GenericDbParameter[]
+                var parameters = new GenericDbParameter[]
                 {new GenericDbParameter("@Server_Id", DbType.Int32, 0, ParameterDirection.Input, Server_Id),
                         new GenericDbParameter("@ServerConfigurationType_Name", DbType.String, 50, ParameterDirection.Input, ServerConfigurationType_Name),
                         new GenericDbParameter("@ServerConfigurationKey_Name", DbType.String, 255, ParameterDirection.Input, ServerConfigurationKey_Name)};
 
-                var results = await this.ExecuteTableAsync<ServerConfigurations_Extended>("ServerConfigurations_GetConfiguration", array).ConfigureAwait(false);
+                var results = await this.ExecuteTableAsync<ServerConfigurations_Extended>("ServerConfigurations_GetConfiguration", parameters).ConfigureAwait(false);
                 return results.FirstOrDefault();
             }
         }

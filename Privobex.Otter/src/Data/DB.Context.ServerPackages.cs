@@ -12,7 +12,7 @@ namespace Privobex.Otter.Data
         {
             public void ServerPackages_CreateOrUpdatePackage(int? Server_Id, string PackageType_Name, string Package_Name, string Package_Version, int? CollectedOn_Execution_Id, string Url_Text, int? CollectedFor_ServerRole_Id)
             {
-                var array = new GenericDbParameter[]
+                var parameters = new GenericDbParameter[]
                 {new GenericDbParameter("@Server_Id", DbType.Int32, 0, ParameterDirection.Input, Server_Id),
                         new GenericDbParameter("@PackageType_Name", DbType.String, 50, ParameterDirection.Input, PackageType_Name),
                         new GenericDbParameter("@Package_Name", DbType.String, 255, ParameterDirection.Input, Package_Name),
@@ -21,11 +21,11 @@ namespace Privobex.Otter.Data
                         new GenericDbParameter("@Url_Text", DbType.String, 255, ParameterDirection.Input, Url_Text),
                         new GenericDbParameter("@CollectedFor_ServerRole_Id", DbType.Int32, 0, ParameterDirection.Input, CollectedFor_ServerRole_Id)};
 
-                this.ExecuteNonQuery("ServerPackages_CreateOrUpdatePackage", array);
+                this.ExecuteNonQuery("ServerPackages_CreateOrUpdatePackage", parameters);
             }
             public Task ServerPackages_CreateOrUpdatePackageAsync(int? Server_Id, string PackageType_Name, string Package_Name, string Package_Version, int? CollectedOn_Execution_Id, string Url_Text, int? CollectedFor_ServerRole_Id)
             {
-                var array = new GenericDbParameter[]
+                var parameters = new GenericDbParameter[]
                 {new GenericDbParameter("@Server_Id", DbType.Int32, 0, ParameterDirection.Input, Server_Id),
                         new GenericDbParameter("@PackageType_Name", DbType.String, 50, ParameterDirection.Input, PackageType_Name),
                         new GenericDbParameter("@Package_Name", DbType.String, 255, ParameterDirection.Input, Package_Name),
@@ -34,7 +34,7 @@ namespace Privobex.Otter.Data
                         new GenericDbParameter("@Url_Text", DbType.String, 255, ParameterDirection.Input, Url_Text),
                         new GenericDbParameter("@CollectedFor_ServerRole_Id", DbType.Int32, 0, ParameterDirection.Input, CollectedFor_ServerRole_Id)};
 
-                return this.ExecuteNonQueryAsync("ServerPackages_CreateOrUpdatePackage", array);
+                return this.ExecuteNonQueryAsync("ServerPackages_CreateOrUpdatePackage", parameters);
             }
 
             public void ServerPackages_DeletePackages(int? Server_Id = default(int?), string PackageType_Name = null, string Package_Name = null, string Package_Version = null)

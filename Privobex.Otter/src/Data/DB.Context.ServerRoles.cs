@@ -14,7 +14,7 @@ namespace Privobex.Otter.Data
         {
             public int? ServerRoles_CreateOrUpdateServerRole(string ServerRole_Name, string Description_Text = null, int? Raft_Id = default(int?), string ServerIds_Csv = null, string DependsOnServerRoleIds_Csv = null, string CollectOperations_Csv = null, int? ServerRole_Id = default(int?))
             {
-                var array = new GenericDbParameter[] 
+                var parameters = new GenericDbParameter[] 
                 {new GenericDbParameter("@ServerRole_Name", DbType.String, 50, ParameterDirection.Input, ServerRole_Name), 
                         new GenericDbParameter("@Description_Text", DbType.String, -1, ParameterDirection.Input, Description_Text), 
                         new GenericDbParameter("@Raft_Id", DbType.Int32, 0, ParameterDirection.Input, Raft_Id), 
@@ -23,15 +23,15 @@ namespace Privobex.Otter.Data
                         new GenericDbParameter("@CollectOperations_Csv", DbType.AnsiString, -1, ParameterDirection.Input, CollectOperations_Csv), 
                         new GenericDbParameter("@ServerRole_Id", DbType.Int32, 0, ParameterDirection.InputOutput, ServerRole_Id)};
 
-                this.ExecuteNonQuery("ServerRoles_CreateOrUpdateServerRole", array); 
-                if (Convert.IsDBNull(array[6].Value))
+                this.ExecuteNonQuery("ServerRoles_CreateOrUpdateServerRole", parameters); 
+                if (Convert.IsDBNull(parameters[6].Value))
                     return null;
-                return (int?)array[6].Value; 
+                return (int?)parameters[6].Value; 
 
             }
             public Task<int?> ServerRoles_CreateOrUpdateServerRoleAsync(string ServerRole_Name, string Description_Text = null, int? Raft_Id = default(int?), string ServerIds_Csv = null, string DependsOnServerRoleIds_Csv = null, string CollectOperations_Csv = null, int? ServerRole_Id = default(int?))
             {
-                var array = new GenericDbParameter[] 
+                var parameters = new GenericDbParameter[] 
                 {new GenericDbParameter("@ServerRole_Name", DbType.String, 50, ParameterDirection.Input, ServerRole_Name), 
                         new GenericDbParameter("@Description_Text", DbType.String, -1, ParameterDirection.Input, Description_Text), 
                         new GenericDbParameter("@Raft_Id", DbType.Int32, 0, ParameterDirection.Input, Raft_Id), 
@@ -40,7 +40,7 @@ namespace Privobex.Otter.Data
                         new GenericDbParameter("@CollectOperations_Csv", DbType.AnsiString, -1, ParameterDirection.Input, CollectOperations_Csv), 
                         new GenericDbParameter("@ServerRole_Id", DbType.Int32, 0, ParameterDirection.InputOutput, ServerRole_Id)}; 
 
-                return this.ExecuteScalarAsync<int?>("ServerRoles_CreateOrUpdateServerRole", array, 6);
+                return this.ExecuteScalarAsync<int?>("ServerRoles_CreateOrUpdateServerRole", parameters, 6);
 
             }
 
