@@ -8,40 +8,40 @@ namespace Privobex.Otter.Data
 	{
 		private const string ShimMessage = "This overload is a shim for maintenance or minor version SDK compatibility and should not be used.";
 
-		public static System.Nullable<int> ApiKeys_CreateOrUpdateApiKey(
+		public static int? ApiKeys_CreateOrUpdateApiKey(
 			string ApiKey_Text,
 			string ApiKey_Description,
 			string ApiKey_Configuration,
-			System.Nullable<int> ApiKey_Id = default
+			int? ApiKey_Id = default
 		)
 		{
 			return new DB.Context(false).ApiKeys_CreateOrUpdateApiKey(ApiKey_Text, ApiKey_Description, ApiKey_Configuration, ApiKey_Id);
 		}
 
 		public static void ApiKeys_DeleteApiKey(
-			System.Nullable<int> ApiKey_Id
+			int? ApiKey_Id
 		)
 		{
 			new DB.Context(false).ApiKeys_DeleteApiKey(ApiKey_Id);
 		}
 
 		public static Privobex.Otter.Data.Tables.ApiKeyAccessLogs ApiKeys_GetAccessLog(
-			System.Nullable<int> ApiKeyAccessLog_Id
+			int? ApiKeyAccessLog_Id
 		)
 		{
 			return new DB.Context(false).ApiKeys_GetAccessLog(ApiKeyAccessLog_Id);
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.ApiKeyAccessLogs> ApiKeys_GetAccessLogs(
-			System.Nullable<int> ApiKey_Id,
-			System.Nullable<int> Log_Count
+			int? ApiKey_Id,
+			int? Log_Count
 		)
 		{
 			return new DB.Context(false).ApiKeys_GetAccessLogs(ApiKey_Id, Log_Count).ToList();
 		}
 
 		public static Privobex.Otter.Data.Tables.ApiKeys ApiKeys_GetApiKey(
-			System.Nullable<int> ApiKey_Id
+			int? ApiKey_Id
 		)
 		{
 			return new DB.Context(false).ApiKeys_GetApiKey(ApiKey_Id);
@@ -61,11 +61,11 @@ namespace Privobex.Otter.Data
 
 		public static void ApiKeys_LogRequest(
 			string ApiKey_Text,
-			System.Nullable<System.DateTime> Request_Date,
+			System.DateTime? Request_Date,
 			string Request_Url,
 			string Request_Method,
 			string Request_Ip_Address,
-			System.Nullable<int> Response_StatusCode,
+			int? Response_StatusCode,
 			byte[] Request_Body,
 			byte[] Response_Body
 		)
@@ -86,27 +86,27 @@ namespace Privobex.Otter.Data
 			new DB.Context(false).Configuration_SetValue(Key_Name, Value_Text);
 		}
 
-		public static System.Nullable<int> Credentials_CreateOrUpdateCredential(
+		public static int? Credentials_CreateOrUpdateCredential(
 			string Credential_Name,
-			System.Nullable<int> Environment_Id,
+			int? Environment_Id,
 			string CredentialType_Name,
 			string Configuration_Xml,
-			System.Nullable<Privobex.Data.YNIndicator> AllowFunctionAccess_Indicator,
-			System.Nullable<int> Credential_Id = default
+			Privobex.Data.YNIndicator? AllowFunctionAccess_Indicator,
+			int? Credential_Id = default
 		)
 		{
 			return new DB.Context(false).Credentials_CreateOrUpdateCredential(Credential_Name, Environment_Id, CredentialType_Name, Configuration_Xml, AllowFunctionAccess_Indicator, Credential_Id);
 		}
 
 		public static Privobex.Otter.Data.Tables.Credentials_Extended Credentials_DeleteCredential(
-			System.Nullable<int> Credential_Id
+			int? Credential_Id
 		)
 		{
 			return new DB.Context(false).Credentials_DeleteCredential(Credential_Id);
 		}
 
 		public static Privobex.Otter.Data.Tables.Credentials_Extended Credentials_GetCredential(
-			System.Nullable<int> Credential_Id
+			int? Credential_Id
 		)
 		{
 			return new DB.Context(false).Credentials_GetCredential(Credential_Id);
@@ -125,25 +125,25 @@ namespace Privobex.Otter.Data
 			return new DB.Context(false).Credentials_GetCredentials().ToList();
 		}
 
-		public static System.Nullable<int> Environments_CreateOrUpdateEnvironment(
+		public static int? Environments_CreateOrUpdateEnvironment(
 			string Environment_Name,
 			string ServerIds_Csv,
-			System.Nullable<int> Parent_Environment_Id,
-			System.Nullable<int> Environment_Id = default
+			int? Parent_Environment_Id,
+			int? Environment_Id = default
 		)
 		{
 			return new DB.Context(false).Environments_CreateOrUpdateEnvironment(Environment_Name, ServerIds_Csv, Parent_Environment_Id, Environment_Id);
 		}
 
 		public static void Environments_DeleteEnvironment(
-			System.Nullable<int> Environment_Id
+			int? Environment_Id
 		)
 		{
 			new DB.Context(false).Environments_DeleteEnvironment(Environment_Id);
 		}
 
 		public static Privobex.Otter.Data.Tables.Environments_Extended Environments_GetEnvironment(
-			System.Nullable<int> Environment_Id
+			int? Environment_Id
 		)
 		{
 			return new DB.Context(false).Environments_GetEnvironment(Environment_Id);
@@ -155,10 +155,10 @@ namespace Privobex.Otter.Data
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.Environments_Extended> Environments_GetEnvironmentsForContext(
-			System.Nullable<int> Server_Id = default,
-			System.Nullable<int> ServerRole_Id = default,
-			System.Nullable<int> Execution_Id = default,
-			System.Nullable<int> Job_Id = default
+			int? Server_Id = default,
+			int? ServerRole_Id = default,
+			int? Execution_Id = default,
+			int? Job_Id = default
 		)
 		{
 			return new DB.Context(false).Environments_GetEnvironmentsForContext(Server_Id, ServerRole_Id, Execution_Id, Job_Id).ToList();
@@ -170,69 +170,69 @@ namespace Privobex.Otter.Data
 		}
 
 		public static void Executions_AddLogEntry(
-			System.Nullable<int> Execution_Id,
-			System.Nullable<int> Scope_Sequence,
-			System.Nullable<int> LogEntry_Level,
+			int? Execution_Id,
+			int? Scope_Sequence,
+			int? LogEntry_Level,
 			byte[] LogEntry_Text,
-			System.Nullable<System.DateTime> LogEntry_Date
+			System.DateTime? LogEntry_Date
 		)
 		{
 			new DB.Context(false).Executions_AddLogEntry(Execution_Id, Scope_Sequence, LogEntry_Level, LogEntry_Text, LogEntry_Date);
 		}
 
 		public static void Executions_CompleteExecution(
-			System.Nullable<int> Execution_Id,
-			System.Nullable<System.DateTime> End_Date,
+			int? Execution_Id,
+			System.DateTime? End_Date,
 			string ExecutionStatus_Code,
-			System.Nullable<Privobex.Data.YNIndicator> DriftDetected_Indicator = default
+			Privobex.Data.YNIndicator? DriftDetected_Indicator = default
 		)
 		{
 			new DB.Context(false).Executions_CompleteExecution(Execution_Id, End_Date, ExecutionStatus_Code, DriftDetected_Indicator);
 		}
 
 		public static void Executions_CompleteLogScope(
-			System.Nullable<int> Execution_Id,
-			System.Nullable<int> Scope_Sequence,
-			System.Nullable<System.DateTime> End_Date
+			int? Execution_Id,
+			int? Scope_Sequence,
+			System.DateTime? End_Date
 		)
 		{
 			new DB.Context(false).Executions_CompleteLogScope(Execution_Id, Scope_Sequence, End_Date);
 		}
 
-		public static System.Nullable<int> Executions_CreateLogScope(
-			System.Nullable<int> Execution_Id,
+		public static int? Executions_CreateLogScope(
+			int? Execution_Id,
 			byte[] Scope_Name,
-			System.Nullable<int> Parent_Scope_Sequence,
-			System.Nullable<System.DateTime> Start_Date,
-			System.Nullable<int> Scope_Sequence = default
+			int? Parent_Scope_Sequence,
+			System.DateTime? Start_Date,
+			int? Scope_Sequence = default
 		)
 		{
 			return new DB.Context(false).Executions_CreateLogScope(Execution_Id, Scope_Name, Parent_Scope_Sequence, Start_Date, Scope_Sequence);
 		}
 
 		public static void Executions_DeleteExecution(
-			System.Nullable<int> Execution_Id
+			int? Execution_Id
 		)
 		{
 			new DB.Context(false).Executions_DeleteExecution(Execution_Id);
 		}
 
 		public static Privobex.Otter.Data.Tables.Executions_Extended Executions_GetExecution(
-			System.Nullable<int> Execution_Id
+			int? Execution_Id
 		)
 		{
 			return new DB.Context(false).Executions_GetExecution(Execution_Id);
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.ScopedExecutionLogs> Executions_GetExecutionLogScopes(
-			System.Nullable<int> Execution_Id
+			int? Execution_Id
 		)
 		{
 			return new DB.Context(false).Executions_GetExecutionLogScopes(Execution_Id).ToList();
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.Executions_Extended> Executions_GetExecutions(
-			System.Nullable<int> Execution_Count = default,
+			int? Execution_Count = default,
 			string ExecutionRunState_Code = null,
 			string ExecutionStatus_Code = null,
 			string ExecutionMode_Code = null
@@ -242,19 +242,19 @@ namespace Privobex.Otter.Data
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.ScopedExecutionLogEntries> Executions_GetLogEntries(
-			System.Nullable<int> Execution_Id,
-			System.Nullable<int> Scope_Sequence,
-			System.Nullable<int> Minimum_Scope_HighestLogEntry_Level,
-			System.Nullable<Privobex.Data.YNIndicator> IncludeDebug_Indicator
+			int? Execution_Id,
+			int? Scope_Sequence,
+			int? Minimum_Scope_HighestLogEntry_Level,
+			Privobex.Data.YNIndicator? IncludeDebug_Indicator
 		)
 		{
 			return new DB.Context(false).Executions_GetLogEntries(Execution_Id, Scope_Sequence, Minimum_Scope_HighestLogEntry_Level, IncludeDebug_Indicator).ToList();
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.ScopedExecutionLogEntries> Executions_GetPartialExecutionLog(
-			System.Nullable<int> Execution_Id,
-			System.Nullable<int> Minimum_LogEntry_Sequence,
-			System.Nullable<Privobex.Data.YNIndicator> IncludeDebug_Indicator
+			int? Execution_Id,
+			int? Minimum_LogEntry_Sequence,
+			Privobex.Data.YNIndicator? IncludeDebug_Indicator
 		)
 		{
 			return new DB.Context(false).Executions_GetPartialExecutionLog(Execution_Id, Minimum_LogEntry_Sequence, IncludeDebug_Indicator).ToList();
@@ -265,47 +265,47 @@ namespace Privobex.Otter.Data
 			new DB.Context(false).Executions_ServiceStartCleanup();
 		}
 
-		public static System.Nullable<int> Executions_StartExecution(
-			System.Nullable<System.DateTime> Start_Date,
+		public static int? Executions_StartExecution(
+			System.DateTime? Start_Date,
 			string ExecutionMode_Code,
-			System.Nullable<Privobex.Data.YNIndicator> Simulation_Indicator,
-			System.Nullable<int> Job_Id = default,
-			System.Nullable<int> Server_Id = default,
+			Privobex.Data.YNIndicator? Simulation_Indicator,
+			int? Job_Id = default,
+			int? Server_Id = default,
 			string ManualExecutionType_Name = null,
 			string ManualExecution_Configuration = null,
-			System.Nullable<int> Execution_Id = default
+			int? Execution_Id = default
 		)
 		{
 			return new DB.Context(false).Executions_StartExecution(Start_Date, ExecutionMode_Code, Simulation_Indicator, Job_Id, Server_Id, ManualExecutionType_Name, ManualExecution_Configuration, Execution_Id);
 		}
 
 		public static void Executions_UpdateJobState(
-			System.Nullable<int> Job_Id,
+			int? Job_Id,
 			string JobState_Code,
-			System.Nullable<System.DateTime> LastRun_Date = default
+			System.DateTime? LastRun_Date = default
 		)
 		{
 			new DB.Context(false).Executions_UpdateJobState(Job_Id, JobState_Code, LastRun_Date);
 		}
 
-		public static System.Nullable<int> Hosts_CreateOrUpdateHost(
+		public static int? Hosts_CreateOrUpdateHost(
 			string Host_Name,
 			string Host_Configuration,
-			System.Nullable<int> Host_Id = default
+			int? Host_Id = default
 		)
 		{
 			return new DB.Context(false).Hosts_CreateOrUpdateHost(Host_Name, Host_Configuration, Host_Id);
 		}
 
 		public static void Hosts_DeleteHost(
-			System.Nullable<int> Host_Id
+			int? Host_Id
 		)
 		{
 			new DB.Context(false).Hosts_DeleteHost(Host_Id);
 		}
 
 		public static Privobex.Otter.Data.Tables.Hosts Hosts_GetHost(
-			System.Nullable<int> Host_Id
+			int? Host_Id
 		)
 		{
 			return new DB.Context(false).Hosts_GetHost(Host_Id);
@@ -321,42 +321,42 @@ namespace Privobex.Otter.Data
 			return new DB.Context(false).Infrastructure_GetInfrastructure();
 		}
 
-		public static System.Nullable<int> Jobs_CreateJob(
+		public static int? Jobs_CreateJob(
 			string JobType_Code,
 			string Plan_Name,
-			System.Nullable<int> Raft_Id,
-			System.Nullable<int> Schedule_Id,
+			int? Raft_Id,
+			int? Schedule_Id,
 			string Job_Name,
 			string JobTarget_Code,
-			System.Nullable<System.DateTime> Start_Date,
-			System.Nullable<Privobex.Data.YNIndicator> Simulation_Indicator,
+			System.DateTime? Start_Date,
+			Privobex.Data.YNIndicator? Simulation_Indicator,
 			string ServerIds_Csv,
 			string ServerRoleIds_Csv,
 			string EnvironmentIds_Csv,
-			System.Nullable<int> TriggeredByTemplate_Id = default,
-			System.Nullable<int> Job_Id = default
+			int? TriggeredByTemplate_Id = default,
+			int? Job_Id = default
 		)
 		{
 			return new DB.Context(false).Jobs_CreateJob(JobType_Code, Plan_Name, Raft_Id, Schedule_Id, Job_Name, JobTarget_Code, Start_Date, Simulation_Indicator, ServerIds_Csv, ServerRoleIds_Csv, EnvironmentIds_Csv, TriggeredByTemplate_Id, Job_Id);
 		}
 
 		public static void Jobs_DeleteJob(
-			System.Nullable<int> Job_Id
+			int? Job_Id
 		)
 		{
 			new DB.Context(false).Jobs_DeleteJob(Job_Id);
 		}
 
 		public static Privobex.Otter.Data.DB.Outputs.Jobs_GetJob Jobs_GetJob(
-			System.Nullable<int> Job_Id
+			int? Job_Id
 		)
 		{
 			return new DB.Context(false).Jobs_GetJob(Job_Id);
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.Executions_Extended> Jobs_GetJobHistory(
-			System.Nullable<int> Execution_Count = default,
-			System.Nullable<int> Server_Id = default,
+			int? Execution_Count = default,
+			int? Server_Id = default,
 			string ExecutionStatus_Code = null
 		)
 		{
@@ -372,43 +372,43 @@ namespace Privobex.Otter.Data
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.Servers_Extended> Jobs_GetServersForExecution(
-			System.Nullable<int> Job_Id
+			int? Job_Id
 		)
 		{
 			return new DB.Context(false).Jobs_GetServersForExecution(Job_Id).ToList();
 		}
 
 		public static void Jobs_UpdateRecurringJob(
-			System.Nullable<int> Job_Id,
+			int? Job_Id,
 			string Plan_Name = null,
-			System.Nullable<int> Raft_Id = default,
-			System.Nullable<int> Schedule_Id = default,
+			int? Raft_Id = default,
+			int? Schedule_Id = default,
 			string Job_Name = null,
-			System.Nullable<System.DateTime> LastRun_Date = default,
-			System.Nullable<Privobex.Data.YNIndicator> SetDisabled_Indicator = default
+			System.DateTime? LastRun_Date = default,
+			Privobex.Data.YNIndicator? SetDisabled_Indicator = default
 		)
 		{
 			new DB.Context(false).Jobs_UpdateRecurringJob(Job_Id, Plan_Name, Raft_Id, Schedule_Id, Job_Name, LastRun_Date, SetDisabled_Indicator);
 		}
 
-		public static System.Nullable<int> JobTemplates_CreateOrUpdateJobTemplate(
+		public static int? JobTemplates_CreateOrUpdateJobTemplate(
 			string JobTemplate_Name,
 			string JobTemplate_Configuration,
-			System.Nullable<int> JobTemplate_Id = default
+			int? JobTemplate_Id = default
 		)
 		{
 			return new DB.Context(false).JobTemplates_CreateOrUpdateJobTemplate(JobTemplate_Name, JobTemplate_Configuration, JobTemplate_Id);
 		}
 
 		public static void JobTemplates_DeleteJobTemplate(
-			System.Nullable<int> JobTemplate_Id
+			int? JobTemplate_Id
 		)
 		{
 			new DB.Context(false).JobTemplates_DeleteJobTemplate(JobTemplate_Id);
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.JobTemplates> JobTemplates_GetJobTemplates(
-			System.Nullable<int> JobTemplate_Id = default,
+			int? JobTemplate_Id = default,
 			string JobTemplate_Name = null
 		)
 		{
@@ -417,20 +417,20 @@ namespace Privobex.Otter.Data
 
 		public static void LogMessages_AddMessage(
 			string Message_Text,
-			System.Nullable<int> Message_Level = default,
+			int? Message_Level = default,
 			string Category_Name = null,
 			byte[] Details_Bytes = null,
-			System.Nullable<Privobex.Data.YNIndicator> ShowNotification_Indicator = default,
-			System.Nullable<int> Job_Id = default,
-			System.Nullable<int> Server_Id = default,
-			System.Nullable<int> Environment_Id = default
+			Privobex.Data.YNIndicator? ShowNotification_Indicator = default,
+			int? Job_Id = default,
+			int? Server_Id = default,
+			int? Environment_Id = default
 		)
 		{
 			new DB.Context(false).LogMessages_AddMessage(Message_Text, Message_Level, Category_Name, Details_Bytes, ShowNotification_Indicator, Job_Id, Server_Id, Environment_Id);
 		}
 
 		public static void LogMessages_DeleteMessages(
-			System.Nullable<int> LogMessage_Id = default
+			int? LogMessage_Id = default
 		)
 		{
 			new DB.Context(false).LogMessages_DeleteMessages(LogMessage_Id);
@@ -442,39 +442,39 @@ namespace Privobex.Otter.Data
 		}
 
 		public static Privobex.Otter.Data.Tables.LogMessages_Extended LogMessages_GetMessage(
-			System.Nullable<int> LogMessage_Id
+			int? LogMessage_Id
 		)
 		{
 			return new DB.Context(false).LogMessages_GetMessage(LogMessage_Id);
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.LogMessages_Extended> LogMessages_GetMessages(
-			System.Nullable<int> Row_Count,
-			System.Nullable<int> Message_Level = default,
+			int? Row_Count,
+			int? Message_Level = default,
 			string Category_Name = null,
-			System.Nullable<int> Job_Id = default,
-			System.Nullable<int> Server_Id = default,
-			System.Nullable<int> Environment_Id = default
+			int? Job_Id = default,
+			int? Server_Id = default,
+			int? Environment_Id = default
 		)
 		{
 			return new DB.Context(false).LogMessages_GetMessages(Row_Count, Message_Level, Category_Name, Job_Id, Server_Id, Environment_Id).ToList();
 		}
 
-		public static System.Nullable<int> Rafts_CreateOrUpdateRaft(
+		public static int? Rafts_CreateOrUpdateRaft(
 			string Raft_Name,
-			System.Nullable<int> Environment_Id,
+			int? Environment_Id,
 			string Raft_Configuration,
-			System.Nullable<int> Raft_Id = default
+			int? Raft_Id = default
 		)
 		{
 			return new DB.Context(false).Rafts_CreateOrUpdateRaft(Raft_Name, Environment_Id, Raft_Configuration, Raft_Id);
 		}
 
 		public static void Rafts_CreateOrUpdateRaftItem(
-			System.Nullable<int> Raft_Id,
+			int? Raft_Id,
 			string RaftItemType_Code,
 			string RaftItem_Name,
-			System.Nullable<System.DateTime> Modified_Date,
+			System.DateTime? Modified_Date,
 			byte[] Content_Bytes
 		)
 		{
@@ -482,7 +482,7 @@ namespace Privobex.Otter.Data
 		}
 
 		public static void Rafts_CreateOrUpdateRaftVariable(
-			System.Nullable<int> Raft_Id,
+			int? Raft_Id,
 			string Variable_Name,
 			string ValueType_Code,
 			string Variable_Value
@@ -492,15 +492,15 @@ namespace Privobex.Otter.Data
 		}
 
 		public static void Rafts_DeleteRaft(
-			System.Nullable<int> Raft_Id
+			int? Raft_Id
 		)
 		{
 			new DB.Context(false).Rafts_DeleteRaft(Raft_Id);
 		}
 
 		public static byte[] Rafts_GetOrDeleteLegacyContent(
-			System.Nullable<int> Raft_Id,
-			System.Nullable<Privobex.Data.YNIndicator> Delete_Indicator = default,
+			int? Raft_Id,
+			Privobex.Data.YNIndicator? Delete_Indicator = default,
 			byte[] Content_Bytes = null
 		)
 		{
@@ -508,14 +508,14 @@ namespace Privobex.Otter.Data
 		}
 
 		public static Privobex.Otter.Data.Tables.Rafts Rafts_GetRaft(
-			System.Nullable<int> Raft_Id
+			int? Raft_Id
 		)
 		{
 			return new DB.Context(false).Rafts_GetRaft(Raft_Id);
 		}
 
 		public static Privobex.Otter.Data.Tables.RaftItems Rafts_GetRaftItem(
-			System.Nullable<int> Raft_Id,
+			int? Raft_Id,
 			string RaftItemType_Code,
 			string RaftItem_Name
 		)
@@ -524,7 +524,7 @@ namespace Privobex.Otter.Data
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.RaftItems_Slim> Rafts_GetRaftItems(
-			System.Nullable<int> Raft_Id,
+			int? Raft_Id,
 			string RaftItemType_Code = null
 		)
 		{
@@ -537,58 +537,58 @@ namespace Privobex.Otter.Data
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.RaftVariables> Rafts_GetRaftVariables(
-			System.Nullable<int> Raft_Id
+			int? Raft_Id
 		)
 		{
 			return new DB.Context(false).Rafts_GetRaftVariables(Raft_Id).ToList();
 		}
 
-		public static System.Nullable<int> Schedules_CreateOrUpdateSchedule(
+		public static int? Schedules_CreateOrUpdateSchedule(
 			string Schedule_Name,
 			string Schedule_Configuration,
-			System.Nullable<Privobex.Data.YNIndicator> Active_Indicator,
-			System.Nullable<int> Schedule_Id = default
+			Privobex.Data.YNIndicator? Active_Indicator,
+			int? Schedule_Id = default
 		)
 		{
 			return new DB.Context(false).Schedules_CreateOrUpdateSchedule(Schedule_Name, Schedule_Configuration, Active_Indicator, Schedule_Id);
 		}
 
 		public static void Schedules_DeleteSchedule(
-			System.Nullable<int> Schedule_Id
+			int? Schedule_Id
 		)
 		{
 			new DB.Context(false).Schedules_DeleteSchedule(Schedule_Id);
 		}
 
 		public static Privobex.Otter.Data.Tables.Schedules_Extended Schedules_GetSchedule(
-			System.Nullable<int> Schedule_Id
+			int? Schedule_Id
 		)
 		{
 			return new DB.Context(false).Schedules_GetSchedule(Schedule_Id);
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.Schedules_Extended> Schedules_GetSchedules(
-			System.Nullable<Privobex.Data.YNIndicator> IncludeInactive_Indicator
+			Privobex.Data.YNIndicator? IncludeInactive_Indicator
 		)
 		{
 			return new DB.Context(false).Schedules_GetSchedules(IncludeInactive_Indicator).ToList();
 		}
 
-		public static System.Nullable<int> Security_AddPrivilege(
-			System.Nullable<int> Privilege_Id,
-			System.Nullable<int> UserDirectory_Id,
+		public static int? Security_AddPrivilege(
+			int? Privilege_Id,
+			int? UserDirectory_Id,
 			string Principal_Name,
 			string PrincipalType_Code,
-			System.Nullable<int> Role_Id,
-			System.Nullable<int> Environment_Id,
+			int? Role_Id,
+			int? Environment_Id,
 			string PrivilegeType_Code
 		)
 		{
 			return new DB.Context(false).Security_AddPrivilege(Privilege_Id, UserDirectory_Id, Principal_Name, PrincipalType_Code, Role_Id, Environment_Id, PrivilegeType_Code);
 		}
 
-		public static System.Nullable<int> Security_CreateOrUpdateRole(
-			System.Nullable<int> Role_Id,
+		public static int? Security_CreateOrUpdateRole(
+			int? Role_Id,
 			string Role_Name,
 			string Role_Description,
 			string Tasks_Csv
@@ -598,22 +598,22 @@ namespace Privobex.Otter.Data
 		}
 
 		public static void Security_DeleteRole(
-			System.Nullable<int> Role_Id
+			int? Role_Id
 		)
 		{
 			new DB.Context(false).Security_DeleteRole(Role_Id);
 		}
 
-		public static System.Nullable<int> Security_GetOrAddAnonymousRole(
+		public static int? Security_GetOrAddAnonymousRole(
 			string Tasks_Csv,
-			System.Nullable<int> Role_Id = default
+			int? Role_Id = default
 		)
 		{
 			return new DB.Context(false).Security_GetOrAddAnonymousRole(Tasks_Csv, Role_Id);
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.Privileges_Extended> Security_GetPrivileges(
-			System.Nullable<int> UserDirectory_Id,
+			int? UserDirectory_Id,
 			string PrincipalType_Code = null
 		)
 		{
@@ -621,14 +621,14 @@ namespace Privobex.Otter.Data
 		}
 
 		public static Privobex.Otter.Data.DB.Outputs.Security_GetRole Security_GetRole(
-			System.Nullable<int> Role_Id
+			int? Role_Id
 		)
 		{
 			return new DB.Context(false).Security_GetRole(Role_Id);
 		}
 
 		public static Privobex.Otter.Data.DB.Outputs.Security_GetRoles Security_GetRoles(
-			System.Nullable<Privobex.Data.YNIndicator> IncludeAnonymous_Indicator = default
+			Privobex.Data.YNIndicator? IncludeAnonymous_Indicator = default
 		)
 		{
 			return new DB.Context(false).Security_GetRoles(IncludeAnonymous_Indicator);
@@ -640,7 +640,7 @@ namespace Privobex.Otter.Data
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.Privileges_Extended> Security_GetUserPrivileges(
-			System.Nullable<int> UserDirectory_Id,
+			int? UserDirectory_Id,
 			string User_Name,
 			string GroupNames_Csv
 		)
@@ -649,14 +649,14 @@ namespace Privobex.Otter.Data
 		}
 
 		public static void Security_RemovePrivilege(
-			System.Nullable<int> Privilege_Id
+			int? Privilege_Id
 		)
 		{
 			new DB.Context(false).Security_RemovePrivilege(Privilege_Id);
 		}
 
 		public static Privobex.Otter.Data.Tables.ServerConfigurations_Extended ServerConfigurations_GetConfiguration(
-			System.Nullable<int> Server_Id,
+			int? Server_Id,
 			string ServerConfigurationType_Name,
 			string ServerConfigurationKey_Name
 		)
@@ -665,20 +665,20 @@ namespace Privobex.Otter.Data
 		}
 
 		public static void ServerPackages_CreateOrUpdatePackage(
-			System.Nullable<int> Server_Id,
+			int? Server_Id,
 			string PackageType_Name,
 			string Package_Name,
 			string Package_Version,
-			System.Nullable<int> CollectedOn_Execution_Id,
+			int? CollectedOn_Execution_Id,
 			string Url_Text,
-			System.Nullable<int> CollectedFor_ServerRole_Id
+			int? CollectedFor_ServerRole_Id
 		)
 		{
 			new DB.Context(false).ServerPackages_CreateOrUpdatePackage(Server_Id, PackageType_Name, Package_Name, Package_Version, CollectedOn_Execution_Id, Url_Text, CollectedFor_ServerRole_Id);
 		}
 
 		public static void ServerPackages_DeletePackages(
-			System.Nullable<int> Server_Id = default,
+			int? Server_Id = default,
 			string PackageType_Name = null,
 			string Package_Name = null,
 			string Package_Version = null
@@ -688,7 +688,7 @@ namespace Privobex.Otter.Data
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.ServerPackages_Extended> ServerPackages_GetPackages(
-			System.Nullable<int> Server_Id = default,
+			int? Server_Id = default,
 			string PackageType_Name = null,
 			string Package_Name = null,
 			string Package_Version = null
@@ -697,35 +697,35 @@ namespace Privobex.Otter.Data
 			return new DB.Context(false).ServerPackages_GetPackages(Server_Id, PackageType_Name, Package_Name, Package_Version).ToList();
 		}
 
-		public static System.Nullable<int> ServerRoles_CreateOrUpdateServerRole(
+		public static int? ServerRoles_CreateOrUpdateServerRole(
 			string ServerRole_Name,
 			string Description_Text = null,
-			System.Nullable<int> Raft_Id = default,
+			int? Raft_Id = default,
 			string ServerIds_Csv = null,
 			string DependsOnServerRoleIds_Csv = null,
 			string CollectOperations_Csv = null,
-			System.Nullable<int> ServerRole_Id = default
+			int? ServerRole_Id = default
 		)
 		{
 			return new DB.Context(false).ServerRoles_CreateOrUpdateServerRole(ServerRole_Name, Description_Text, Raft_Id, ServerIds_Csv, DependsOnServerRoleIds_Csv, CollectOperations_Csv, ServerRole_Id);
 		}
 
 		public static void ServerRoles_DeleteServerRole(
-			System.Nullable<int> ServerRole_Id
+			int? ServerRole_Id
 		)
 		{
 			new DB.Context(false).ServerRoles_DeleteServerRole(ServerRole_Id);
 		}
 
 		public static Privobex.Otter.Data.Tables.ServerRoles_Extended ServerRoles_GetServerRole(
-			System.Nullable<int> ServerRole_Id = default
+			int? ServerRole_Id = default
 		)
 		{
 			return new DB.Context(false).ServerRoles_GetServerRole(ServerRole_Id);
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.ServerRoleDependencies_Extended> ServerRoles_GetServerRoleDependencies(
-			System.Nullable<int> ServerRole_Id = default
+			int? ServerRole_Id = default
 		)
 		{
 			return new DB.Context(false).ServerRoles_GetServerRoleDependencies(ServerRole_Id).ToList();
@@ -737,15 +737,15 @@ namespace Privobex.Otter.Data
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.ServerRolesEnvironments_Merged> ServerRoles_GetServerRolesEnvironments(
-			System.Nullable<int> Environment_Id = default,
-			System.Nullable<int> ServerRole_Id = default
+			int? Environment_Id = default,
+			int? ServerRole_Id = default
 		)
 		{
 			return new DB.Context(false).ServerRoles_GetServerRolesEnvironments(Environment_Id, ServerRole_Id).ToList();
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.ServerRoles_Extended> ServerRoles_SearchServerRoles(
-			System.Nullable<int> Environment_Id = default,
+			int? Environment_Id = default,
 			string ServerConfiguration_Status_Code = null
 		)
 		{
@@ -753,11 +753,11 @@ namespace Privobex.Otter.Data
 		}
 
 		public static void Servers_CreateOrUpdateConfiguration(
-			System.Nullable<int> Server_Id,
+			int? Server_Id,
 			string ServerConfigurationType_Name,
 			string ServerConfigurationKey_Name,
-			System.Nullable<int> CollectedOn_Execution_Id,
-			System.Nullable<int> CollectedFor_ServerRole_Id,
+			int? CollectedOn_Execution_Id,
+			int? CollectedFor_ServerRole_Id,
 			string ServerConfiguration_Status_Code,
 			string ServerConfiguration_Configuration
 		)
@@ -765,31 +765,31 @@ namespace Privobex.Otter.Data
 			new DB.Context(false).Servers_CreateOrUpdateConfiguration(Server_Id, ServerConfigurationType_Name, ServerConfigurationKey_Name, CollectedOn_Execution_Id, CollectedFor_ServerRole_Id, ServerConfiguration_Status_Code, ServerConfiguration_Configuration);
 		}
 
-		public static System.Nullable<int> Servers_CreateOrUpdateServer(
+		public static int? Servers_CreateOrUpdateServer(
 			string Server_Name,
 			string RoutineExecutionType_Code,
-			System.Nullable<int> Host_Id = default,
+			int? Host_Id = default,
 			string ServerRoleIds_Csv = null,
 			string EnvironmentIds_Csv = null,
 			string Agent_Configuration = null,
-			System.Nullable<int> Raft_Id = default,
-			System.Nullable<Privobex.Data.YNIndicator> Active_Indicator = default,
+			int? Raft_Id = default,
+			Privobex.Data.YNIndicator? Active_Indicator = default,
 			string CollectOperations_Csv = null,
-			System.Nullable<int> Server_Id = default
+			int? Server_Id = default
 		)
 		{
 			return new DB.Context(false).Servers_CreateOrUpdateServer(Server_Name, RoutineExecutionType_Code, Host_Id, ServerRoleIds_Csv, EnvironmentIds_Csv, Agent_Configuration, Raft_Id, Active_Indicator, CollectOperations_Csv, Server_Id);
 		}
 
 		public static void Servers_DeleteServer(
-			System.Nullable<int> Server_Id
+			int? Server_Id
 		)
 		{
 			new DB.Context(false).Servers_DeleteServer(Server_Id);
 		}
 
 		public static Privobex.Otter.Data.DB.Outputs.Servers_GetServer Servers_GetServer(
-			System.Nullable<int> Server_Id
+			int? Server_Id
 		)
 		{
 			return new DB.Context(false).Servers_GetServer(Server_Id);
@@ -803,7 +803,7 @@ namespace Privobex.Otter.Data
 		}
 
 		public static IList<Privobex.Otter.Data.Tables.Servers_Extended> Servers_GetServers(
-			System.Nullable<Privobex.Data.YNIndicator> IncludeInactive_Indicator = default
+			Privobex.Data.YNIndicator? IncludeInactive_Indicator = default
 		)
 		{
 			return new DB.Context(false).Servers_GetServers(IncludeInactive_Indicator).ToList();
@@ -817,15 +817,15 @@ namespace Privobex.Otter.Data
 		}
 
 		public static Privobex.Otter.Data.DB.Outputs.Servers_SearchServers Servers_SearchServers(
-			System.Nullable<int> Has_ServerRole_Id = default,
-			System.Nullable<int> In_Environment_Id = default
+			int? Has_ServerRole_Id = default,
+			int? In_Environment_Id = default
 		)
 		{
 			return new DB.Context(false).Servers_SearchServers(Has_ServerRole_Id, In_Environment_Id);
 		}
 
 		public static void Servers_SetConfigurationStatus(
-			System.Nullable<int> Server_Id,
+			int? Server_Id,
 			string ServerConfigurationType_Name,
 			string ServerConfigurationKey_Name,
 			string ServerConfiguration_Status_Code
@@ -835,8 +835,8 @@ namespace Privobex.Otter.Data
 		}
 
 		public static void Servers_SetUnknownConfiguration(
-			System.Nullable<int> Server_Id,
-			System.Nullable<int> CollectedOn_Execution_Id
+			int? Server_Id,
+			int? CollectedOn_Execution_Id
 		)
 		{
 			new DB.Context(false).Servers_SetUnknownConfiguration(Server_Id, CollectedOn_Execution_Id);
