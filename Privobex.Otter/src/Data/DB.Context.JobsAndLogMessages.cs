@@ -129,7 +129,7 @@ namespace Privobex.Otter.Data
                     new GenericDbParameter("@Schedule_Id", DbType.Int32, 0, ParameterDirection.Input, Schedule_Id),
                     new GenericDbParameter("@Job_Name", DbType.String, 50, ParameterDirection.Input, Job_Name),
                     new GenericDbParameter("@LastRun_Date", DbType.DateTime, 0, ParameterDirection.Input, LastRun_Date),
-                    new GenericDbParameter("@SetDisabled_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, SetDisabled_Indicator == null ? (string)null : (string)SetDisabled_Indicator.ToString())
+                    new GenericDbParameter("@SetDisabled_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, SetDisabled_Indicator == null ? null : SetDisabled_Indicator.ToString())
                 };
                 ExecuteNonQuery("Jobs_UpdateRecurringJob", ___params);
             }
@@ -143,7 +143,7 @@ namespace Privobex.Otter.Data
                     new GenericDbParameter("@Schedule_Id", DbType.Int32, 0, ParameterDirection.Input, Schedule_Id),
                     new GenericDbParameter("@Job_Name", DbType.String, 50, ParameterDirection.Input, Job_Name),
                     new GenericDbParameter("@LastRun_Date", DbType.DateTime, 0, ParameterDirection.Input, LastRun_Date),
-                    new GenericDbParameter("@SetDisabled_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, SetDisabled_Indicator == null ? (string)null : (string)SetDisabled_Indicator.ToString())
+                    new GenericDbParameter("@SetDisabled_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, SetDisabled_Indicator == null ? null : SetDisabled_Indicator.ToString())
                 };
                 return ExecuteNonQueryAsync("Jobs_UpdateRecurringJob", ___params);
             }
@@ -214,7 +214,7 @@ namespace Privobex.Otter.Data
                     new GenericDbParameter("@Message_Level", DbType.Int32, 0, ParameterDirection.Input, Message_Level),
                     new GenericDbParameter("@Category_Name", DbType.AnsiString, 30, ParameterDirection.Input, Category_Name),
                     new GenericDbParameter("@Details_Bytes", DbType.Binary, -1, ParameterDirection.Input, Details_Bytes),
-                    new GenericDbParameter("@ShowNotification_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, ShowNotification_Indicator == null ? (string)null : (string)ShowNotification_Indicator.ToString()),
+                    new GenericDbParameter("@ShowNotification_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, ShowNotification_Indicator == null ? null : ShowNotification_Indicator.ToString()),
                     new GenericDbParameter("@Job_Id", DbType.Int32, 0, ParameterDirection.Input, Job_Id),
                     new GenericDbParameter("@Server_Id", DbType.Int32, 0, ParameterDirection.Input, Server_Id),
                     new GenericDbParameter("@Environment_Id", DbType.Int32, 0, ParameterDirection.Input, Environment_Id)
@@ -229,7 +229,7 @@ namespace Privobex.Otter.Data
                     new GenericDbParameter("@Message_Level", DbType.Int32, 0, ParameterDirection.Input, Message_Level),
                     new GenericDbParameter("@Category_Name", DbType.AnsiString, 30, ParameterDirection.Input, Category_Name),
                     new GenericDbParameter("@Details_Bytes", DbType.Binary, -1, ParameterDirection.Input, Details_Bytes),
-                    new GenericDbParameter("@ShowNotification_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, ShowNotification_Indicator == null ? (string)null : (string)ShowNotification_Indicator.ToString()),
+                    new GenericDbParameter("@ShowNotification_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, ShowNotification_Indicator == null ? null : ShowNotification_Indicator.ToString()),
                     new GenericDbParameter("@Job_Id", DbType.Int32, 0, ParameterDirection.Input, Job_Id),
                     new GenericDbParameter("@Server_Id", DbType.Int32, 0, ParameterDirection.Input, Server_Id),
                     new GenericDbParameter("@Environment_Id", DbType.Int32, 0, ParameterDirection.Input, Environment_Id)

@@ -164,11 +164,11 @@ namespace Privobex.Otter.Data
                 var parameters = new GenericDbParameter[]
                 {
 					new GenericDbParameter("@Raft_Id", System.Data.DbType.Int32, 0, System.Data.ParameterDirection.Input, Raft_Id),
-					new GenericDbParameter("@Delete_Indicator", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, Delete_Indicator.HasValue? Delete_Indicator.ToString() : (string) null),
+					new GenericDbParameter("@Delete_Indicator", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, Delete_Indicator.HasValue? Delete_Indicator.ToString() : null),
 					new GenericDbParameter("@Content_Bytes", System.Data.DbType.Binary, -1, System.Data.ParameterDirection.InputOutput, Content_Bytes),
                 };
                 this.ExecuteNonQuery(procedure, parameters);
-                return parameters[2].Value == DBNull.Value ? null : (byte[])(object) parameters[2].Value;
+                return parameters[2].Value == DBNull.Value ? null : (byte[])parameters[2].Value;
             }
             /// <summary>
 			/// Wraps the GetOrDeleteLegacyContent stored procedure.
@@ -183,7 +183,7 @@ namespace Privobex.Otter.Data
                 var parameters = new GenericDbParameter[]
                 {
 					new GenericDbParameter("@Raft_Id", System.Data.DbType.Int32, 0, System.Data.ParameterDirection.Input, Raft_Id),
-					new GenericDbParameter("@Delete_Indicator", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, Delete_Indicator.HasValue? Delete_Indicator.ToString() : (string) null),
+					new GenericDbParameter("@Delete_Indicator", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, Delete_Indicator.HasValue? Delete_Indicator.ToString() : null),
 					new GenericDbParameter("@Content_Bytes", System.Data.DbType.Binary, -1, System.Data.ParameterDirection.InputOutput, Content_Bytes),
                 };
                 return this.ExecuteScalarAsync<byte[]>(procedure, parameters, outputParameter: 2);
@@ -375,7 +375,7 @@ namespace Privobex.Otter.Data
                 {
 					new GenericDbParameter("@Schedule_Name", System.Data.DbType.String, 50, System.Data.ParameterDirection.Input, Schedule_Name),
 					new GenericDbParameter("@Schedule_Configuration", System.Data.DbType.Xml, 0, System.Data.ParameterDirection.Input, Schedule_Configuration),
-					new GenericDbParameter("@Active_Indicator", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, Active_Indicator.HasValue? Active_Indicator.ToString() : (string) null),
+					new GenericDbParameter("@Active_Indicator", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, Active_Indicator.HasValue? Active_Indicator.ToString() : null),
 					new GenericDbParameter("@Schedule_Id", System.Data.DbType.Int32, 0, System.Data.ParameterDirection.InputOutput, Schedule_Id),
                 };
                 this.ExecuteNonQuery(procedure, parameters);
@@ -396,7 +396,7 @@ namespace Privobex.Otter.Data
                 {
 					new GenericDbParameter("@Schedule_Name", System.Data.DbType.String, 50, System.Data.ParameterDirection.Input, Schedule_Name),
 					new GenericDbParameter("@Schedule_Configuration", System.Data.DbType.Xml, 0, System.Data.ParameterDirection.Input, Schedule_Configuration),
-					new GenericDbParameter("@Active_Indicator", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, Active_Indicator.HasValue? Active_Indicator.ToString() : (string) null),
+					new GenericDbParameter("@Active_Indicator", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, Active_Indicator.HasValue? Active_Indicator.ToString() : null),
 					new GenericDbParameter("@Schedule_Id", System.Data.DbType.Int32, 0, System.Data.ParameterDirection.InputOutput, Schedule_Id),
                 };
                 return this.ExecuteScalarAsync<int?>(procedure, parameters, outputParameter: 3);
@@ -476,7 +476,7 @@ namespace Privobex.Otter.Data
                 var procedure = "Schedules_GetSchedules";
                 var parameters = new GenericDbParameter[]
                 {
-					new GenericDbParameter("@IncludeInactive_Indicator", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, IncludeInactive_Indicator.HasValue? IncludeInactive_Indicator.ToString() : (string) null),
+					new GenericDbParameter("@IncludeInactive_Indicator", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, IncludeInactive_Indicator.HasValue? IncludeInactive_Indicator.ToString() : null),
                 };
 
                 return this.EnumerateTable<Tables.Schedules_Extended>(procedure, parameters);
@@ -491,7 +491,7 @@ namespace Privobex.Otter.Data
                 var procedure = "Schedules_GetSchedules";
                 var parameters = new GenericDbParameter[]
                 {
-					new GenericDbParameter("@IncludeInactive_Indicator", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, IncludeInactive_Indicator.HasValue? IncludeInactive_Indicator.ToString() : (string) null),
+					new GenericDbParameter("@IncludeInactive_Indicator", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, IncludeInactive_Indicator.HasValue? IncludeInactive_Indicator.ToString() : null),
                 };
 
                 return this.ExecuteTableAsync<Tables.Schedules_Extended>(procedure, parameters);

@@ -64,7 +64,7 @@ namespace Privobex.Otter.Data
             public DB.Outputs.Security_GetRoles Security_GetRoles(YNIndicator? IncludeAnonymous_Indicator = default(YNIndicator?))
             {
                 var parameters = new GenericDbParameter[]
-                {new GenericDbParameter("@IncludeAnonymous_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, IncludeAnonymous_Indicator.HasValue ? IncludeAnonymous_Indicator.GetValueOrDefault().ToString() : null)};
+                {new GenericDbParameter("@IncludeAnonymous_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, IncludeAnonymous_Indicator.HasValue ? IncludeAnonymous_Indicator.ToString() : null)};
                 var output = new DB.Outputs.Security_GetRoles();
 
                 using (var result = this.Execute("Security_GetRoles", parameters))
@@ -80,7 +80,7 @@ namespace Privobex.Otter.Data
             public async Task<DB.Outputs.Security_GetRoles> Security_GetRolesAsync(YNIndicator? IncludeAnonymous_Indicator = default(YNIndicator?))
             {
                 var parameters = new GenericDbParameter[]
-                {new GenericDbParameter("@IncludeAnonymous_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, IncludeAnonymous_Indicator.HasValue ? IncludeAnonymous_Indicator.GetValueOrDefault().ToString() : null)};
+                {new GenericDbParameter("@IncludeAnonymous_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, IncludeAnonymous_Indicator.HasValue ? IncludeAnonymous_Indicator.ToString() : null)};
                 var output = new DB.Outputs.Security_GetRoles();
 
                 using (var result = await this.ExecuteAsync("Security_GetRoles", parameters).ConfigureAwait(false))

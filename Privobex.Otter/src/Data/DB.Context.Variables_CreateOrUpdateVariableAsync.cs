@@ -59,7 +59,7 @@ namespace Privobex.Otter.Data
             [System.ComponentModel.EditorBrowsable(EditorBrowsableState.Never)]
             public Task Variables_CreateOrUpdateVariableAsync(string Variable_Name, string ValueType_Code, byte[] Variable_Value, int? Server_Id = null, int? Environment_Id = null, int? ServerRole_Id = null, int? Job_Id = null, int? Host_Id = null, int? Variable_Id = null)
             {
-                return this.Variables_CreateOrUpdateVariableAsync(Variable_Name: Variable_Name, ValueType_Code: ValueType_Code, Variable_Value: Variable_Value, Server_Id: Server_Id, Environment_Id: Environment_Id, ServerRole_Id: ServerRole_Id, Job_Id: Job_Id, Host_Id: Host_Id, Sensitive_Indicator: (YNIndicator)false, EvaluateVariables_Indicator: (YNIndicator)false, Variable_Id: Variable_Id);
+                return this.Variables_CreateOrUpdateVariableAsync(Variable_Name: Variable_Name, ValueType_Code: ValueType_Code, Variable_Value: Variable_Value, Server_Id: Server_Id, Environment_Id: Environment_Id, ServerRole_Id: ServerRole_Id, Job_Id: Job_Id, Host_Id: Host_Id, Sensitive_Indicator: false, EvaluateVariables_Indicator: false, Variable_Id: Variable_Id);
             }
         }
     }
