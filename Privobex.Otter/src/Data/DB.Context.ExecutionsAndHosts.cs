@@ -84,12 +84,12 @@ namespace Privobex.Otter.Data
 
             public Tables.Hosts Hosts_GetHost(Int32? Host_Id)
             {
-                return (from t in this.EnumerateTable<Tables.Hosts>("Hosts_GetHost",new GenericDbParameter("@Host_Id",DbType.Int32,0,ParameterDirection.Input,Host_Id)) select t).FirstOrDefault();
+                return this.EnumerateTable<Tables.Hosts>("Hosts_GetHost",new GenericDbParameter("@Host_Id",DbType.Int32,0,ParameterDirection.Input,Host_Id)).FirstOrDefault();
             }
 
             public async Task<Tables.Hosts> Hosts_GetHostAsync(Int32? Host_Id)
             {
-                return (from t in await this.ExecuteTableAsync<Tables.Hosts>("Hosts_GetHost",new GenericDbParameter("@Host_Id",DbType.Int32,0,ParameterDirection.Input,Host_Id)).ConfigureAwait(false) select t).FirstOrDefault();
+                return (await this.ExecuteTableAsync<Tables.Hosts>("Hosts_GetHost",new GenericDbParameter("@Host_Id",DbType.Int32,0,ParameterDirection.Input,Host_Id)).ConfigureAwait(false)).FirstOrDefault();
             }
 
             public IEnumerable<Tables.Hosts> Hosts_GetHosts()

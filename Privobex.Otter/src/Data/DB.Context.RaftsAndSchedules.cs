@@ -201,10 +201,7 @@ namespace Privobex.Otter.Data
                 {
 					new GenericDbParameter("@Raft_Id", System.Data.DbType.Int32, 0, System.Data.ParameterDirection.Input, Raft_Id),
                 };
-                return (
-                    from item in this.EnumerateTable<Tables.Rafts>(procedure, parameters)
-                    select item
-                ).FirstOrDefault();
+                return this.EnumerateTable<Tables.Rafts>(procedure, parameters).FirstOrDefault();
             }
             /// <summary>
 			/// Wraps the GetRaft stored procedure.
@@ -218,10 +215,7 @@ namespace Privobex.Otter.Data
                 {
 					new GenericDbParameter("@Raft_Id", System.Data.DbType.Int32, 0, System.Data.ParameterDirection.Input, Raft_Id),
                 };
-                return (
-                    from item in await this.ExecuteTableAsync<Tables.Rafts>(procedure, parameters).ConfigureAwait(false)
-                    select item
-                ).FirstOrDefault();
+                return (await this.ExecuteTableAsync<Tables.Rafts>(procedure, parameters).ConfigureAwait(false)).FirstOrDefault();
             }
 
             /// <summary>
@@ -240,10 +234,7 @@ namespace Privobex.Otter.Data
 					new GenericDbParameter("@RaftItemType_Code", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, RaftItemType_Code),
 					new GenericDbParameter("@RaftItem_Name", System.Data.DbType.AnsiString, 200, System.Data.ParameterDirection.Input, RaftItem_Name),
                 };
-                return (
-                    from item in this.EnumerateTable<Tables.RaftItems>(procedure, parameters)
-                    select item
-                ).FirstOrDefault();
+                return this.EnumerateTable<Tables.RaftItems>(procedure, parameters).FirstOrDefault();
             }
             /// <summary>
 			/// Wraps the GetRaftItem stored procedure.
@@ -261,10 +252,7 @@ namespace Privobex.Otter.Data
 					new GenericDbParameter("@RaftItemType_Code", System.Data.DbType.AnsiStringFixedLength, 1, System.Data.ParameterDirection.Input, RaftItemType_Code),
 					new GenericDbParameter("@RaftItem_Name", System.Data.DbType.AnsiString, 200, System.Data.ParameterDirection.Input, RaftItem_Name),
                 };
-                return (
-                    from item in await this.ExecuteTableAsync<Tables.RaftItems>(procedure, parameters).ConfigureAwait(false)
-                    select item
-                ).FirstOrDefault();
+                return (await this.ExecuteTableAsync<Tables.RaftItems>(procedure, parameters).ConfigureAwait(false)).FirstOrDefault();
             }
 
             /// <summary>
@@ -443,10 +431,7 @@ namespace Privobex.Otter.Data
                 {
 					new GenericDbParameter("@Schedule_Id", System.Data.DbType.Int32, 0, System.Data.ParameterDirection.Input, Schedule_Id),
                 };
-                return (
-                    from item in this.EnumerateTable<Tables.Schedules_Extended>(procedure, parameters)
-                    select item
-                ).FirstOrDefault();
+                return this.EnumerateTable<Tables.Schedules_Extended>(procedure, parameters).FirstOrDefault();
             }
             /// <summary>
 			/// Wraps the GetSchedule stored procedure.
@@ -460,10 +445,7 @@ namespace Privobex.Otter.Data
                 {
 					new GenericDbParameter("@Schedule_Id", System.Data.DbType.Int32, 0, System.Data.ParameterDirection.Input, Schedule_Id),
                 };
-                return (
-                    from item in await this.ExecuteTableAsync<Tables.Schedules_Extended>(procedure, parameters).ConfigureAwait(false)
-                    select item
-                ).FirstOrDefault();
+                return (await this.ExecuteTableAsync<Tables.Schedules_Extended>(procedure, parameters).ConfigureAwait(false)).FirstOrDefault();
             }
 
             /// <summary>
