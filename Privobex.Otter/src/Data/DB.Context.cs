@@ -1,557 +1,145 @@
 using System;
-using System.Data;
-using System.Data.SqlClient;
-using System.Data.Common;
 using System.Collections.Generic;
-using System.Threading.Tasks;
+using System.Data;
 using System.Linq;
-using Privobex.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using Privobex.Data;
 
 namespace Privobex.Otter.Data
 {
     public static partial class DB
     {
-        /// <summary>
-        /// Custom data context for this application that exposes stored procedures as methods.
-        /// </summary>
         public sealed partial class Context : OtterDatabaseContext
         {
-            /// <summary>
-            /// Returns a Credentials_Extended table entity.
-            /// </summary>
-            public Tables.Credentials_Extended Credentials_GetCredential(
-                int? Credential_Id
-            )
-            {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Credential_Id", DbType.Int32, 0, ParameterDirection.Input, Credential_Id)
-                };
-                return EnumerateTable<Tables.Credentials_Extended>("Credentials_GetCredential", _parameters).FirstOrDefault();
-            }
+            public Context() {}
+            public Context(bool keepConnection) : base(keepConnection) {}
 
-            /// <summary>
-            /// Asynchronously returns a Credentials_Extended table entity.
-            /// </summary>
-            public async System.Threading.Tasks.Task<Tables.Credentials_Extended> Credentials_GetCredentialAsync(
-                int? Credential_Id
-            )
+            public int? ApiKeys_CreateOrUpdateApiKey(string ApiKey_Text, string ApiKey_Description, string ApiKey_Configuration, int? ApiKey_Id = null)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Credential_Id", DbType.Int32, 0, ParameterDirection.Input, Credential_Id)
-                };
-                return (await this.ExecuteTableAsync<Tables.Credentials_Extended>("Credentials_GetCredential", _parameters).ConfigureAwait(false)).FirstOrDefault();
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKey_Text", DbType.AnsiString, 50, ParameterDirection.Input, ApiKey_Text), new GenericDbParameter("@ApiKey_Description", DbType.String, -1, ParameterDirection.Input, ApiKey_Description), new GenericDbParameter("@ApiKey_Configuration", DbType.Xml, 0, ParameterDirection.Input, ApiKey_Configuration), new GenericDbParameter("@ApiKey_Id", DbType.Int32, 0, ParameterDirection.InputOutput, ApiKey_Id)};
+                this.ExecuteNonQuery("ApiKeys_CreateOrUpdateApiKey", _params);
+                return Convert.IsDBNull(_params[3].Value) ? null : (int?)_params[3].Value;
             }
-
-            /// <summary>
-            /// Returns a Credentials_Extended table entity.
-            /// </summary>
-            public Tables.Credentials_Extended Credentials_GetCredentialByName(
-                string CredentialType_Name,
-                string Credential_Name
-            )
+            public Task<int?> ApiKeys_CreateOrUpdateApiKeyAsync(string ApiKey_Text, string ApiKey_Description, string ApiKey_Configuration, int? ApiKey_Id = null)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@CredentialType_Name", DbType.String, 50, ParameterDirection.Input, CredentialType_Name),
-                    new GenericDbParameter("@Credential_Name", DbType.String, 50, ParameterDirection.Input, Credential_Name)
-                };
-                return EnumerateTable<Tables.Credentials_Extended>("Credentials_GetCredentialByName", _parameters).FirstOrDefault();
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKey_Text", DbType.AnsiString, 50, ParameterDirection.Input, ApiKey_Text), new GenericDbParameter("@ApiKey_Description", DbType.String, -1, ParameterDirection.Input, ApiKey_Description), new GenericDbParameter("@ApiKey_Configuration", DbType.Xml, 0, ParameterDirection.Input, ApiKey_Configuration), new GenericDbParameter("@ApiKey_Id", DbType.Int32, 0, ParameterDirection.InputOutput, ApiKey_Id)};
+                return this.ExecuteScalarAsync<int?>("ApiKeys_CreateOrUpdateApiKey", _params, 3);
             }
-
-            /// <summary>
-            /// Asynchronously returns a Credentials_Extended table entity.
-            /// </summary>
-            public async System.Threading.Tasks.Task<Tables.Credentials_Extended> Credentials_GetCredentialByNameAsync(
-                string CredentialType_Name,
-                string Credential_Name
-            )
+            public void ApiKeys_DeleteApiKey(int? ApiKey_Id)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@CredentialType_Name", DbType.String, 50, ParameterDirection.Input, CredentialType_Name),
-                    new GenericDbParameter("@Credential_Name", DbType.String, 50, ParameterDirection.Input, Credential_Name)
-                };
-                return (await this.ExecuteTableAsync<Tables.Credentials_Extended>("Credentials_GetCredentialByName", _parameters).ConfigureAwait(false)).FirstOrDefault();
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKey_Id", DbType.Int32, 0, ParameterDirection.Input, ApiKey_Id)};
+                this.ExecuteNonQuery("ApiKeys_DeleteApiKey", _params);
             }
-
-            /// <summary>
-            /// Returns a collection of Credentials_Extended table entities.
-            /// </summary>
-            public IEnumerable<Tables.Credentials_Extended> Credentials_GetCredentials()
+            public Task ApiKeys_DeleteApiKeyAsync(int? ApiKey_Id)
             {
-                GenericDbParameter[] _parameters = {
-                };
-                return EnumerateTable<Tables.Credentials_Extended>("Credentials_GetCredentials", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKey_Id", DbType.Int32, 0, ParameterDirection.Input, ApiKey_Id)};
+                return this.ExecuteNonQueryAsync("ApiKeys_DeleteApiKey", _params);
             }
-
-            /// <summary>
-            /// Asynchronously returns a collection of Credentials_Extended table entities.
-            /// </summary>
-            public System.Threading.Tasks.Task<IList<Tables.Credentials_Extended>> Credentials_GetCredentialsAsync()
+            public Tables.ApiKeyAccessLogs ApiKeys_GetAccessLog(int? ApiKeyAccessLog_Id)
             {
-                GenericDbParameter[] _parameters = {
-                };
-                return this.ExecuteTableAsync<Tables.Credentials_Extended>("Credentials_GetCredentials", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKeyAccessLog_Id", DbType.Int32, 0, ParameterDirection.Input, ApiKeyAccessLog_Id)};
+                return this.EnumerateTable<Tables.ApiKeyAccessLogs>("ApiKeys_GetAccessLog", _params).FirstOrDefault();
             }
-
-            /// <summary>
-            /// Calls Environments_CreateOrUpdateEnvironment
-            /// </summary>
-            public int? Environments_CreateOrUpdateEnvironment(
-                string Environment_Name,
-                string ServerIds_Csv,
-                int? Parent_Environment_Id,
-                int? Environment_Id = null
-            )
+            public async Task<Tables.ApiKeyAccessLogs> ApiKeys_GetAccessLogAsync(int? ApiKeyAccessLog_Id)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Environment_Name", DbType.String, 50, ParameterDirection.Input, Environment_Name),
-                    new GenericDbParameter("@ServerIds_Csv", DbType.AnsiString, -1, ParameterDirection.Input, ServerIds_Csv),
-                    new GenericDbParameter("@Parent_Environment_Id", DbType.Int32, 0, ParameterDirection.Input, Parent_Environment_Id),
-                    new GenericDbParameter("@Environment_Id", DbType.Int32, 0, ParameterDirection.InputOutput, Environment_Id)
-                };
-                this.ExecuteNonQuery("Environments_CreateOrUpdateEnvironment", _parameters);
-                return System.Convert.IsDBNull(_parameters[3].Value) ? (int?)null : (int?)_parameters[3].Value;
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKeyAccessLog_Id", DbType.Int32, 0, ParameterDirection.Input, ApiKeyAccessLog_Id)};
+                var _result = await this.ExecuteTableAsync<Tables.ApiKeyAccessLogs>("ApiKeys_GetAccessLog", _params).ConfigureAwait(false);
+                return _result.FirstOrDefault();
             }
-
-            /// <summary>
-            /// Asynchronously calls Environments_CreateOrUpdateEnvironment
-            /// </summary>
-            public System.Threading.Tasks.Task<int?> Environments_CreateOrUpdateEnvironmentAsync(
-                string Environment_Name,
-                string ServerIds_Csv,
-                int? Parent_Environment_Id,
-                int? Environment_Id = null
-            )
+            public IEnumerable<Tables.ApiKeyAccessLogs> ApiKeys_GetAccessLogs(int? ApiKey_Id, int? Log_Count)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Environment_Name", DbType.String, 50, ParameterDirection.Input, Environment_Name),
-                    new GenericDbParameter("@ServerIds_Csv", DbType.AnsiString, -1, ParameterDirection.Input, ServerIds_Csv),
-                    new GenericDbParameter("@Parent_Environment_Id", DbType.Int32, 0, ParameterDirection.Input, Parent_Environment_Id),
-                    new GenericDbParameter("@Environment_Id", DbType.Int32, 0, ParameterDirection.InputOutput, Environment_Id)
-                };
-                return this.ExecuteScalarAsync<int?>("Environments_CreateOrUpdateEnvironment", _parameters, 3);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKey_Id", DbType.Int32, 0, ParameterDirection.Input, ApiKey_Id), new GenericDbParameter("@Log_Count", DbType.Int32, 0, ParameterDirection.Input, Log_Count)};
+                return this.EnumerateTable<Tables.ApiKeyAccessLogs>("ApiKeys_GetAccessLogs", _params);
             }
-
-            /// <summary>
-            /// Calls Environments_DeleteEnvironment
-            /// </summary>
-            public void Environments_DeleteEnvironment(
-                int? Environment_Id
-            )
+            public Task<IList<Tables.ApiKeyAccessLogs>> ApiKeys_GetAccessLogsAsync(int? ApiKey_Id, int? Log_Count)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Environment_Id", DbType.Int32, 0, ParameterDirection.Input, Environment_Id)
-                };
-                this.ExecuteNonQuery("Environments_DeleteEnvironment", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKey_Id", DbType.Int32, 0, ParameterDirection.Input, ApiKey_Id), new GenericDbParameter("@Log_Count", DbType.Int32, 0, ParameterDirection.Input, Log_Count)};
+                return this.ExecuteTableAsync<Tables.ApiKeyAccessLogs>("ApiKeys_GetAccessLogs", _params);
             }
-
-            /// <summary>
-            /// Asynchronously calls Environments_DeleteEnvironment
-            /// </summary>
-            public System.Threading.Tasks.Task Environments_DeleteEnvironmentAsync(
-                int? Environment_Id
-            )
+            public Tables.ApiKeys ApiKeys_GetApiKey(int? ApiKey_Id)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Environment_Id", DbType.Int32, 0, ParameterDirection.Input, Environment_Id)
-                };
-                return this.ExecuteNonQueryAsync("Environments_DeleteEnvironment", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKey_Id", DbType.Int32, 0, ParameterDirection.Input, ApiKey_Id)};
+                return this.EnumerateTable<Tables.ApiKeys>("ApiKeys_GetApiKey", _params).FirstOrDefault();
             }
-
-            /// <summary>
-            /// Returns a Environments_Extended table entity.
-            /// </summary>
-            public Tables.Environments_Extended Environments_GetEnvironment(
-                int? Environment_Id
-            )
+            public async Task<Tables.ApiKeys> ApiKeys_GetApiKeyAsync(int? ApiKey_Id)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Environment_Id", DbType.Int32, 0, ParameterDirection.Input, Environment_Id)
-                };
-                return EnumerateTable<Tables.Environments_Extended>("Environments_GetEnvironment", _parameters).FirstOrDefault();
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKey_Id", DbType.Int32, 0, ParameterDirection.Input, ApiKey_Id)};
+                var _result = await this.ExecuteTableAsync<Tables.ApiKeys>("ApiKeys_GetApiKey", _params).ConfigureAwait(false);
+                return _result.FirstOrDefault();
             }
-
-            /// <summary>
-            /// Asynchronously returns a Environments_Extended table entity.
-            /// </summary>
-            public async System.Threading.Tasks.Task<Tables.Environments_Extended> Environments_GetEnvironmentAsync(
-                int? Environment_Id
-            )
+            public Tables.ApiKeys ApiKeys_GetApiKeyByName(string ApiKey_Text)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Environment_Id", DbType.Int32, 0, ParameterDirection.Input, Environment_Id)
-                };
-                return (await this.ExecuteTableAsync<Tables.Environments_Extended>("Environments_GetEnvironment", _parameters).ConfigureAwait(false)).FirstOrDefault();
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKey_Text", DbType.AnsiString, 50, ParameterDirection.Input, ApiKey_Text)};
+                return this.EnumerateTable<Tables.ApiKeys>("ApiKeys_GetApiKeyByName", _params).FirstOrDefault();
             }
-
-            /// <summary>
-            /// Returns a collection of Environments_Extended table entities.
-            /// </summary>
-            public IEnumerable<Tables.Environments_Extended> Environments_GetEnvironments()
+            public async Task<Tables.ApiKeys> ApiKeys_GetApiKeyByNameAsync(string ApiKey_Text)
             {
-                GenericDbParameter[] _parameters = {
-                };
-                return EnumerateTable<Tables.Environments_Extended>("Environments_GetEnvironments", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKey_Text", DbType.AnsiString, 50, ParameterDirection.Input, ApiKey_Text)};
+                var _result = await this.ExecuteTableAsync<Tables.ApiKeys>("ApiKeys_GetApiKeyByName", _params).ConfigureAwait(false);
+                return _result.FirstOrDefault();
             }
-
-            /// <summary>
-            /// Asynchronously returns a collection of Environments_Extended table entities.
-            /// </summary>
-            public System.Threading.Tasks.Task<IList<Tables.Environments_Extended>> Environments_GetEnvironmentsAsync()
+            public IEnumerable<Tables.ApiKeys> ApiKeys_GetApiKeys()
             {
-                GenericDbParameter[] _parameters = {
-                };
-                return this.ExecuteTableAsync<Tables.Environments_Extended>("Environments_GetEnvironments", _parameters);
+                var _params = new GenericDbParameter[] {};
+                return this.EnumerateTable<Tables.ApiKeys>("ApiKeys_GetApiKeys", _params);
             }
-
-            /// <summary>
-            /// Returns a collection of Environments_Extended table entities.
-            /// </summary>
-            public IEnumerable<Tables.Environments_Extended> Environments_GetEnvironmentsForContext(
-                int? Server_Id = null,
-                int? ServerRole_Id = null,
-                int? Execution_Id = null,
-                int? Job_Id = null
-            )
+            public Task<IList<Tables.ApiKeys>> ApiKeys_GetApiKeysAsync()
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Server_Id", DbType.Int32, 0, ParameterDirection.Input, Server_Id),
-                    new GenericDbParameter("@ServerRole_Id", DbType.Int32, 0, ParameterDirection.Input, ServerRole_Id),
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id),
-                    new GenericDbParameter("@Job_Id", DbType.Int32, 0, ParameterDirection.Input, Job_Id)
-                };
-                return EnumerateTable<Tables.Environments_Extended>("Environments_GetEnvironmentsForContext", _parameters);
+                var _params = new GenericDbParameter[] {};
+                return this.ExecuteTableAsync<Tables.ApiKeys>("ApiKeys_GetApiKeys", _params);
             }
-
-            /// <summary>
-            /// Asynchronously returns a collection of Environments_Extended table entities.
-            /// </summary>
-            public System.Threading.Tasks.Task<IList<Tables.Environments_Extended>> Environments_GetEnvironmentsForContextAsync(
-                int? Server_Id = null,
-                int? ServerRole_Id = null,
-                int? Execution_Id = null,
-                int? Job_Id = null
-            )
+            public void ApiKeys_LogRequest(string ApiKey_Text, DateTime? Request_Date, string Request_Url, string Request_Method, string Request_Ip_Address, int? Response_StatusCode, byte[] Request_Body, byte[] Response_Body)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Server_Id", DbType.Int32, 0, ParameterDirection.Input, Server_Id),
-                    new GenericDbParameter("@ServerRole_Id", DbType.Int32, 0, ParameterDirection.Input, ServerRole_Id),
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id),
-                    new GenericDbParameter("@Job_Id", DbType.Int32, 0, ParameterDirection.Input, Job_Id)
-                };
-                return this.ExecuteTableAsync<Tables.Environments_Extended>("Environments_GetEnvironmentsForContext", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKey_Text", DbType.AnsiString, 50, ParameterDirection.Input, ApiKey_Text), new GenericDbParameter("@Request_Date", DbType.DateTime, 0, ParameterDirection.Input, Request_Date), new GenericDbParameter("@Request_Url", DbType.AnsiString, -1, ParameterDirection.Input, Request_Url), new GenericDbParameter("@Request_Method", DbType.AnsiString, 5, ParameterDirection.Input, Request_Method), new GenericDbParameter("@Request_Ip_Address", DbType.AnsiString, 20, ParameterDirection.Input, Request_Ip_Address), new GenericDbParameter("@Response_StatusCode", DbType.Int32, 0, ParameterDirection.Input, Response_StatusCode), new GenericDbParameter("@Request_Body", DbType.Binary, -1, ParameterDirection.Input, Request_Body), new GenericDbParameter("@Response_Body", DbType.Binary, -1, ParameterDirection.Input, Response_Body)};
+                this.ExecuteNonQuery("ApiKeys_LogRequest", _params);
             }
-
-            /// <summary>
-            /// Returns a collection of EnvironmentServers table entities.
-            /// </summary>
-            public IEnumerable<Tables.EnvironmentServers> EnvironmentServers_GetEnvironmentServers()
+            public Task ApiKeys_LogRequestAsync(string ApiKey_Text, DateTime? Request_Date, string Request_Url, string Request_Method, string Request_Ip_Address, int? Response_StatusCode, byte[] Request_Body, byte[] Response_Body)
             {
-                GenericDbParameter[] _parameters = {
-                };
-                return EnumerateTable<Tables.EnvironmentServers>("EnvironmentServers_GetEnvironmentServers", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@ApiKey_Text", DbType.AnsiString, 50, ParameterDirection.Input, ApiKey_Text), new GenericDbParameter("@Request_Date", DbType.DateTime, 0, ParameterDirection.Input, Request_Date), new GenericDbParameter("@Request_Url", DbType.AnsiString, -1, ParameterDirection.Input, Request_Url), new GenericDbParameter("@Request_Method", DbType.AnsiString, 5, ParameterDirection.Input, Request_Method), new GenericDbParameter("@Request_Ip_Address", DbType.AnsiString, 20, ParameterDirection.Input, Request_Ip_Address), new GenericDbParameter("@Response_StatusCode", DbType.Int32, 0, ParameterDirection.Input, Response_StatusCode), new GenericDbParameter("@Request_Body", DbType.Binary, -1, ParameterDirection.Input, Request_Body), new GenericDbParameter("@Response_Body", DbType.Binary, -1, ParameterDirection.Input, Response_Body)};
+                return this.ExecuteNonQueryAsync("ApiKeys_LogRequest", _params);
             }
-
-            /// <summary>
-            /// Asynchronously returns a collection of EnvironmentServers table entities.
-            /// </summary>
-            public System.Threading.Tasks.Task<IList<Tables.EnvironmentServers>> EnvironmentServers_GetEnvironmentServersAsync()
+            public IEnumerable<Tables.Configuration> Configuration_GetValues()
             {
-                GenericDbParameter[] _parameters = {
-                };
-                return this.ExecuteTableAsync<Tables.EnvironmentServers>("EnvironmentServers_GetEnvironmentServers", _parameters);
+                var _params = new GenericDbParameter[] {};
+                return this.EnumerateTable<Tables.Configuration>("Configuration_GetValues", _params);
             }
-
-            /// <summary>
-            /// Calls Executions_AddLogEntry
-            /// </summary>
-            public void Executions_AddLogEntry(
-                int? Execution_Id,
-                int? Scope_Sequence,
-                int? LogEntry_Level,
-                byte[] LogEntry_Text,
-                DateTime? LogEntry_Date
-            )
+            public Task<IList<Tables.Configuration>> Configuration_GetValuesAsync()
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id),
-                    new GenericDbParameter("@Scope_Sequence", DbType.Int32, 0, ParameterDirection.Input, Scope_Sequence),
-                    new GenericDbParameter("@LogEntry_Level", DbType.Int32, 0, ParameterDirection.Input, LogEntry_Level),
-                    new GenericDbParameter("@LogEntry_Text", DbType.Binary, -1, ParameterDirection.Input, LogEntry_Text),
-                    new GenericDbParameter("@LogEntry_Date", DbType.DateTime, 0, ParameterDirection.Input, LogEntry_Date)
-                };
-                this.ExecuteNonQuery("Executions_AddLogEntry", _parameters);
+                var _params = new GenericDbParameter[] {};
+                return this.ExecuteTableAsync<Tables.Configuration>("Configuration_GetValues", _params);
             }
-
-            /// <summary>
-            /// Asynchronously calls Executions_AddLogEntry
-            /// </summary>
-            public System.Threading.Tasks.Task Executions_AddLogEntryAsync(
-                int? Execution_Id,
-                int? Scope_Sequence,
-                int? LogEntry_Level,
-                byte[] LogEntry_Text,
-                DateTime? LogEntry_Date
-            )
+            public void Configuration_SetValue(string Key_Name, string Value_Text)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id),
-                    new GenericDbParameter("@Scope_Sequence", DbType.Int32, 0, ParameterDirection.Input, Scope_Sequence),
-                    new GenericDbParameter("@LogEntry_Level", DbType.Int32, 0, ParameterDirection.Input, LogEntry_Level),
-                    new GenericDbParameter("@LogEntry_Text", DbType.Binary, -1, ParameterDirection.Input, LogEntry_Text),
-                    new GenericDbParameter("@LogEntry_Date", DbType.DateTime, 0, ParameterDirection.Input, LogEntry_Date)
-                };
-                return this.ExecuteNonQueryAsync("Executions_AddLogEntry", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@Key_Name", DbType.AnsiString, 200, ParameterDirection.Input, Key_Name), new GenericDbParameter("@Value_Text", DbType.String, -1, ParameterDirection.Input, Value_Text)};
+                this.ExecuteNonQuery("Configuration_SetValue", _params);
             }
-
-            /// <summary>
-            /// Calls Executions_CompleteExecution
-            /// </summary>
-            public void Executions_CompleteExecution(
-                int? Execution_Id,
-                DateTime? End_Date,
-                string ExecutionStatus_Code,
-                YNIndicator? DriftDetected_Indicator = null
-            )
+            public Task Configuration_SetValueAsync(string Key_Name, string Value_Text)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id),
-                    new GenericDbParameter("@End_Date", DbType.DateTime, 0, ParameterDirection.Input, End_Date),
-                    new GenericDbParameter("@ExecutionStatus_Code", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, ExecutionStatus_Code),
-                    new GenericDbParameter("@DriftDetected_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, DriftDetected_Indicator?.ToString())
-                };
-                this.ExecuteNonQuery("Executions_CompleteExecution", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@Key_Name", DbType.AnsiString, 200, ParameterDirection.Input, Key_Name), new GenericDbParameter("@Value_Text", DbType.String, -1, ParameterDirection.Input, Value_Text)};
+                return this.ExecuteNonQueryAsync("Configuration_SetValue", _params);
             }
-
-            /// <summary>
-            /// Asynchronously calls Executions_CompleteExecution
-            /// </summary>
-            public System.Threading.Tasks.Task Executions_CompleteExecutionAsync(
-                int? Execution_Id,
-                DateTime? End_Date,
-                string ExecutionStatus_Code,
-                YNIndicator? DriftDetected_Indicator = null
-            )
+            public int? Credentials_CreateOrUpdateCredential(string Credential_Name, int? Environment_Id, string CredentialType_Name, string Configuration_Xml, YNIndicator? AllowFunctionAccess_Indicator, int? Credential_Id = null)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id),
-                    new GenericDbParameter("@End_Date", DbType.DateTime, 0, ParameterDirection.Input, End_Date),
-                    new GenericDbParameter("@ExecutionStatus_Code", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, ExecutionStatus_Code),
-                    new GenericDbParameter("@DriftDetected_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, DriftDetected_Indicator?.ToString())
-                };
-                return this.ExecuteNonQueryAsync("Executions_CompleteExecution", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@Credential_Name", DbType.String, 50, ParameterDirection.Input, Credential_Name), new GenericDbParameter("@Environment_Id", DbType.Int32, 0, ParameterDirection.Input, Environment_Id), new GenericDbParameter("@CredentialType_Name", DbType.AnsiString, 50, ParameterDirection.Input, CredentialType_Name), new GenericDbParameter("@Configuration_Xml", DbType.Xml, 0, ParameterDirection.Input, Configuration_Xml), new GenericDbParameter("@AllowFunctionAccess_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, AllowFunctionAccess_Indicator.HasValue ? AllowFunctionAccess_Indicator.ToString() : null), new GenericDbParameter("@Credential_Id", DbType.Int32, 0, ParameterDirection.InputOutput, Credential_Id)};
+                this.ExecuteNonQuery("Credentials_CreateOrUpdateCredential", _params);
+                return Convert.IsDBNull(_params[5].Value) ? null : (int?)_params[5].Value;
             }
-
-            /// <summary>
-            /// Calls Executions_CompleteLogScope
-            /// </summary>
-            public void Executions_CompleteLogScope(
-                int? Execution_Id,
-                int? Scope_Sequence,
-                DateTime? End_Date
-            )
+            public Task<int?> Credentials_CreateOrUpdateCredentialAsync(string Credential_Name, int? Environment_Id, string CredentialType_Name, string Configuration_Xml, YNIndicator? AllowFunctionAccess_Indicator, int? Credential_Id = null)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id),
-                    new GenericDbParameter("@Scope_Sequence", DbType.Int32, 0, ParameterDirection.Input, Scope_Sequence),
-                    new GenericDbParameter("@End_Date", DbType.DateTime, 0, ParameterDirection.Input, End_Date)
-                };
-                this.ExecuteNonQuery("Executions_CompleteLogScope", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@Credential_Name", DbType.String, 50, ParameterDirection.Input, Credential_Name), new GenericDbParameter("@Environment_Id", DbType.Int32, 0, ParameterDirection.Input, Environment_Id), new GenericDbParameter("@CredentialType_Name", DbType.AnsiString, 50, ParameterDirection.Input, CredentialType_Name), new GenericDbParameter("@Configuration_Xml", DbType.Xml, 0, ParameterDirection.Input, Configuration_Xml), new GenericDbParameter("@AllowFunctionAccess_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, AllowFunctionAccess_Indicator.HasValue ? AllowFunctionAccess_Indicator.ToString() : null), new GenericDbParameter("@Credential_Id", DbType.Int32, 0, ParameterDirection.InputOutput, Credential_Id)};
+                return this.ExecuteScalarAsync<int?>("Credentials_CreateOrUpdateCredential", _params, 5);
             }
-
-            /// <summary>
-            /// Asynchronously calls Executions_CompleteLogScope
-            /// </summary>
-            public System.Threading.Tasks.Task Executions_CompleteLogScopeAsync(
-                int? Execution_Id,
-                int? Scope_Sequence,
-                DateTime? End_Date
-            )
+            public Tables.Credentials_Extended Credentials_DeleteCredential(int? Credential_Id)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id),
-                    new GenericDbParameter("@Scope_Sequence", DbType.Int32, 0, ParameterDirection.Input, Scope_Sequence),
-                    new GenericDbParameter("@End_Date", DbType.DateTime, 0, ParameterDirection.Input, End_Date)
-                };
-                return this.ExecuteNonQueryAsync("Executions_CompleteLogScope", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@Credential_Id", DbType.Int32, 0, ParameterDirection.Input, Credential_Id)};
+                return this.EnumerateTable<Tables.Credentials_Extended>("Credentials_DeleteCredential", _params).FirstOrDefault();
             }
-
-            /// <summary>
-            /// Calls Executions_CreateLogScope
-            /// </summary>
-            public int? Executions_CreateLogScope(
-                int? Execution_Id,
-                byte[] Scope_Name,
-                int? Parent_Scope_Sequence,
-                DateTime? Start_Date,
-                int? Scope_Sequence = null
-            )
+            public async Task<Tables.Credentials_Extended> Credentials_DeleteCredentialAsync(int? Credential_Id)
             {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id),
-                    new GenericDbParameter("@Scope_Name", DbType.Binary, -1, ParameterDirection.Input, Scope_Name),
-                    new GenericDbParameter("@Parent_Scope_Sequence", DbType.Int32, 0, ParameterDirection.Input, Parent_Scope_Sequence),
-                    new GenericDbParameter("@Start_Date", DbType.DateTime, 0, ParameterDirection.Input, Start_Date),
-                    new GenericDbParameter("@Scope_Sequence", DbType.Int32, 0, ParameterDirection.InputOutput, Scope_Sequence)
-                };
-                this.ExecuteNonQuery("Executions_CreateLogScope", _parameters);
-                return System.Convert.IsDBNull(_parameters[4].Value) ? (int?)null : (int?)_parameters[4].Value;
-            }
-
-            /// <summary>
-            /// Asynchronously calls Executions_CreateLogScope
-            /// </summary>
-            public System.Threading.Tasks.Task<int?> Executions_CreateLogScopeAsync(
-                int? Execution_Id,
-                byte[] Scope_Name,
-                int? Parent_Scope_Sequence,
-                DateTime? Start_Date,
-                int? Scope_Sequence = null
-            )
-            {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id),
-                    new GenericDbParameter("@Scope_Name", DbType.Binary, -1, ParameterDirection.Input, Scope_Name),
-                    new GenericDbParameter("@Parent_Scope_Sequence", DbType.Int32, 0, ParameterDirection.Input, Parent_Scope_Sequence),
-                    new GenericDbParameter("@Start_Date", DbType.DateTime, 0, ParameterDirection.Input, Start_Date),
-                    new GenericDbParameter("@Scope_Sequence", DbType.Int32, 0, ParameterDirection.InputOutput, Scope_Sequence)
-                };
-                return this.ExecuteScalarAsync<int?>("Executions_CreateLogScope", _parameters, 4);
-            }
-
-            /// <summary>
-            /// Calls Executions_DeleteExecution
-            /// </summary>
-            public void Executions_DeleteExecution(
-                int? Execution_Id
-            )
-            {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id)
-                };
-                this.ExecuteNonQuery("Executions_DeleteExecution", _parameters);
-            }
-
-            /// <summary>
-            /// Asynchronously calls Executions_DeleteExecution
-            /// </summary>
-            public System.Threading.Tasks.Task Executions_DeleteExecutionAsync(
-                int? Execution_Id
-            )
-            {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id)
-                };
-                return this.ExecuteNonQueryAsync("Executions_DeleteExecution", _parameters);
-            }
-
-            /// <summary>
-            /// Returns a Executions_Extended table entity.
-            /// </summary>
-            public Tables.Executions_Extended Executions_GetExecution(
-                int? Execution_Id
-            )
-            {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id)
-                };
-                return EnumerateTable<Tables.Executions_Extended>("Executions_GetExecution", _parameters).FirstOrDefault();
-            }
-
-            /// <summary>
-            /// Asynchronously returns a Executions_Extended table entity.
-            /// </summary>
-            public async System.Threading.Tasks.Task<Tables.Executions_Extended> Executions_GetExecutionAsync(
-                int? Execution_Id
-            )
-            {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id)
-                };
-                return (await this.ExecuteTableAsync<Tables.Executions_Extended>("Executions_GetExecution", _parameters).ConfigureAwait(false)).FirstOrDefault();
-            }
-
-            /// <summary>
-            /// Returns a collection of ScopedExecutionLogs table entities.
-            /// </summary>
-            public IEnumerable<Tables.ScopedExecutionLogs> Executions_GetExecutionLogScopes(
-                int? Execution_Id
-            )
-            {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id)
-                };
-                return EnumerateTable<Tables.ScopedExecutionLogs>("Executions_GetExecutionLogScopes", _parameters);
-            }
-
-            /// <summary>
-            /// Asynchronously returns a collection of ScopedExecutionLogs table entities.
-            /// </summary>
-            public System.Threading.Tasks.Task<IList<Tables.ScopedExecutionLogs>> Executions_GetExecutionLogScopesAsync(
-                int? Execution_Id
-            )
-            {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id)
-                };
-                return this.ExecuteTableAsync<Tables.ScopedExecutionLogs>("Executions_GetExecutionLogScopes", _parameters);
-            }
-
-            /// <summary>
-            /// Returns a collection of Executions_Extended table entities.
-            /// </summary>
-            public IEnumerable<Tables.Executions_Extended> Executions_GetExecutions(
-                int? Execution_Count = null,
-                string ExecutionRunState_Code = null,
-                string ExecutionStatus_Code = null,
-                string ExecutionMode_Code = null
-            )
-            {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Count", DbType.Int32, 0, ParameterDirection.Input, Execution_Count),
-                    new GenericDbParameter("@ExecutionRunState_Code", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, ExecutionRunState_Code),
-                    new GenericDbParameter("@ExecutionStatus_Code", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, ExecutionStatus_Code),
-                    new GenericDbParameter("@ExecutionMode_Code", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, ExecutionMode_Code)
-                };
-                return EnumerateTable<Tables.Executions_Extended>("Executions_GetExecutions", _parameters);
-            }
-
-            /// <summary>
-            /// Asynchronously returns a collection of Executions_Extended table entities.
-            /// </summary>
-            public System.Threading.Tasks.Task<IList<Tables.Executions_Extended>> Executions_GetExecutionsAsync(
-                int? Execution_Count = null,
-                string ExecutionRunState_Code = null,
-                string ExecutionStatus_Code = null,
-                string ExecutionMode_Code = null
-            )
-            {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Count", DbType.Int32, 0, ParameterDirection.Input, Execution_Count),
-                    new GenericDbParameter("@ExecutionRunState_Code", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, ExecutionRunState_Code),
-                    new GenericDbParameter("@ExecutionStatus_Code", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, ExecutionStatus_Code),
-                    new GenericDbParameter("@ExecutionMode_Code", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, ExecutionMode_Code)
-                };
-                return this.ExecuteTableAsync<Tables.Executions_Extended>("Executions_GetExecutions", _parameters);
-            }
-
-            /// <summary>
-            /// Returns a collection of ScopedExecutionLogEntries table entities.
-            /// </summary>
-            public IEnumerable<Tables.ScopedExecutionLogEntries> Executions_GetLogEntries(
-                int? Execution_Id,
-                int? Scope_Sequence,
-                int? Minimum_Scope_HighestLogEntry_Level,
-                YNIndicator? IncludeDebug_Indicator
-            )
-            {
-                GenericDbParameter[] _parameters = {
-                    new GenericDbParameter("@Execution_Id", DbType.Int32, 0, ParameterDirection.Input, Execution_Id),
-                    new GenericDbParameter("@Scope_Sequence", DbType.Int32, 0, ParameterDirection.Input, Scope_Sequence),
-                    new GenericDbParameter("@Minimum_Scope_HighestLogEntry_Level", DbType.Int32, 0, ParameterDirection.Input, Minimum_Scope_HighestLogEntry_Level),
-                    new GenericDbParameter("@IncludeDebug_Indicator", DbType.AnsiStringFixedLength, 1, ParameterDirection.Input, IncludeDebug_Indicator?.ToString())
-                };
-                return EnumerateTable<Tables.ScopedExecutionLogEntries>("Executions_GetLogEntries", _parameters);
+                var _params = new GenericDbParameter[] {new GenericDbParameter("@Credential_Id", DbType.Int32, 0, ParameterDirection.Input, Credential_Id)};
+                var _result = await this.ExecuteTableAsync<Tables.Credentials_Extended>("Credentials_DeleteCredential", _params).ConfigureAwait(false);
+                return _result.FirstOrDefault();
             }
         }
     }
