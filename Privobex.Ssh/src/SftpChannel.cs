@@ -122,7 +122,7 @@ namespace Privobex.Ssh
                     // original exception as the inner exception.
                     ptr = await this.session.InvokeHandleAsync(() => NativeMethods.libssh2_sftp_open_ex(this.sftp, directory2.Pointer, directory2.Length, NativeMethods.SftpFxf.Read, 0, 1), this.disposer.Token, this.sftp).ConfigureAwait(false);
                 }
-                catch (SftpException err) when (err.SftpErrorCode == 2)
+                catch (SftpException err) when (err.SftpErrorCode == NativeMethods.SFTP_ERROR_NO_SUCH_FILE)
                 {
                     throw new DirectoryNotFoundException(err.Message, err);
                 }
@@ -214,7 +214,7 @@ namespace Privobex.Ssh
                 {
                     await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_unlink_ex(this.sftp, file2.Pointer, file2.Length), this.disposer.Token, this.sftp).ConfigureAwait(false);
                 }
-                catch (SftpException err) when (err.SftpErrorCode == 2)
+                catch (SftpException err) when (err.SftpErrorCode == NativeMethods.SFTP_ERROR_NO_SUCH_FILE)
                 {
                     //if file is already gone this is fine
                     return;
@@ -289,7 +289,7 @@ namespace Privobex.Ssh
                 {
                     await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_rmdir_ex(this.sftp, path2.Pointer, path2.Length), this.disposer.Token, this.sftp).ConfigureAwait(false);
                 }
-                catch(SftpException err) when(err.SftpErrorCode == 2)
+                catch(SftpException err) when(err.SftpErrorCode == NativeMethods.SFTP_ERROR_NO_SUCH_FILE)
                 {
                     //desired end state is that this path doesn't exist, so fine.
                 }
@@ -342,7 +342,7 @@ namespace Privobex.Ssh
                             return new SftpFileInfo(path, *(NativeMethods.SFTP_ATTRIBUTES*)attrsHandle.AddrOfPinnedObject().ToPointer());
                         }
                     }
-                    catch (SftpException err) when (err.SftpErrorCode == 2)
+                    catch (SftpException err) when (err.SftpErrorCode == NativeMethods.SFTP_ERROR_NO_SUCH_FILE)
                     {
                         // Error code 2 becomes a FileNotFoundException without a message or inner
                         // exception.
@@ -404,7 +404,7 @@ namespace Privobex.Ssh
                     {
                         await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_stat_ex(this.sftp, path2.Pointer, path2.Length, NativeMethods.LIBSSH2_SFTP_SETSTAT, attrsPointer), this.disposer.Token, this.sftp).ConfigureAwait(false);
                     }
-                    catch (SftpException err) when (err.SftpErrorCode == 2)
+                    catch (SftpException err) when (err.SftpErrorCode == NativeMethods.SFTP_ERROR_NO_SUCH_FILE)
                     {
                         throw new FileNotFoundException();
                     }

@@ -57,7 +57,7 @@ namespace Privobex.Ssh
 
                 var attrs = new NativeMethods.SFTP_ATTRIBUTES();
                 var attrsPtr = new IntPtr(&attrs);
-                this.Session.Invoke(() => NativeMethods.libssh2_sftp_fstat_ex(this.handle, attrsPtr, 0), this.disposer.Token, this.Sftp);
+                this.Session.Invoke(() => NativeMethods.libssh2_sftp_fstat_ex(this.handle, attrsPtr, NativeMethods.SftpFstatType.Stat), this.disposer.Token, this.Sftp);
 
                 return attrs.filesize;
             }

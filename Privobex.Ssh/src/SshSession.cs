@@ -296,7 +296,7 @@ namespace Privobex.Ssh
             try
             {
                 int res;
-                while ((res = func.Invoke()) == -37)
+                while ((res = func.Invoke()) == (int)NativeMethods.ErrorCode.Again)
                 {
                     await Task.Delay(5, cancellationToken).ConfigureAwait(false);
                     cancellationToken.ThrowIfCancellationRequested();
@@ -317,7 +317,7 @@ namespace Privobex.Ssh
             try
             {
                 IntPtr res;
-                while ((res = func.Invoke()).ToInt64() == -37)
+                while ((res = func.Invoke()).ToInt64() == (int)NativeMethods.ErrorCode.Again)
                 {
                     await Task.Delay(5, cancellationToken).ConfigureAwait(false);
                     cancellationToken.ThrowIfCancellationRequested();
@@ -340,7 +340,7 @@ namespace Privobex.Ssh
                 IntPtr res;
                 int error = 0;
                 while ((res = func.Invoke()) == IntPtr.Zero &&
-                    (error = NativeMethods.libssh2_session_last_errno(this.session)) == -37)
+                    (error = NativeMethods.libssh2_session_last_errno(this.session)) == (int)NativeMethods.ErrorCode.Again)
                 {
                     await Task.Delay(5, cancellationToken).ConfigureAwait(false);
                     cancellationToken.ThrowIfCancellationRequested();
@@ -363,7 +363,7 @@ namespace Privobex.Ssh
             try
             {
                 int res;
-                while ((res = func.Invoke()) == -37)
+                while ((res = func.Invoke()) == (int)NativeMethods.ErrorCode.Again)
                 {
                     Thread.Sleep(5);
                     cancellationToken.ThrowIfCancellationRequested();
@@ -382,7 +382,7 @@ namespace Privobex.Ssh
             try
             {
                 IntPtr result;
-                while ((result = func.Invoke()).ToInt64() == -37)
+                while ((result = func.Invoke()).ToInt64() == (int)NativeMethods.ErrorCode.Again)
                 {
                     Thread.Sleep(5);
                     cancellationToken.ThrowIfCancellationRequested();
@@ -403,7 +403,7 @@ namespace Privobex.Ssh
                 IntPtr result;
                 int error = 0;
                 while ((result = func.Invoke()) == IntPtr.Zero &&
-                    (error = NativeMethods.libssh2_session_last_errno(this.session)) == -37)
+                    (error = NativeMethods.libssh2_session_last_errno(this.session)) == (int)NativeMethods.ErrorCode.Again)
                 {
                     Thread.Sleep(5);
                     cancellationToken.ThrowIfCancellationRequested();
@@ -468,7 +468,7 @@ namespace Privobex.Ssh
             {
                 int? sftpErrorCode = null;
 
-                if (res == -31 && sftp != IntPtr.Zero)
+                if (res == (int)NativeMethods.ErrorCode.SftpProtocol && sftp != IntPtr.Zero)
                     sftpErrorCode = (int)NativeMethods.libssh2_sftp_last_error(sftp);
 
                 IntPtr errmsg;
@@ -478,7 +478,7 @@ namespace Privobex.Ssh
                 {
                     string message = Marshal.PtrToStringAnsi(errmsg, errmsg_len);
 
-                    if (res == -31)
+                    if (res == (int)NativeMethods.ErrorCode.SftpProtocol)
                         if (!string.IsNullOrWhiteSpace(message))
                             throw new SftpException(sftpErrorCode ?? 0, message);
                         else
