@@ -55,7 +55,7 @@ namespace Privobex.Ssh
             Append = 0x00000004,
             Create = 0x00000008,
             Truncate = 0x00000010,
-            Exists = 0x00000020 // LIBSSH2_FXF_EXCL
+            Exclusive = 0x00000020 // LIBSSH2_FXF_EXCL
         }
 
         /// <summary>

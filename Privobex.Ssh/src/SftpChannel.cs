@@ -493,7 +493,7 @@ namespace Privobex.Ssh
             switch (mode)
             {
                 case FileMode.Open:
-                    flags |= NativeMethods.SftpFxf.Exists;
+                    flags |= NativeMethods.SftpFxf.Exclusive;
                     break;
 
                 case FileMode.Append:
@@ -501,7 +501,7 @@ namespace Privobex.Ssh
                     break;
 
                 case FileMode.CreateNew:
-                    flags |= NativeMethods.SftpFxf.Create | NativeMethods.SftpFxf.Exists;
+                    flags |= NativeMethods.SftpFxf.Create | NativeMethods.SftpFxf.Exclusive;
                     break;
 
                 case FileMode.Create:
