@@ -113,14 +113,14 @@ namespace Privobex.Ssh
 
             var entries = new List<SftpFileInfo>();
 
-            using (var directory2 = new MarshaledString(directoryName))
+            using (var directory = new MarshaledString(directoryName))
             {
-                IntPtr ptr;
+                IntPtr handle;
                 try
                 {
                     // Error code 2 on open is rethrown as DirectoryNotFoundException, keeping the
                     // original exception as the inner exception.
-                    ptr = await this.session.InvokeHandleAsync(() => NativeMethods.libssh2_sftp_open_ex(this.sftp, directory2.Pointer, directory2.Length, NativeMethods.SftpFxf.Read, 0, 1), this.disposer.Token, this.sftp).ConfigureAwait(false);
+                    handle = await this.session.InvokeHandleAsync(() => NativeMethods.libssh2_sftp_open_ex(this.sftp, directory.Pointer, directory.Length, NativeMethods.SftpFxf.Read, 0, 1), this.disposer.Token, this.sftp).ConfigureAwait(false);
                 }
                 catch (SftpException err) when (err.SftpErrorCode == NativeMethods.SFTP_ERROR_NO_SUCH_FILE)
                 {
@@ -150,7 +150,7 @@ namespace Privobex.Ssh
                                 try
                                 {
                                     var n = await this.session.InvokeAsync(
-                                        () => NativeMethods.libssh2_sftp_readdir_ex(ptr, bufferHandle.AddrOfPinnedObject(), new IntPtr(buffer.Length), longentryHandle.AddrOfPinnedObject(), new IntPtr(longentry.Length), attrsHandle.AddrOfPinnedObject()),
+                                        () => NativeMethods.libssh2_sftp_readdir_ex(handle, bufferHandle.AddrOfPinnedObject(), new IntPtr(buffer.Length), longentryHandle.AddrOfPinnedObject(), new IntPtr(longentry.Length), attrsHandle.AddrOfPinnedObject()),
                                         this.disposer.Token, this.sftp
                                     ).ConfigureAwait(false);
 
@@ -193,7 +193,7 @@ namespace Privobex.Ssh
                 }
                 finally
                 {
-                    NativeMethods.libssh2_sftp_close_handle(ptr);
+                    NativeMethods.libssh2_sftp_close_handle(handle);
                 }
             }
 
@@ -208,11 +208,11 @@ namespace Privobex.Ssh
             if (disposed)
                 throw new ObjectDisposedException("SftpChannel");
 
-            using (var file2 = new MarshaledString(fileName))
+            using (var file = new MarshaledString(fileName))
             {
                 try
                 {
-                    await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_unlink_ex(this.sftp, file2.Pointer, file2.Length), this.disposer.Token, this.sftp).ConfigureAwait(false);
+                    await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_unlink_ex(this.sftp, file.Pointer, file.Length), this.disposer.Token, this.sftp).ConfigureAwait(false);
                 }
                 catch (SftpException err) when (err.SftpErrorCode == NativeMethods.SFTP_ERROR_NO_SUCH_FILE)
                 {
@@ -238,13 +238,13 @@ namespace Privobex.Ssh
             if (disposed)
                 throw new ObjectDisposedException("SftpChannel");
 
-            using (var path2 = new MarshaledString(path))
+            using (var marshaledPath = new MarshaledString(path))
             {
                 try
                 {
                     // An already existing folder counts as success, so calling this again for the
                     // same path does nothing.
-                    await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_mkdir_ex(this.sftp, path2.Pointer, path2.Length, mode.OctalValue), this.disposer.Token, this.sftp).ConfigureAwait(false);
+                    await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_mkdir_ex(this.sftp, marshaledPath.Pointer, marshaledPath.Length, mode.OctalValue), this.disposer.Token, this.sftp).ConfigureAwait(false);
                 }
                 catch (SftpException exc) when(exc.SftpErrorCode == NativeMethods.SFTP_ERROR_FILE_EXISTS)
                 {
@@ -267,7 +267,7 @@ namespace Privobex.Ssh
                     if (parent != null)
                         await this.CreateDirectoryAsync(parent).ConfigureAwait(false);
                     // try to create again
-                    await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_mkdir_ex(this.sftp, path2.Pointer, path2.Length, mode.OctalValue), this.disposer.Token, this.sftp).ConfigureAwait(false);
+                    await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_mkdir_ex(this.sftp, marshaledPath.Pointer, marshaledPath.Length, mode.OctalValue), this.disposer.Token, this.sftp).ConfigureAwait(false);
                 }
 
             }
@@ -283,11 +283,11 @@ namespace Privobex.Ssh
             if (string.IsNullOrEmpty(path))
                 throw new ArgumentNullException("path");
             
-            using(var path2 = new MarshaledString(path))
+            using(var marshaledPath = new MarshaledString(path))
             {
                 try
                 {
-                    await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_rmdir_ex(this.sftp, path2.Pointer, path2.Length), this.disposer.Token, this.sftp).ConfigureAwait(false);
+                    await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_rmdir_ex(this.sftp, marshaledPath.Pointer, marshaledPath.Length), this.disposer.Token, this.sftp).ConfigureAwait(false);
                 }
                 catch(SftpException err) when(err.SftpErrorCode == NativeMethods.SFTP_ERROR_NO_SUCH_FILE)
                 {
@@ -327,14 +327,14 @@ namespace Privobex.Ssh
 
             var attrsBuffer = new byte[Marshal.SizeOf(typeof(NativeMethods.SFTP_ATTRIBUTES))];
 
-            using (var path2 = new MarshaledString(path))
+            using (var marshaledPath = new MarshaledString(path))
             {            
                 var attrsHandle = GCHandle.Alloc(attrsBuffer, GCHandleType.Pinned);
                 try
                 {
                     try
                     {
-                        await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_stat_ex(this.sftp, path2.Pointer, path2.Length, NativeMethods.LIBSSH2_SFTP_STAT, attrsHandle.AddrOfPinnedObject()), this.disposer.Token, this.sftp).ConfigureAwait(false);
+                        await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_stat_ex(this.sftp, marshaledPath.Pointer, marshaledPath.Length, NativeMethods.LIBSSH2_SFTP_STAT, attrsHandle.AddrOfPinnedObject()), this.disposer.Token, this.sftp).ConfigureAwait(false);
                         unsafe
                         {
                             // The copy is made before the finally block frees the pin, so the
@@ -373,7 +373,7 @@ namespace Privobex.Ssh
             // cleared and only the fields flagged below are applied.
             var attrsBuffer = new byte[Marshal.SizeOf(typeof(NativeMethods.SFTP_ATTRIBUTES))];
 
-            using (var path2 = new MarshaledString(path))
+            using (var marshaledPath = new MarshaledString(path))
             {
                 var attrsHandle = GCHandle.Alloc(attrsBuffer, GCHandleType.Pinned);
                 try
@@ -381,28 +381,28 @@ namespace Privobex.Ssh
                     var attrsPointer = attrsHandle.AddrOfPinnedObject();
                     unsafe
                     {
-                        var ptrVal = (NativeMethods.SFTP_ATTRIBUTES*)attrsPointer.ToPointer();
+                        var attrs = (NativeMethods.SFTP_ATTRIBUTES*)attrsPointer.ToPointer();
 
                         if (modifiedTime.HasValue)
                         {
                             var unixTime = SftpFileInfo.ToUnixTime(modifiedTime.Value);
-                            ptrVal->flags |= NativeMethods.SFTP_ATTR_ACMODTIME;
+                            attrs->flags |= NativeMethods.SFTP_ATTR_ACMODTIME;
                             // The access and modified times are both set to the same Unix time,
                             // because the flag covers the pair.
-                            ptrVal->mtime = ptrVal->atime = (uint)unixTime;
+                            attrs->mtime = attrs->atime = (uint)unixTime;
                         }
                         if(mode != null)
                         {
-                            ptrVal->flags |= NativeMethods.SFTP_ATTR_PERMISSIONS;
+                            attrs->flags |= NativeMethods.SFTP_ATTR_PERMISSIONS;
                             // For example, passing only a mode sets just SFTP_ATTR_PERMISSIONS,
                             // and the remote times stay unchanged.
-                            ptrVal->permissions = (uint)mode.Value.OctalValue;
+                            attrs->permissions = (uint)mode.Value.OctalValue;
                         }
                     }
 
                     try
                     {
-                        await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_stat_ex(this.sftp, path2.Pointer, path2.Length, NativeMethods.LIBSSH2_SFTP_SETSTAT, attrsPointer), this.disposer.Token, this.sftp).ConfigureAwait(false);
+                        await this.session.InvokeAsync(() => NativeMethods.libssh2_sftp_stat_ex(this.sftp, marshaledPath.Pointer, marshaledPath.Length, NativeMethods.LIBSSH2_SFTP_SETSTAT, attrsPointer), this.disposer.Token, this.sftp).ConfigureAwait(false);
                     }
                     catch (SftpException err) when (err.SftpErrorCode == NativeMethods.SFTP_ERROR_NO_SUCH_FILE)
                     {
