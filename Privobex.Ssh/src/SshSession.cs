@@ -178,9 +178,9 @@ namespace Privobex.Ssh
                             await this.InvokeAsync(
                                 () => NativeMethods.libssh2_channel_setenv_ex(channel, name.Pointer, name.Length, value.Pointer, value.Length),
                                 cancellationToken).ConfigureAwait(false);
-                using (var command2 = new MarshaledString(command))
+                using (var marshaledCommand = new MarshaledString(command))
                     await this.InvokeAsync(
-                        () => NativeMethods.libssh2_channel_process_startup(channel, "exec", (uint)"exec".Length, command2.Pointer, command2.Length),
+                        () => NativeMethods.libssh2_channel_process_startup(channel, "exec", (uint)"exec".Length, marshaledCommand.Pointer, marshaledCommand.Length),
                         cancellationToken).ConfigureAwait(false);
 
                 const int BUFFER_SIZE = 8192;
@@ -455,12 +455,12 @@ namespace Privobex.Ssh
 
         private static SecureString GetSecureString(string s)
         {
-            var str = new SecureString();
+            var secureString = new SecureString();
             foreach (char c in s)
-                str.AppendChar(c);
+                secureString.AppendChar(c);
 
-            str.MakeReadOnly();
-            return str;
+            secureString.MakeReadOnly();
+            return secureString;
         }
         private void HandleError(int res, IntPtr sftp)
         {
@@ -519,9 +519,7 @@ namespace Privobex.Ssh
             {
                 var result = await this.InvokeAsync(() => NativeMethods.libssh2_userauth_list(this.session, marshaledUserName.Pointer, marshaledUserName.Length), CancellationToken.None).ConfigureAwait(false);
                 
-                var userAuthenticationList2 = Marshal.PtrToStringAnsi(result);
-
-                return userAuthenticationList2?.Split(new[] { ',' }) ?? new string[0];
+                return Marshal.PtrToStringAnsi(result)?.Split(new[] { ',' }) ?? new string[0];
             }
         }
 
