@@ -117,13 +117,13 @@ namespace Privobex.Ssh
 
             using (var combinedTokenSource = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken, this.disposer.Token))
             {
-                var ptr = GCHandle.Alloc(buffer, GCHandleType.Pinned);
+                var bufferHandle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
                 try
                 {
                     var length = await this.Session.InvokeAsync(
                         () =>
                         (
-                            NativeMethods.libssh2_sftp_read(this.handle, IntPtr.Add(ptr.AddrOfPinnedObject(), offset), (IntPtr)count)
+                            NativeMethods.libssh2_sftp_read(this.handle, IntPtr.Add(bufferHandle.AddrOfPinnedObject(), offset), (IntPtr)count)
                         ),
                         combinedTokenSource.Token,
                         this.Sftp
@@ -133,7 +133,7 @@ namespace Privobex.Ssh
                 }
                 finally
                 {
-                    ptr.Free();
+                    bufferHandle.Free();
                 }
             }
         }
@@ -156,14 +156,14 @@ namespace Privobex.Ssh
 
             using (var combinedTokenSource = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken, this.disposer.Token))
             {
-                var ptr = GCHandle.Alloc(buffer, GCHandleType.Pinned);
+                var bufferHandle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
                 try
                 {
                     for (var written = 0; written < count; )
                     written += (await this.Session.InvokeAsync(
                         () =>
                         (
-                            NativeMethods.libssh2_sftp_write(this.handle, IntPtr.Add(ptr.AddrOfPinnedObject(), offset + written), (IntPtr)(count - written))
+                            NativeMethods.libssh2_sftp_write(this.handle, IntPtr.Add(bufferHandle.AddrOfPinnedObject(), offset + written), (IntPtr)(count - written))
                         ),
                         combinedTokenSource.Token,
                         this.Sftp
@@ -171,7 +171,7 @@ namespace Privobex.Ssh
                 }
                 finally
                 {
-                    ptr.Free();
+                    bufferHandle.Free();
                 }
             }
         }
@@ -197,13 +197,13 @@ namespace Privobex.Ssh
             if (count == 0)
                 return 0;
 
-            var ptr = GCHandle.Alloc(buffer, GCHandleType.Pinned);
+            var bufferHandle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             try
             {
                 var length = this.Session.Invoke(
                     () =>
                     (
-                        NativeMethods.libssh2_sftp_read(this.handle, IntPtr.Add(ptr.AddrOfPinnedObject(), offset), (IntPtr)count)
+                        NativeMethods.libssh2_sftp_read(this.handle, IntPtr.Add(bufferHandle.AddrOfPinnedObject(), offset), (IntPtr)count)
                     ),
                     this.disposer.Token,
                     this.Sftp
@@ -213,7 +213,7 @@ namespace Privobex.Ssh
             }
             finally
             {
-                ptr.Free();
+                bufferHandle.Free();
             }
         }
         /// <summary>
@@ -251,14 +251,14 @@ namespace Privobex.Ssh
             if (count == 0)
                 return;
 
-            var ptr = GCHandle.Alloc(buffer, GCHandleType.Pinned);
+            var bufferHandle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             try
             {
                 for (var written = 0; written < count; )
                 written += this.Session.Invoke(
                     () =>
                     (
-                        NativeMethods.libssh2_sftp_write(this.handle, IntPtr.Add(ptr.AddrOfPinnedObject(), offset + written), (IntPtr)(count - written))
+                        NativeMethods.libssh2_sftp_write(this.handle, IntPtr.Add(bufferHandle.AddrOfPinnedObject(), offset + written), (IntPtr)(count - written))
                     ),
                     this.disposer.Token,
                     this.Sftp
@@ -266,7 +266,7 @@ namespace Privobex.Ssh
             }
             finally
             {
-                ptr.Free();
+                bufferHandle.Free();
             }
         }
         /// <summary>
